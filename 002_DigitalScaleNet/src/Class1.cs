@@ -1,0 +1,112 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace DigitalScaleNet
+{
+    public class Funcoes
+    {
+
+        /// <summary>
+        /// Captures the screen area under the form as a PNG and returns the full path written, or
+        /// an empty string when any step fails.
+        /// </summary>
+        public string salvaPrintDaTela(Form aForm, string aStrPastaProgramData, string aStrNome, string aStrNumeroDeSerie, string aStrTitulo)
+        {
+            Bitmap lBmp = null;
+            Fncbase.ExibeErro lExibeErro = new Fncbase.ExibeErro(aStrTitulo);
+            string lStrData;
+            lStrData = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string lStrNomeArquivo;
+            lStrNomeArquivo = "";
+            try
+            {
+                lExibeErro.Acao = "Preparando para salvar o arquivo de print-screen";
+                lBmp = new Bitmap(aForm.Width, aForm.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                // CopyFromScreen reads the live screen at the form's position, so any window
+                // covering the form is captured too.
+                Graphics.FromImage(lBmp).CopyFromScreen(aForm.Left, aForm.Top, 0, 0, aForm.Size, CopyPixelOperation.SourceCopy);
+                // The timestamp has one-second resolution, so two captures with the same name,
+                // title and serial number in the same second write to the same file.
+                lStrNomeArquivo = aStrNome + "_" + aStrTitulo + "_" + aStrNumeroDeSerie + "_" + lStrData + ".png";
+                // Sanitizing runs before the folder is prefixed, because the folder's own
+                // backslashes would otherwise be stripped.
+                lStrNomeArquivo = retirarCaracteresIlegais(lStrNomeArquivo);
+                // The folder must end with a separator, e.g. "C:\Data\" gives
+                // "C:\Data\Log\PrintScreen\name.png".
+                lStrNomeArquivo = aStrPastaProgramData + @"Log\PrintScreen\" + lStrNomeArquivo;
+                lExibeErro.Acao = "Salvanto o arquivo de print screen: " + lStrNomeArquivo;
+                lBmp.Save(lStrNomeArquivo, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            catch (Exception f)
+            {
+                // An empty result tells the caller nothing was saved; the error has already been
+                // shown.
+                lStrNomeArquivo = "";
+                lExibeErro.ExibeErro(f);
+            }
+            return lStrNomeArquivo;
+        }
+
+        /// <summary>
+        /// Deletes the characters Windows forbids in file names instead of replacing them, e.g.
+        /// "A/B:1?" becomes "AB1".
+        /// </summary>
+        public string retirarCaracteresIlegais(string texto)
+        {
+            string lStrEnche = "";
+            texto = texto.Replace(@"\", lStrEnche);
+            texto = texto.Replace("/", lStrEnche);
+            texto = texto.Replace(":", lStrEnche);
+            texto = texto.Replace("*", lStrEnche);
+            texto = texto.Replace("?", lStrEnche);
+            texto = texto.Replace("\"", lStrEnche);
+            texto = texto.Replace("<", lStrEnche);
+            texto = texto.Replace(">", lStrEnche);
+            texto = texto.Replace("|", lStrEnche);
+            return texto;
+        }
+    }
+
+    
+    public class Avalanche
+    {
+        private string  resto;
+
+        public string restoo
+         {
+            get { return resto; }
+            set { resto = value; }
+        }
+        public string legal()
+        {
+            return "";
+        }
+    }
+
+    public class Indicador
+    {
+        private string lStrCodigo;
+        private string lStrNome;
+        private string lStrNumeroDeSerie;
+
+        public string  Codigo
+        {
+            get { return lStrCodigo; }
+            set { lStrCodigo = value; }
+        }
+
+        public string Nome
+        {
+            get { return lStrNome; }
+            set { lStrNome = value; }
+        }
+
+        public string NumeroDeSerie
+        {
+            get { return lStrNumeroDeSerie; }
+            set { lStrNumeroDeSerie = value; }
+        }
+       
+    }
+}

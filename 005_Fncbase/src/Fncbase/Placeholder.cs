@@ -1,0 +1,9 @@
+namespace Fncbase
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class Placeholder
+    {
+    }
+}

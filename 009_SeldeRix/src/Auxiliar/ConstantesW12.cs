@@ -1,0 +1,8 @@
+namespace SeldeRix.Auxiliar;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+internal class ConstantesW12
+{
+}

@@ -1,0 +1,10 @@
+namespace SeldeRix.Modbus;
+
+/// <summary>
+/// Action kind: read weight or write parameters.
+/// </summary>
+internal enum TipoAcao
+{
+    lerPeso,
+    escreverParametros
+}

@@ -1,0 +1,11 @@
+namespace SeldeRix.modelo;
+
+/// <summary>
+/// Bargraph direction, or SemBargraph for none.
+/// </summary>
+public enum TipoBargraph
+{
+    SemBargraph,
+    DireitaEsquerda,
+    EsquerdaDireita
+}
