@@ -1,0 +1,2 @@
+// WinForms tests abort when run in parallel.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
