@@ -36,31 +36,31 @@ namespace DigitalScaleNet
         {
             switch (aTipoEvento)
             {
-                case TipoEvento.None:
+                case TipoEvento.Nenhum:
                     return "---------------";
-                case TipoEvento.OBalancoDeZeroAcabouDeSofrerUmaAlteracao:
+                case TipoEvento.DerivacaoInstantanea:
                     // pDblDerivacaoInstantania is printed with the current culture's ToString, so
                     // the decimal separator follows the machine's regional settings.
                     return Strings.AlertaDeUsoSevero +  Strings.OBalancoDeZeroAcabouDeSofrerUmaAlteracao + " " + lDados.pDblDerivacaoInstantania.ToString() + "%." ;
-                case TipoEvento.AlertaDeDerivaDoZero:
+                case TipoEvento.VidaUtilDaCel:
                     return Strings.AlertaDeVidaUtilObalancoDeZeroEstaAcimaDe + Strings.OBalancoDeZeroEstaAcimaDe + " " + lDados.pDblDerivacaoMaxima.ToString() + "%.";
-                case TipoEvento.AlertaDeSobrecargaDeCelula:
+                case TipoEvento.SobreCargaCelula:
                     return Strings.AlertaDeSobrecargaDaCelula;
-                case TipoEvento.AlertaDeSobrecargaDeSecao:
+                case TipoEvento.SobreCargaSecao:
                     return Strings.AlertaDeSobrecargaDaSecao;
-                case TipoEvento.InformacaoDeAjusteDeCantosDePesoCelula:
+                case TipoEvento.CalibracaoCelulas:
                     return "---------------";
-                case TipoEvento.InformacaoDeAjusteDeCantosDePeso:
+                case TipoEvento.CalibracaoSecao:
                     return "---------------";
-                case TipoEvento.InformacaoDeAjusteDeSpan:
+                case TipoEvento.CalibracaoSpan:
                     return "---------------";
-                case TipoEvento.InformacaoDeAjusteDeZero:
+                case TipoEvento.CalibracaoZero:
                     return "---------------";
-                case TipoEvento.InformacaoDeConfiguracoesGeraisAlterados:
+                case TipoEvento.ConfiguracaoBalanca:
                     return "---------------";
                 case TipoEvento.InformacaoDeEmailEnviado:
                     return "---------------";
-                case TipoEvento.InformacaoDeConfiguracoesParametros2Alterados:
+                case TipoEvento.ConfiguracaoGeral:
                     return "---------------";
                 default:
                     return "---------------";
@@ -73,7 +73,7 @@ namespace DigitalScaleNet
         /// </summary>
         public string destacaLinha(TipoEvento aTipoEvento)
         {
-            if (aTipoEvento == TipoEvento.None)
+            if (aTipoEvento == TipoEvento.Nenhum)
             {
                 return "style = \"text-align: right; padding: 5px;\"";
             }
@@ -300,44 +300,44 @@ namespace DigitalScaleNet
         {
             switch (aTipoEvento)
             {
-                case TipoEvento.AlertaDeSobrecarga:
+                case TipoEvento.SobreCargaGeral:
                     return new AssuntoIntroducao(preAssunto() + Strings.AlertaDeSobrecarga, Strings.ABalancaSofreuSobrecargaDePeso);
-                case TipoEvento.InformacaoDeAjusteDeZero:
+                case TipoEvento.CalibracaoZero:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeAjuste, Strings.FoiAjustadoOZeroDaBalanca);
-                case TipoEvento.InformacaoDeAjusteDeSpan:
+                case TipoEvento.CalibracaoSpan:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeAjuste, Strings.FoiAjustadoSpanDaBalanca);
-                case TipoEvento.InformacaoDeAjusteDeCantosDePeso:
+                case TipoEvento.CalibracaoSecao:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeAjuste, Strings.ForamAjustadosCantosPorSecao);
-                case TipoEvento.InformacaoDeAjusteDeCantosDePesoCelula:
+                case TipoEvento.CalibracaoCelulas:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeAjuste, Strings.ForamAjustadosCantosPorCelula);
-                case TipoEvento.InformacaoDeConfiguracoesGeraisAlterados:
+                case TipoEvento.ConfiguracaoBalanca:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAlteradosParametrosDeConfiguracao);
-                case TipoEvento.InformacaoDeConfiguracoesIdentificacaoBalancaAlterados:
+                case TipoEvento.IdentificacaoBalanca:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAlteradosDadosIdentificacaoBalanca);
-                case TipoEvento.InformacaoDeConfiguracoesCelulaDeCargaAlterados:
+                case TipoEvento.ImportacaoDadosCalibracao:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamImportadosDadosCalibracao);
                 // Shares its introduction text with
                 // InformacaoDeConfiguracoesCelulaDeCargaAlterados, so both produce identical
                 // mails.
                 case TipoEvento.InformacaoDeAjusteDeCelulaDigital:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamImportadosDadosCalibracao);
-                case TipoEvento.InformacaoDeConfiguracoesParametros2Alterados:
+                case TipoEvento.ConfiguracaoGeral:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAlteradosParametrosConfiguracaoGeral);
-                case TipoEvento.InformacaoDeEnviarSMSAguardar:
+                case TipoEvento.ConfigEnvioAlerta:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAltaradosParametrosEnvioAlerta);
-                case TipoEvento.InformacaoDeConfiguracoesMostradorAlterados:
+                case TipoEvento.ConfiguracaoUsuario:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAltaradosParametrosConfiguracaoUsuario);
-                case TipoEvento.InformacaoDeConfiguracoesParametros3Alterados:
+                case TipoEvento.CadastroIndicadores:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.FoiAltaradoCadastroIndicadores);
-                case TipoEvento.InformacaoDeConfiguracoesParametros4Alterados:
+                case TipoEvento.ReferenciaDeMonitoramento:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamSalvasNovasReferenciasMonitoramento);
-                case TipoEvento.AlertaDeFaltaDeZeroEntreUsos:
+                case TipoEvento.NaoRetornoAZero:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeNaoRetornoAZero, Strings.AparentementeBalancaInicioNovaPesagemSemEstarZerada);
                 // The two IQube2 power messages are fixed Portuguese literals and are not
                 // localized.
-                case TipoEvento.AlarmeDeFalhaSealingBoxIQube2:
+                case TipoEvento.iQube2PowerSupply:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeFalha, "Erro na fonte de alimentação do IQube2");
-                case TipoEvento.AlarmeDeFalhaExcitaSealingBoxIQube2:
+                case TipoEvento.iQube2Excitation:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeFalha, "Erro na tensão de excitação do IQube2");
                 default:
                     throw new ArgumentOutOfRangeException("aTipoEvento");
@@ -419,7 +419,7 @@ namespace DigitalScaleNet
             int lIntContaEnderecados = 0;
             for (int i = 0; i < aEvento.Length; i++)
             {
-                if (aEvento[i].TipoEvento == TipoEvento.InformacaoDeEnderecoAlterado)
+                if (aEvento[i].TipoEvento == TipoEvento.EnderecamentoCelulas)
                 {
                     lIntContaEnderecados++;
                     if (lStrEnderecosAlterados.Length > 0)
@@ -461,7 +461,7 @@ namespace DigitalScaleNet
                 int lIntContaEnderecados = 0;
                 for (int i = 0; i < aEvento.Length; i++)
                 {
-                    if (aEvento[i].TipoEvento == TipoEvento.InformacaoDeFalhaDeComunicacaoDasCelulas)
+                    if (aEvento[i].TipoEvento == TipoEvento.FalhaCell)
                     {
                         lIntContaEnderecados++;
                         if (lStrEnderecosAlterados.Length > 0)
@@ -531,7 +531,7 @@ namespace DigitalScaleNet
             int lIntContaEnderecados = 0;
             for (int i = 0; i < aEvento.Length; i++)
             {
-                if (aEvento[i].TipoEvento == TipoEvento.AlarmeDeFalhaDeConnectIQube2)
+                if (aEvento[i].TipoEvento == TipoEvento.iQube2CellConnect)
                 {
                     lIntContaEnderecados++;
                     if (lStrCelulasAfetadas.Length > 0)
@@ -570,7 +570,7 @@ namespace DigitalScaleNet
             int lIntContaEnderecados = 0;
             for (int i = 0; i < aEvento.Length; i++)
             {
-                if (aEvento[i].TipoEvento == TipoEvento.AlarmeDeFalhaDeMsIQube2)
+                if (aEvento[i].TipoEvento == TipoEvento.iQube2MsConnect)
                 {
                     lIntContaEnderecados++;
                     if (lStrCelulasAfetadas.Length > 0)

@@ -422,11 +422,11 @@ namespace DigitalScaleNet
                     ManterAlerta = false
                 };
             }
-            if (aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoDeSpan
-                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoDeZero
-                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoDeReferencias
-                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoDeCantos
-                || aTitoEvento == Fennerix.Constantes.TipoEvento.AjusteManualDeCanto)
+            if (aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoSpan
+                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoZero
+                || aTitoEvento == Fennerix.Constantes.TipoEvento.ReferenciaDeMonitoramento
+                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoSecao
+                || aTitoEvento == Fennerix.Constantes.TipoEvento.CalibracaoCelulas)
             {
                 if (AdicionarCounts(pEventoDeConfiguracao))
                 {
@@ -1251,7 +1251,7 @@ namespace DigitalScaleNet
             proximoKeepAlive();
             try
             {
-                Fennerix.Constantes.TipoEvento tipoEvento = Fennerix.Constantes.TipoEvento.ResumoDiario;
+                Fennerix.Constantes.TipoEvento tipoEvento = Fennerix.Constantes.TipoEvento.LogDiario;
                 var eventosParaLote = new List<Modelo.Evento>();
                 double? brutoMaximo = null;
                 int ciclosDoDia = 0;
@@ -1261,7 +1261,7 @@ namespace DigitalScaleNet
                     double deriva = calcularDeriva(i);
                     double saude = this.calcularSaude(deriva);
 
-                    if (evento.TipoEvento !=  Fennerix.Constantes.TipoEvento.EventoVazio)
+                    if (evento.TipoEvento !=  Fennerix.Constantes.TipoEvento.Nenhum)
                         tipoEvento = evento.TipoEvento;
                     if (evento.Classificacao == "alerta") 
                     { 
@@ -1273,7 +1273,7 @@ namespace DigitalScaleNet
                         brutoMaximo = evento.BrutoMax;
                         ciclosDoDia = (int)evento.CiclosDoDia;
                     }
-                    else if (evento.TipoEvento == Fennerix.Constantes.TipoEvento.ResumoDiario)
+                    else if (evento.TipoEvento == Fennerix.Constantes.TipoEvento.LogDiario)
                     {
                         ciclosDoDia = (int)evento.CiclosDoDia;
                     }

@@ -1031,14 +1031,14 @@ namespace DigitalScaleNet
                     {
                         lDados.pStausDeAlerta.set_VidaUtilDaCel(i, true);
                         houveAlerta = true;
-                        eventos[i].TipoEvento = TipoEvento.VidaUtilDaCelula;
+                        eventos[i].TipoEvento = TipoEvento.VidaUtilDaCel;
                         eventos[i].ManterAlerta = true;
                         eventos[i].Classificacao = "alerta";
                     }
                 }
                 else if (lDados.pStausDeAlerta.VidaUtilDaCel(i))
                 {
-                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.VidaUtilDaCelula);
+                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.VidaUtilDaCel);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
                     lDados.pStausDeAlerta.ProximoLogDiario = DateTime.Now;
                     eventos[i].TipoEvento = TipoEvento.Nenhum;
@@ -1053,7 +1053,7 @@ namespace DigitalScaleNet
                 if (lDados.pStausDeAlerta.SobreCargaCelula(i) && lDados.pIntCount[i] < lDados.CountsMax * .8)
                 {
                     lDados.pStausDeAlerta.set_SobreCargaCelula(i, false);
-                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaEmCelula);
+                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaCelula);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
                     lDados.pEventoDeSobrecarga[i] = new Evento();
                     precisaReiniciarCounts = true;
@@ -1062,7 +1062,7 @@ namespace DigitalScaleNet
                 if (lDados.pStausDeAlerta.SobreCargaSecao(i) && lDados.pIntCount[i] < lDados.pIntMetadeCountMaxSecao[i] * .8)
                 {
                     lDados.pStausDeAlerta.set_SobreCargaSecao(i, false);
-                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaEmSecao);
+                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaSecao);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
                     lDados.pEventoDeSobrecarga[i] = new Evento();
                     precisaReiniciarCounts = true;
@@ -1071,7 +1071,7 @@ namespace DigitalScaleNet
                 // A general overload is closed on every return to zero, with one record per cell.
                 if (lDados.pStausDeAlerta.SobreCargaGeral)
                 {
-                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaGeneralizada);
+                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.SobreCargaGeral);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
                     lDados.pEventoDeSobrecarga[i] = new Evento();
                     precisaReiniciarCounts = true;
@@ -1111,7 +1111,7 @@ namespace DigitalScaleNet
                 Evento[] eventosFinais = Funcs.CopiarEventos(eventos);
                 foreach (Evento evento in eventosFinais)
                 {
-                    evento.TipoEvento = TipoEvento.legado;
+                    evento.TipoEvento = TipoEvento.BaixaSobrecarga;
                     evento.Classificacao = "alerta";
                 }
                 lDados.AdicionarCounts(eventosFinais);
@@ -2599,11 +2599,11 @@ namespace DigitalScaleNet
             }
             else if (lDados.clm8?.TipoFalha == FalhasClm8.ReferencesNotConnected)
             {
-                cancelarSobreCargaCell(i, TipoFalha.clm8FalhaRef, TipoEvento.Clm8ErroRef);
+                cancelarSobreCargaCell(i, TipoFalha.clm8FalhaRef, TipoEvento.Clm8FalhaRef);
                 if (DateTime.Now > podeFalhaRefEm)
                 {
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
-                    lDados.pEventoLeitura[i].TipoEvento = TipoEvento.Clm8ErroRef;
+                    lDados.pEventoLeitura[i].TipoEvento = TipoEvento.Clm8FalhaRef;
                     lDados.pEventoLeitura[i].ManterAlerta = true;
                     lDados.pEventoLeitura[i].Count = lDados.pIntCount[i];
                     lDados.pEventoLeitura[i].CellOk = false;
@@ -2638,7 +2638,7 @@ namespace DigitalScaleNet
                             }
 
                             lDados.pEventoLeitura[i].Classificacao = "alerta";
-                            lDados.pEventoLeitura[i].TipoEvento = TipoEvento.SobreCargaEmCelula;
+                            lDados.pEventoLeitura[i].TipoEvento = TipoEvento.SobreCargaCelula;
                             lDados.pEventoLeitura[i].ManterAlerta = true;
 
                             if (!lDados.pStausDeAlerta.SobreCargaCelula(i))
@@ -2658,7 +2658,7 @@ namespace DigitalScaleNet
                     if ((DateTime.Now > podeSobreCargaEm))
                     {
                         lDados.pEventoLeitura[i].Classificacao = "alerta";
-                        lDados.pEventoLeitura[i].TipoEvento = TipoEvento.SobreCargaGeneralizada;
+                        lDados.pEventoLeitura[i].TipoEvento = TipoEvento.SobreCargaGeral;
                         lDados.pEventoLeitura[i].ManterAlerta = true;
 
                         if (lDados.pIntCount[i] > lDados.pEventoLeitura[i].Count)
@@ -2764,16 +2764,16 @@ namespace DigitalScaleNet
                 {
                     Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.Clm8FalhaAd);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.Clm8FalhaAdOk;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaClm8FalhaAd;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
 
                 if (lDados.pStausDeAlerta.Clm8ErroRef)
                 {
-                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.Clm8ErroRef);
+                    Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.Clm8FalhaRef);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.Clm8ErroRefOk;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaClm8FalhaRef;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
@@ -2782,7 +2782,7 @@ namespace DigitalScaleNet
                     lDados.pStausDeAlerta.set_Clm8FalhaCell(i, false);
                     Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.Clm8FalhaCell);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.Clm8FalhaCellOk;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaClm8FalhaCell;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
@@ -2791,7 +2791,7 @@ namespace DigitalScaleNet
                 {
                     Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.FalhaSealingBox);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.FalhaSealingBoxOk;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaFalhaSealingBox;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
@@ -2801,7 +2801,7 @@ namespace DigitalScaleNet
                     lDados.pStausDeAlerta.set_FalhaCell(i, false);
                     Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.FalhaCell);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.FalhaCellOk;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaFalhaCell;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
@@ -2810,7 +2810,7 @@ namespace DigitalScaleNet
                 {
                     Evento lEvtBaixa = new Evento(Convert.ToInt32(lDados.pStrCodigo), i + 1, TipoEvento.FalhaClm8);
                     lDados.rscmdHistorico.darBaixaNoAlerta(lEvtBaixa);
-                    eventosFinais[i].TipoEvento = TipoEvento.FalhaClm8Ok;
+                    eventosFinais[i].TipoEvento = TipoEvento.BaixaFalhaClm8;
                     lDados.pEventoLeitura[i].Classificacao = "alerta";
                     houveMudanca = true;
                 }
@@ -3225,12 +3225,12 @@ namespace DigitalScaleNet
 
             TipoEvento lTipo = lDados.pEventoDeConfiguracao[0].TipoEvento;
 
-            var aBackupAlterado = lTipo == TipoEvento.CalibracaoDePonto;
-            var aSomaZero = lTipo == TipoEvento.CalibracaoDeZero;
+            var aBackupAlterado = lTipo == TipoEvento.ImportacaoDadosCalibracao;
+            var aSomaZero = lTipo == TipoEvento.CalibracaoZero;
             var aFalhaZero = lTipo == TipoEvento.FalhaDaCalibracaoDeZero;
 
             // These configuration events are sent at once, without waiting for counts.
-            if (aSomaZero || aFalhaZero || aBackupAlterado || lTipo == TipoEvento.EtapaDeCalibracaoDeCapacidade || lTipo == TipoEvento.FalhaDaCalibracaoDeEscala || lTipo == TipoEvento.NovaCapacidadeDefinida)
+            if (aSomaZero || aFalhaZero || aBackupAlterado || lTipo == TipoEvento.EtapaDeCalibracaoDeCapacidade || lTipo == TipoEvento.FalhaDaCalibracaoDeEscala || lTipo == TipoEvento.ConfiguracaoBalanca)
             {
                 tmrNotificar.Enabled = false;
 

@@ -84,7 +84,7 @@ namespace DigitalScaleNet
             // The screenshot path is stored on lDados before the event is recorded and saved.
             lDados.pStrArquivoPrintScreen = Funcs.SalvaPrintDaTela(this, lDados.pStrPastaProgramData, lDados.pStrNome, lDados.numeroDeSerie, "ConfigAlerta");
 
-            lDados.RegistraCalibracao(Fennerix.Constantes.TipoEvento.ConfigAlerta);
+            lDados.RegistraCalibracao(Fennerix.Constantes.TipoEvento.ConfigEnvioAlerta);
             lDados.GravarSealingBox();
         }
         private void btnCancelar_Click(object sender, EventArgs e)

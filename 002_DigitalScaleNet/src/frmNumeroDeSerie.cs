@@ -452,7 +452,7 @@ namespace DigitalScaleNet
 		private void salvarDados()
 		{
 			this.lDados.pStrArquivoPrintScreen = Funcs.SalvaPrintDaTela(this, this.lDados.pStrPastaProgramData, this.lDados.pStrNome, this.lDados.numeroDeSerie, "DadosFabricante");
-			this.lDados.RegistraCalibracao(TipoEvento.TrocaDadosFabricante);
+			this.lDados.RegistraCalibracao(TipoEvento.IdentificacaoBalanca);
 			this.lDados.GravarSealingBox();
 		}
 

@@ -839,7 +839,7 @@ namespace DigitalScaleNet
                     // adjustments.
                     lDados.pDblSpankOriginal = lDados.pDblSpank;
                     SalvarPesoSpan();
-                    lDados.RegistraCalibracao(TipoEvento.CalibracaoPeso);
+                    lDados.RegistraCalibracao(TipoEvento.CalibracaoSpan);
                     lDados.GravarSealingBox();
                     lDados.tipoCalibracao = TipoCalibracao.peso;
                 }

@@ -98,7 +98,7 @@ namespace DigitalScaleNet
                     lDados.pIntUltimoZero[i] = lDados.pIntCount[i];
                 }
 
-                lDados.RegistraCalibracao(TipoEvento.Zero);
+                lDados.RegistraCalibracao(TipoEvento.CalibracaoZero);
                 lDados.tipoCalibracao = TipoCalibracao.zero;
                 lDados.GravarSealingBox();
                 HabilitaBtns();
@@ -351,11 +351,11 @@ namespace DigitalScaleNet
 
                     if (optSecao.Checked)
                     {
-                        lDados.RegistraCalibracao(TipoEvento.AjusteSecao);
+                        lDados.RegistraCalibracao(TipoEvento.CalibracaoSecao);
                     }
                     else
                     {
-                        lDados.RegistraCalibracao(TipoEvento.AjusteCanto);
+                        lDados.RegistraCalibracao(TipoEvento.CalibracaoCelulas);
                     }
 
                     lDados.GravarSealingBox();
@@ -1052,7 +1052,7 @@ namespace DigitalScaleNet
                 else
                 {
                     exibeErro.Acao = Strings.Finalizando;
-                    lDados.RegistraCalibracao(TipoEvento.Backup);
+                    lDados.RegistraCalibracao(TipoEvento.ImportacaoDadosCalibracao);
                     lDados.pBlnPreencherCampos = true;
                     lDados.GravarSealingBox();
                 }

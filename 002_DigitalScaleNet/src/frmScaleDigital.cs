@@ -126,7 +126,7 @@ namespace DigitalScaleNet
                 exibeErro.Acao = "Inicializar variáveis";
                 lDados.InicializarVariaveis();
                 exibeErro.Acao = "Registrar caibração";
-                lDados.RegistraCalibracao(TipoEvento.Calibração);
+                lDados.RegistraCalibracao(TipoEvento.ConfiguracaoBalanca);
                 exibeErro.Acao = "Gravar sealing box";
                 lDados.tipoCalibracao = TipoCalibracao.capacidadeDivisao;
                 // The buttons are re-enabled here only when the write fails. After a successful
@@ -180,7 +180,7 @@ namespace DigitalScaleNet
 
             MostraCelula();
             lDados.InicializarVariaveis();
-            lDados.RegistraCalibracao(TipoEvento.ParâmetrosDeFábrica);
+            lDados.RegistraCalibracao(TipoEvento.ParemetrosDeFabrica);
             if (!lDados.GravarSealingBox()) { HabilitaBtns(); }
             Cursor = Cursors.Default;
         }
@@ -290,7 +290,7 @@ namespace DigitalScaleNet
             DesabilitaBtns();
             lDados.pStrArquivoPrintScreen = Funcs.SalvaPrintDaTela(this, lDados.pStrPastaProgramData, lDados.pStrNome, lDados.numeroDeSerie, "ConfigGeral");
             lDados.SalvarConfiguracao();
-            lDados.RegistraCalibracao(TipoEvento.SalvaConfiguraçõesGeraisDeFábrica);
+            lDados.RegistraCalibracao(TipoEvento.ConfiguracaoGeral);
             HabilitaBtns();
             Cursor = Cursors.Default;
         }

@@ -53,6 +53,17 @@ namespace Fennerix.Constantes
         BaixaFalhaClm8 = 37,
         BaixaClm8FalhaAd = 38,
         BaixaClm8FalhaRef = 39,
-        BaixaClm8FalhaCell = 40
+        BaixaClm8FalhaCell = 40,
+        saturacao = 41,
+        travar_poll = 42,
+        destravar_poll = 43,
+        processadorReset = 44,
+        externoIntrucaoState = 45,
+        externoIntrucaoHelth = 46,
+        InformacaoDeEmailEnviado = 47,
+        InformacaoDeAjusteDeCelulaDigital = 48,
+        FalhaDaCalibracaoDeZero = 49,
+        EtapaDeCalibracaoDeCapacidade = 50,
+        FalhaDaCalibracaoDeEscala = 51
     }
 }

@@ -83,7 +83,7 @@ namespace DigitalScaleNet.Dao
             StatusDeAlerta oStatus = new StatusDeAlerta();
             ExibeErro oErro = new ExibeErro(lStrTitulo);
 
-            TipoEvento lEvento = TipoEvento.nenhum;
+            TipoEvento lEvento = TipoEvento.Nenhum;
             int lIntAdr = 0;
             StringBuilder lSql = new StringBuilder();
 
@@ -106,7 +106,7 @@ namespace DigitalScaleNet.Dao
                     lIntAdr = GetIntP("Adr", i) - 1;
                     switch (lEvento)
                     {
-                        case TipoEvento.nenhum:
+                        case TipoEvento.Nenhum:
                             break;
                         case TipoEvento.saturacao:
                             break;
@@ -114,9 +114,9 @@ namespace DigitalScaleNet.Dao
                             break;
                         case TipoEvento.destravar_poll:
                             break;
-                        case TipoEvento.zero:
+                        case TipoEvento.CalibracaoZero:
                             break;
-                        case TipoEvento.alterar_span:
+                        case TipoEvento.CalibracaoSpan:
                             break;
                         case TipoEvento.processadorReset:
                             break;
@@ -124,31 +124,31 @@ namespace DigitalScaleNet.Dao
                             break;
                         case TipoEvento.externoIntrucaoHelth:
                             break;
-                        case TipoEvento.sobrecarregaGeral:
+                        case TipoEvento.SobreCargaGeral:
                             oStatus.SobreCargaGeral = true;
                             break;
-                        case TipoEvento.sobrecarregaGrupo:
+                        case TipoEvento.SobreCargaSecao:
                             oStatus.set_SobreCargaSecao(lIntAdr, true);
                             break;
-                        case TipoEvento.sobrecarregaCelula:
+                        case TipoEvento.SobreCargaCelula:
                             oStatus.set_SobreCargaCelula(lIntAdr, true);
                             break;
-                        case TipoEvento.vidaUtilCelula:
+                        case TipoEvento.VidaUtilDaCel:
                             oStatus.set_VidaUtilDaCel(lIntAdr, true);
                             break;
-                        case TipoEvento.sealingBoxFalha:
+                        case TipoEvento.FalhaSealingBox:
                             oStatus.FalhaSealingBox = true;
                             break;
-                        case TipoEvento.iQube2CellConnectFailed:
+                        case TipoEvento.iQube2CellConnect:
                             oStatus.set_iQube2CellConnect(lIntAdr, true);
                             break;
-                        case TipoEvento.iQube2PowerSupplyFailed:
+                        case TipoEvento.iQube2PowerSupply:
                             oStatus.iQube2PowerSupply = true;
                             break;
-                        case TipoEvento.iQube2MsConnectFailed:
+                        case TipoEvento.iQube2MsConnect:
                             oStatus.set_iQube2MsConnect(lIntAdr, true);
                             break;
-                        case TipoEvento.iQube2ExcitationFailed:
+                        case TipoEvento.iQube2Excitation:
                             oStatus.iQube2Excitation = true;
                             break;
                         default:
@@ -295,7 +295,7 @@ namespace DigitalScaleNet.Dao
                 // The group's main event type is the last type seen that is neither nenhum nor
                 // store_ad. It does not reset between groups, so it carries over until another
                 // such type appears.
-                TipoEvento eventoPrincipal = TipoEvento.store_ad;
+                TipoEvento eventoPrincipal = TipoEvento.LogDiario;
                 int ciclosDoDia = 0;
                 string weighnetId = lDados.weighnetIdSb;
                 for (int i = 0; i < RecordCount; i++)
@@ -358,7 +358,7 @@ namespace DigitalScaleNet.Dao
                             conjuntoDeEventos.Add(e);
                             spanGeral = e.SpanGeral;
 
-                            if (e.TipoEvento != TipoEvento.nenhum && e.TipoEvento != TipoEvento.store_ad)
+                            if (e.TipoEvento != TipoEvento.Nenhum && e.TipoEvento != TipoEvento.LogDiario)
                             {
                                 eventoPrincipal = e.TipoEvento;
                             }
@@ -395,7 +395,7 @@ namespace DigitalScaleNet.Dao
                         conjuntoDeEventos.Clear();
                     }
 
-                    if (e.TipoEvento != TipoEvento.nenhum && e.TipoEvento != TipoEvento.store_ad)
+                    if (e.TipoEvento != TipoEvento.Nenhum && e.TipoEvento != TipoEvento.LogDiario)
                     {
                         eventoPrincipal = e.TipoEvento;
                     }

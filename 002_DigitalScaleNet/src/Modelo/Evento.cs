@@ -71,49 +71,49 @@ namespace DigitalScaleNet.Modelo
             {
                 case TipoEvento.Nenhum:
                     return "";
-                case TipoEvento.AjusteDeZero:
+                case TipoEvento.CalibracaoZero:
                     return Strings.AjusteDeZero;
-                case TipoEvento.AjusteDeSpan:
+                case TipoEvento.CalibracaoSpan:
                     return Strings.AjusteDeSpan;
-                case TipoEvento.AjusteDeCantoPorSecao:
+                case TipoEvento.CalibracaoSecao:
                     return Strings.AjusteDeCantoPorSecao;
-                case TipoEvento.AjusteDeCantoPorCelula:
+                case TipoEvento.CalibracaoCelulas:
                     return Strings.AjusteDeCantoPorCelula;
-                case TipoEvento.ConfiguracaoDeBalanca:
+                case TipoEvento.ConfiguracaoBalanca:
                     return Strings.ConfiguracaoDeBalanca;
                 case TipoEvento.ConfiguracaoGeral:
                     return Strings.ConfiguracaoGeral;
-                case TipoEvento.EnderecamentoDeCelulas:
+                case TipoEvento.EnderecamentoCelulas:
                     return Strings.EnderecamentoDeCelulas;
-                case TipoEvento.IdentificacaoDaBalanca:
+                case TipoEvento.IdentificacaoBalanca:
                     return Strings.IdentificacaoDaBalanca;
-                case TipoEvento.ImportacaoDeDadosDeCalibracao:
+                case TipoEvento.ImportacaoDadosCalibracao:
                     return Strings.ImportacaoDeDadosDeCalibracao;
-                case TipoEvento.RestauracaoDosParametrosDeFabrica:
+                case TipoEvento.ParemetrosDeFabrica:
                     return Strings.RestauracaoDosParametrosDeFabrica;
-                case TipoEvento.SobrecargaGeral:
+                case TipoEvento.SobreCargaGeral:
                     return Strings.SobrecargaGeral;
-                case TipoEvento.SobrecargaPorSecao:
+                case TipoEvento.SobreCargaSecao:
                     return Strings.SobrecargaSecao;
-                case TipoEvento.SobrecargaPorCelula:
+                case TipoEvento.SobreCargaCelula:
                     return Strings.SobrecargaCelula;
-                case TipoEvento.AlertaDeVidaUtil:
+                case TipoEvento.VidaUtilDaCel:
                     return Strings.AlertaDeVidaUtil;
-                case TipoEvento.AlertaDeDerivacaoInstantanea:
+                case TipoEvento.DerivacaoInstantanea:
                     return Strings.AlertaDeDerivacaoInstantanea;
-                case TipoEvento.Comando:
+                case TipoEvento.LogDiario:
                     return "";
-                case TipoEvento.ConfiguracaoDeEnvioDeAlerta:
+                case TipoEvento.ConfigEnvioAlerta:
                     return Strings.ConfiguracaoDeEnvioDeAlerta;
-                case TipoEvento.FalhaNaCelula:
+                case TipoEvento.FalhaCell:
                     return Strings.FalhaNaCelula;
-                case TipoEvento.FalhaNaSealingBox:
+                case TipoEvento.FalhaSealingBox:
                     return Strings.FalhaNaSealingBox;
-                case TipoEvento.ConfiguracaoDeUsuario:
+                case TipoEvento.ConfiguracaoUsuario:
                     return Strings.ConfiguracaoDoUsuario;
-                case TipoEvento.CadastroDeIndicadores:
+                case TipoEvento.CadastroIndicadores:
                     return Strings.CadastroDeIndicadores;
-                case TipoEvento.ReferenciaParaAlertas:
+                case TipoEvento.ReferenciaDeMonitoramento:
                     return Strings.ReferenciaDeMonitoramento;
                 case TipoEvento.NaoRetornoAZero:
                     return Strings.NaoRetornoAZero;

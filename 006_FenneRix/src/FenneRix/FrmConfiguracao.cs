@@ -736,7 +736,7 @@ namespace FenneRix
 
             // The screenshot must be taken before Close, while the form is still on screen.
             string lStrUltimoPrintPath = DigitalScaleNet.Auxiliar.Funcs.SalvaPrintDaTela(this, lBal.PastaProgramData, lBal.NomeBal, lBal.NumeroDeSerie, "ConfigUsuario");
-            lBal.RegistraCalibracao(Fennerix.Constantes.TipoEvento.CONFIG_USUARIO,lStrUltimoPrintPath);
+            lBal.RegistraCalibracao(Fennerix.Constantes.TipoEvento.ConfiguracaoUsuario,lStrUltimoPrintPath);
 
             Cursor = Cursors.Default;
             Close();

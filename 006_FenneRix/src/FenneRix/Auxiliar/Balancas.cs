@@ -264,7 +264,7 @@ namespace FenneRix.Auxiliar
             };
 
             if (index == 0 && ! string.IsNullOrEmpty(V.arquivoPrintScreen))
-                lOFrmFenneRix[index].RegistraCalibracao(TipoEvento.PrintScreenCalibracao, V.arquivoPrintScreen);
+                lOFrmFenneRix[index].RegistraCalibracao(TipoEvento.CadastroIndicadores, V.arquivoPrintScreen);
         }
 
         /// <summary>
