@@ -9,6 +9,7 @@ namespace SeldeRix
     public class ListaDePortas
     {
         private int[] lIntSerialPorts;
+        private string[] lStrSerialPorts;
 
         public ListaDePortas()
         {
@@ -31,13 +32,22 @@ namespace SeldeRix
                 }
                 catch (Exception) { }
             }
-            Array.Sort(lList);
+            // Names are sorted along with their numbers, so Nome(i) and Porta(i) name one port.
+            Array.Sort(lList, aList);
             lIntSerialPorts = lList;
+            lStrSerialPorts = aList;
         }
 
         public int Porta(int index)
         {
             return lIntSerialPorts[index];
+        }
+        /// <summary>
+        /// The name the system gives the port: "COM3" on Windows, "/dev/ttyUSB0" on Linux.
+        /// </summary>
+        public string Nome(int index)
+        {
+            return lStrSerialPorts[index];
         }
         public int Count
         {

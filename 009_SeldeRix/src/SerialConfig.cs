@@ -32,7 +32,7 @@ namespace SeldeRix
         private string pStrProductName;
         private string pStrConfigKey;
         private string pStrPasta = "";
-        private clsIni oSet;
+        private ClsIni.Ini oSet;
         private string pStrIp;
         private int pIntPortaTcp;
         private bool lblnUsarVsp;
@@ -143,8 +143,8 @@ namespace SeldeRix
             if (!string.IsNullOrEmpty(pStrPasta))
             {
                 const string PORTA_DEFAULT = "COM1";
-                oSet = new clsIni();
-                oSet.SetDiretorioIni = pStrPasta;
+                oSet = new ClsIni.Ini();
+                oSet.SetDiretorioIni(pStrPasta);
                 this.pStrPorta = oSet.ReadINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "PortaCom", PORTA_DEFAULT);
                 this.pIntBaudRate = Convert.ToInt32(oSet.ReadINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "BaudRate", "9600"));
                 this.pParidade = (Parity)Convert.ToInt32(oSet.ReadINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "Paridade", Convert.ToInt16(Parity.None).ToString()));
@@ -175,8 +175,8 @@ namespace SeldeRix
         /// </summary>
         public void salvaConfiguracao()
         {
-            oSet = new clsIni();
-            oSet.SetDiretorioIni = pStrPasta;
+            oSet = new ClsIni.Ini();
+            oSet.SetDiretorioIni(pStrPasta);
             oSet.WriteINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "PortaCom", pStrPorta);
             oSet.WriteINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "BaudRate", pIntBaudRate.ToString());
             oSet.WriteINI(SeldeRix.My.MyApplication.Application.Info.Title, "ComunicacaoSerial_" + pStrConfigKey, "Paridade", Convert.ToInt32(pParidade).ToString());

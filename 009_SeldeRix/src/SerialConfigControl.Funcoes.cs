@@ -23,7 +23,7 @@ namespace SeldeRix
             ExibiGrupo(usarGroupBox);
             ListaDePortas portas = new ListaDePortas();
             for (int j = 0; j < portas.Count; j++) {
-                cmbPortaCom.Items.Add("COM" + portas.Porta(j).ToString());
+                cmbPortaCom.Items.Add(portas.Nome(j));
             }
             // Seven rates doubling from 600: 600, 1200, 2400, 4800, 9600, 19200, 38400. Math.Pow
             // yields doubles, whose text still parses with Convert.ToInt32.

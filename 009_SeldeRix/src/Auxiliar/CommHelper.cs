@@ -352,7 +352,7 @@ internal class CommHelper
         byte[] array = new byte[aStrDado.Length + 1];
         for (int i = 0; i < aStrDado.Length; i++)
         {
-            array[i] = Convert.ToByte(Strings.Asc(aStrDado[i]));
+            array[i] = Convert.ToByte(Microsoft.VisualBasic.Strings.Asc(aStrDado[i]));
         }
         return array;
     }

@@ -1,6 +1,5 @@
 namespace SeldeRix.modelo;
 
-using static SerialCom;
 /// <summary>
 /// Left and right signal state (E and D suffixes) from a W12 indicator. Only the properties marked
 /// internal set are read-only outside the assembly.

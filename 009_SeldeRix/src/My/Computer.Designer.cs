@@ -1,6 +1,7 @@
 namespace SeldeRix.My
 {
     using System.CodeDom.Compiler;
+    using System.ComponentModel.Design;
     using System.Runtime.CompilerServices;
 
     using Microsoft.VisualBasic;
