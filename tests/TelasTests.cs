@@ -26,5 +26,22 @@ namespace Tests
                 Assert.True(visivel);
             }
         }
+
+        [Fact]
+        public void RestaurarParametrosDevolveOTipoEscolhido()
+        {
+            using (var frm = new frmRestaurarParametros())
+            {
+                frm.Shown += (s, e) => frm.btnImportarParametros.PerformClick();
+                Assert.Equal(DialogResult.OK, frm.ShowDialog());
+                Assert.Equal(frmRestaurarParametros.tipoRestauracao.importarParametros, frm.tipoDeRestauracao);
+            }
+            using (var frm = new frmRestaurarParametros())
+            {
+                frm.Shown += (s, e) => frm.btnCancela.PerformClick();
+                frm.ShowDialog();
+                Assert.Equal(frmRestaurarParametros.tipoRestauracao.nenhum, frm.tipoDeRestauracao);
+            }
+        }
     }
 }
