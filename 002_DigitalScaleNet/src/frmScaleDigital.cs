@@ -13,6 +13,70 @@ namespace DigitalScaleNet
 {
     internal partial class frmScaleDigital : Form
     {
+        // Tempo de cada calibração em ms (o depurador usa o curto); também o peso de span de
+        // fábrica. PESO_CONCENTRADO é o peso pedido no ajuste de canto, e também o intervalo do
+        // pisca.
+        private const int TEMPO_CALIBRACAO = 5000;
+        private const int TEMPO_CALIBRACAO_DEBUG = 1000;
+        private const int PESO_CONCENTRADO = 500;
+
+        private DigitalScale lDados;
+        private bool lBlnPodeEvento;
+        private bool carregouConfigNormal;
+        private bool carregouConfigClm8;
+        private bool Progress;
+        private readonly WTDigitar oWTDigitar = new WTDigitar();
+
+        // Controles de cada célula (fraPeso0..15) e de cada seção, achados pelo nome em PreencheDados.
+        private readonly GroupBox[] fraPeso = new GroupBox[16];
+        private readonly Label[] lblPeso = new Label[16];
+        private readonly Label[] lblSpanCellK = new Label[16];
+        private readonly Label[] lblPesoSpan = new Label[16];
+        private readonly Label[] lblDeriv = new Label[16];
+        private readonly Label[] lblDerivG = new Label[16];
+        private readonly Label[] lblFalha = new Label[16];
+        private readonly Button[] btnSpamMaisCel = new Button[16];
+        private readonly Button[] btnSpamMenosCel = new Button[16];
+        private readonly Label[] lLblSecaoK = new Label[8];
+        private readonly Button[] btnSpamMaisSecao = new Button[8];
+        private readonly Button[] btnSpamMenosSecao = new Button[8];
+
+        // Calibração e ajuste de canto
+        private int fase;
+        private int etapa;
+        private double Medidas;
+        private double SpanM;
+        private double lIntSomaCellsTotal;
+        private bool ultimaSecaoOk;
+        private readonly double[] Cell = new double[21];
+        private readonly double[,] matriz = new double[21, 22];
+        private MatrizNxN Matriz;
+        private SpamManual spamManual;
+        private string pscaStatus = "";
+        private int piscaTmp;
+
+        // Leituras mostradas por célula
+        private readonly double[] lDblPesoSpan = new double[21];
+        private readonly double[] lDblPesoSpanOld = new double[21];
+        private readonly double[] lDblPesoZero = new double[21];
+        private readonly double[] lDblPesoZeroReg = new double[21];
+
+        // Variáveis estáticas dos tratadores de evento
+        private bool tmrMostraPeso_Tick_blnStart = true;
+        private readonly int[] tmrMostraPeso_Tick_dblCountMax = new int[21];
+        private readonly int[] tmrMostraPeso_Tick_dblCountMin = new int[21];
+        private double tmrMostraPeso_Tick_dblEstabTime;
+        private int tmrMostraPeso_Tick_sIntCelMaxOld;
+        private int tmrMostraPeso_Tick_sIntCelMinOld;
+        private int tmrMostraPeso_Tick_sIntCelMin2Old;
+        private double tmrZero_Tick_ZeroM;
+        private double tmrZero_Tick_ZeroMTb;
+        private bool btnZerarCelulas_Click_blnZerar = true;
+        private int frmScaleDigital_MouseMove_intX;
+        private int frmScaleDigital_MouseMove_inty;
+        private int frmScaleDigital_MouseMove_intXOld;
+        private int frmScaleDigital_MouseMove_intYOld;
+
         /// <summary>
         /// Subscribes this window to three events of the DigitalScaleNet instance. The constructor
         /// never unsubscribes, so the handlers stay attached for as long as that instance lives.
