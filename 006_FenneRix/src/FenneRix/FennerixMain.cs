@@ -153,6 +153,7 @@ namespace FenneRix
             {
                 try
                 {
+                    System.IO.Directory.CreateDirectory(lStrPastaDoPrograma);
                     System.IO.File.WriteAllText(lStrArqVersao, DateTime.Now.ToString());
                 }
                 catch (Exception)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DigitalScaleNet.Modelo;
-using System.Data.OleDb;
+using Mono.Data.Sqlite;
 using clsBanco;
 using Fncbase;
 using FenneRix.AppStrings;
@@ -24,7 +24,7 @@ namespace FenneRix.Auxiliar
         /// </summary>
         internal static frmFenneRix[] lOFrmFenneRix;
 
-        internal static OleDbConnection cnnSettings;
+        internal static SqliteConnection cnnSettings;
         internal static IndicadoresDao rscmdIndicadores;
 
         internal static DigitalScaleNet.Modelo.Indicador[] listaDeIndicadores;
@@ -72,9 +72,9 @@ namespace FenneRix.Auxiliar
         }
 
         /// <summary>
-        /// Opens the settings database named "Settings" + environment suffix + ".mdb" under the
-        /// ProgramData folder. Nothing can run without it, so any failure shows the error and ends
-        /// the process with exit code 1.
+        /// Opens the SQLite settings database named "Settings" + environment suffix + ".db" under
+        /// the ProgramData folder, creating or updating its tables (AtualizaVersaoDoBanco). Nothing
+        /// can run without it, so any failure shows the error and ends the process with exit code 1.
         /// </summary>
         private static void ConectarAoBanco()
         {
@@ -82,15 +82,17 @@ namespace FenneRix.Auxiliar
 
             string sufixo = Ambiente.AmbienteSufixo();
 
-            string pathbase = V.pastaProgramData + "Settings" + sufixo + ".mdb";
+            string pathbase = V.pastaProgramData + "Settings" + sufixo + ".db";
 
             try
             {
                 o.Acao = Strings.AbrindoConexaoComABaseDeDadosEm_ + "\n" + pathbase;
-                cnnSettings = new OleDbConnection();
-                // Share Deny None lets other connections open the same file at the same time.
-                cnnSettings.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + pathbase + ";Mode=ReadWrite|Share Deny None;Jet OLEDB:Database Password=" + "<database-password>";
+                cnnSettings = new SqliteConnection();
+                cnnSettings.ConnectionString = "Data Source=" + pathbase;
                 cnnSettings.Open();
+                AtualizaVersaoDoBanco oAtualiza = new AtualizaVersaoDoBanco(new clsBanco.clsBanco(cnnSettings, ConnectionManager.TiposDeBanco.SQLite), Application.ProductName) { TipoBanco = (int)ConnectionManager.TiposDeBanco.SQLite };
+                if (oAtualiza.precisaAtulizar())
+                    oAtualiza.atualizar();
             }
             catch (Exception e)
             {
@@ -115,7 +117,7 @@ namespace FenneRix.Auxiliar
                 if (rscmdIndicadores == null)
                 {
                     o.Acao = "Initializing rscmdIndicadores";
-                    rscmdIndicadores = new IndicadoresDao(cnnSettings, ConnectionManager.TiposDeBanco.OleDb);
+                    rscmdIndicadores = new IndicadoresDao(cnnSettings, ConnectionManager.TiposDeBanco.SQLite);
                 }
 
                 o.Acao = "Opening table indicadores";
