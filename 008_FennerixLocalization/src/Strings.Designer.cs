@@ -340,6 +340,12 @@ namespace Fennerix.Localization {
             }
         }
         
+        public static string ErroAoApagarRegistro {
+            get {
+                return ResourceManager.GetString("ErroAoApagarRegistro", resourceCulture);
+            }
+        }
+        
         public static string ErroAoConectarNaBaseDeDados {
             get {
                 return ResourceManager.GetString("ErroAoConectarNaBaseDeDados", resourceCulture);
@@ -568,6 +574,18 @@ namespace Fennerix.Localization {
             }
         }
         
+        public static string Mostrar {
+            get {
+                return ResourceManager.GetString("Mostrar", resourceCulture);
+            }
+        }
+        
+        public static string MostrarTodos {
+            get {
+                return ResourceManager.GetString("MostrarTodos", resourceCulture);
+            }
+        }
+        
         public static string NaoFoiPossivelConectarSealingBox {
             get {
                 return ResourceManager.GetString("NaoFoiPossivelConectarSealingBox", resourceCulture);
@@ -661,6 +679,12 @@ namespace Fennerix.Localization {
         public static string OFennerixPodeNaoEstarConfigurado {
             get {
                 return ResourceManager.GetString("OFennerixPodeNaoEstarConfigurado", resourceCulture);
+            }
+        }
+        
+        public static string OProgramaSeraEncerrado {
+            get {
+                return ResourceManager.GetString("OProgramaSeraEncerrado", resourceCulture);
             }
         }
         
@@ -1747,6 +1771,12 @@ namespace Fennerix.Localization {
         public static string TecnologiaCyberia {
             get {
                 return ResourceManager.GetString("TecnologiaCyberia", resourceCulture);
+            }
+        }
+        
+        public static string TemCertesaDeQueDesejaApagarABalança_ {
+            get {
+                return ResourceManager.GetString("TemCertesaDeQueDesejaApagarABalança_", resourceCulture);
             }
         }
         

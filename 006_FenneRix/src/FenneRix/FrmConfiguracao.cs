@@ -13,7 +13,7 @@ using Microsoft.Win32;
 using DigitalScaleNet;
 using Fennerix;
 using Fennerix.Constantes;
-using FenneRix.AppStrings;
+using Fennerix.Localization;
 using FenneRix.Auxiliar;
 using SeldeRix;
 
@@ -505,10 +505,10 @@ namespace FenneRix
 
             try
             {
-                lExibeErro.Acao = Strings.ErroAbrindoATabela_ + "'Configuracoes'";
+                lExibeErro.Acao = Strings.ErroAoAbrirAtabela_ + "'Configuracoes'";
                 rscmdConfiguracoes.Open("SELECT * FROM configuracoes WHERE codigo = " + CodigoParaSql());
 
-                lExibeErro.Acao = Strings.ErroAbrindoATabela_ + "'Indicadores'";
+                lExibeErro.Acao = Strings.ErroAoAbrirAtabela_ + "'Indicadores'";
 
                 chkHabilitarSaida1.Checked = rscmdConfiguracoes.GetBoolean("TransmiteSerial", false);
                 // 1 means regular sending, and a missing column also counts as 1. Any other number
@@ -634,7 +634,7 @@ namespace FenneRix
 
             try
             {
-                lExibeErro.Acao = Strings.ErroAbrindoATabela_ + "'Indicadores'";
+                lExibeErro.Acao = Strings.ErroAoAbrirAtabela_ + "'Indicadores'";
                 // The row is reopened here so the Set calls below land on the current record
                 // before Update.
                 rscmdConfiguracoes.Open("SELECT * FROM configuracoes WHERE codigo = " + CodigoParaSql());

@@ -312,7 +312,7 @@ namespace FenneRix
 
 			if (!Fncbase.Funcoes.IsNumeric(txtCodigo.Text))
 			{
-				MessageBox.Show(AppStrings.Strings.String144);
+				MessageBox.Show(Fennerix.Localization.Strings.String144);
 				txtCodigo.Select();
 				txtCodigo.SelectAll();
 				return;
@@ -326,20 +326,20 @@ namespace FenneRix
 				// when adding.
 				if ((lOrstBalancas.Select("Codigo = '" + lIntCodigoConvertido.ToString() + "'").Length != 0) & aBlnNovo)
 				{
-					MessageBox.Show(AppStrings.Strings.String145, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(Fennerix.Localization.Strings.String145, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				else if ((lOrstBalancas.Select("Nome = '" + lStrNome.Replace("'", "''") + "'").Length != 0) & aBlnNovo)
 				{
-					MessageBox.Show(AppStrings.Strings.String146, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(Fennerix.Localization.Strings.String146, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				else if ((lStrCodigoAnterior != lIntCodigoConvertido.ToString()) && !aBlnNovo)
 				{
-					MessageBox.Show(AppStrings.Strings.String147, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(Fennerix.Localization.Strings.String147, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					txtCodigo.Text = lOrstBalancas.Rows[dtgCadastro.CurrentRow.Index]["Codigo"].ToString();
 				}
 				else if (lOrstBalancas.Select("Nome = '" + lStrNome.Replace("'", "''") + "'").Length != 0)
 				{
-					MessageBox.Show(AppStrings.Strings.String146, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(Fennerix.Localization.Strings.String146, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				else
 				{
@@ -378,13 +378,13 @@ namespace FenneRix
 
 		private void BtnRemover_Click(object sender, System.EventArgs e)
 		{
-			var lStrBalancas = AppStrings.Strings.TemCertesaDeQueDesejaApagarABalança_ + Auxiliar.Balancas.rscmdIndicadores.GetString("Nome") + "?\n" + AppStrings.Strings.String148 + "\n" + "(" + AppStrings.Strings.String149 + ")\n";
+			var lStrBalancas = Fennerix.Localization.Strings.TemCertesaDeQueDesejaApagarABalança_ + Auxiliar.Balancas.rscmdIndicadores.GetString("Nome") + "?\n" + Fennerix.Localization.Strings.String148 + "\n" + "(" + Fennerix.Localization.Strings.String149 + ")\n";
 			var lOExibeErro = new Fncbase.ExibeErro(this.ProductName);
 			if (MessageBox.Show(lStrBalancas, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				try
 				{
-					lOExibeErro.Acao = AppStrings.Strings.ErroAoApagarRegistro;
+					lOExibeErro.Acao = Fennerix.Localization.Strings.ErroAoApagarRegistro;
 					Auxiliar.Balancas.rscmdIndicadores.Delete();
 					Auxiliar.Balancas.rscmdIndicadores.Update();
 					lBlnHouveAlteracao = true;

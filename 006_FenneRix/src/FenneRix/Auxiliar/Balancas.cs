@@ -5,7 +5,7 @@ using DigitalScaleNet.Modelo;
 using System.Data.OleDb;
 using clsBanco;
 using Fncbase;
-using FenneRix.AppStrings;
+using Fennerix.Localization;
 using FenneRix.Constantes;
 using Fennerix.Constantes;
 
