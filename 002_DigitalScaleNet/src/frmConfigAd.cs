@@ -115,8 +115,8 @@ namespace DigitalScaleNet
 
         private void frmConfigAd_Load(object sender, EventArgs e)
         {
-            Width = FORM_WIDTH;
-            grpAd.Width = GROUP_WIDTH;
+            Width = (int)(FORM_WIDTH * AutoScaleFactor.Width);
+            grpAd.Width = (int)(GROUP_WIDTH * AutoScaleFactor.Width);
 
             // The serial group sits over the Ethernet group, and only one of them is visible at a
             // time.
