@@ -115,8 +115,10 @@ namespace DigitalScaleNet
 
         private void frmConfigAd_Load(object sender, EventArgs e)
         {
-            Width = (int)(FORM_WIDTH * AutoScaleFactor.Width);
-            grpAd.Width = (int)(GROUP_WIDTH * AutoScaleFactor.Width);
+            // The widths are for the Designer's 6x13 font; the controls were scaled to the current one.
+            float escala = CurrentAutoScaleDimensions.Width / 6F;
+            Width = (int)(FORM_WIDTH * escala);
+            grpAd.Width = (int)(GROUP_WIDTH * escala);
 
             // The serial group sits over the Ethernet group, and only one of them is visible at a
             // time.
