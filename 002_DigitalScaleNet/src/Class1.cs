@@ -4,14 +4,16 @@ using System.Drawing;
 
 namespace DigitalScaleNet
 {
-    public class Funcoes
+    namespace Auxiliar
+    {
+    public static partial class Funcs
     {
 
         /// <summary>
         /// Captures the screen area under the form as a PNG and returns the full path written, or
         /// an empty string when any step fails.
         /// </summary>
-        public string salvaPrintDaTela(Form aForm, string aStrPastaProgramData, string aStrNome, string aStrNumeroDeSerie, string aStrTitulo)
+        public static string SalvaPrintDaTela(Form aForm, string aStrPastaProgramData, string aStrNome, string aStrNumeroDeSerie, string aStrTitulo)
         {
             Bitmap lBmp = null;
             Fncbase.ExibeErro lExibeErro = new Fncbase.ExibeErro(aStrTitulo);
@@ -43,7 +45,7 @@ namespace DigitalScaleNet
                 // An empty result tells the caller nothing was saved; the error has already been
                 // shown.
                 lStrNomeArquivo = "";
-                lExibeErro.ExibeErro(f);
+                lExibeErro.Exibir(f);
             }
             return lStrNomeArquivo;
         }
@@ -52,7 +54,7 @@ namespace DigitalScaleNet
         /// Deletes the characters Windows forbids in file names instead of replacing them, e.g.
         /// "A/B:1?" becomes "AB1".
         /// </summary>
-        public string retirarCaracteresIlegais(string texto)
+        public static string retirarCaracteresIlegais(string texto)
         {
             string lStrEnche = "";
             texto = texto.Replace(@"\", lStrEnche);
@@ -66,6 +68,7 @@ namespace DigitalScaleNet
             texto = texto.Replace("|", lStrEnche);
             return texto;
         }
+    }
     }
 
     

@@ -173,6 +173,7 @@ namespace DigitalScaleNet
         internal Modelo.Indicador[] listaDeIndicadores;
         internal int pIntPesoMin;
         internal string pStrPesoMin;
+        internal string pStrMsgUrano;
         internal double pDblDerivacaoMaxima;
         internal double pDblDerivacaoInstantania;
         internal int CountsMax;
@@ -708,7 +709,7 @@ namespace DigitalScaleNet
         {
             Auxiliar.ParametrosAd parametros = new Auxiliar.ParametrosAd(tipoAd);
             pStrCmdPeso = parametros.CmdPeso;
-            pStrTerminacao = parametros.Terminacao;
+            pStrTerminacao = new[] { parametros.Terminacao };
             Lendado = parametros.Lendado;
             CountsMax = parametros.CountsMax;
             bool resetarValoresPadrao = false;
@@ -1001,7 +1002,7 @@ namespace DigitalScaleNet
         private void AtualizarBanco()
         {
             VersaoDB.AtualizaVersaoDoBanco atualizadorBanco = new VersaoDB.AtualizaVersaoDoBanco(rscmdGeral, pStrTitulo);
-            atualizadorBanco.TipoBanco = VersaoDB.TipoBanco.SQLite;
+            atualizadorBanco.TipoBanco = (int)clsBanco.ConnectionManager.TiposDeBanco.SQLite;
             if (atualizadorBanco.precisaAtulizar())
             {
                 atualizadorBanco.atualizar(true);

@@ -782,7 +782,7 @@ namespace DigitalScaleNet
 
             if (lDados.tipoAd == DigitalScale.TipoAD.PDCC || lDados.tipoAd == DigitalScale.TipoAD.HBM)
             {
-                if ((lDados.pModoAnimal != DigitalScale.ModoPesagemDeAnimais.NENHUM))
+                if ((lDados.pModoAnimal != DigitalScale.ModoPesagemDeAnimais.Desativado))
                 {
                     // Animal mode uses the peak-to-peak value in weight units. It turns on when
                     // that value is above 2 and below pDblAnimalPP, and it turns off when the net

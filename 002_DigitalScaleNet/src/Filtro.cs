@@ -1,12 +1,12 @@
 using System;
 
-namespace DigitalScaleNet
+namespace DigitalScaleNet.Auxiliar
 {
     /// <summary>
     /// Two optional filters applied one after the other: a second-order IIR chosen by level, then a
     /// moving average.
     /// </summary>
-    public class Filtro
+    public class FiltroDigital
     {
         const int fir_limit = 256;
 
@@ -37,11 +37,11 @@ namespace DigitalScaleNet
         int filtrar_sIntNmedias;
         bool filtrar_blnFilaCheia = false;
 
-        public Filtro()
+        public FiltroDigital()
         {
         }
 
-        public int valorFiltrado(int valor, int filtroDigi1, int filtroDigi2)
+        public int ValorFiltrado(int valor, int filtroDigi1, int filtroDigi2)
         {
             // The coefficients are regenerated only when the level changes. Level 0 or below turns
             // the IIR stage off.

@@ -1,7 +1,7 @@
 using System;
 using System.IO.Ports;
 
-namespace DigitalScaleNet
+namespace DigitalScaleNet.Auxiliar
 {
     /// <summary>
     /// Serial and protocol settings for each indicator model, chosen once in the constructor.
@@ -61,11 +61,11 @@ namespace DigitalScaleNet
         public int[,] DatabitParidadeRange { get; private set; }
         public int[] StopBitsRange { get; private set; }
 
-        public ParametrosAd(clsDigitalScale.TipoAD tipoAD)
+        public ParametrosAd(DigitalScale.TipoAD tipoAD)
         {
             switch (tipoAD)
             {
-                case clsDigitalScale.TipoAD.PDCC_M:
+                case DigitalScale.TipoAD.PDCC_M:
                     // The weight command and reply format are the same for PDCC_M, PDCC and HBM.
                     // Only the allowed baud rates differ.
                     CmdPeso = "MSV?;";
@@ -82,7 +82,7 @@ namespace DigitalScaleNet
                     BaudratePdccM();
                     DataBitStopBitHBM();
                     break;
-                case clsDigitalScale.TipoAD.PDCC:
+                case DigitalScale.TipoAD.PDCC:
                     CmdPeso = "MSV?;";
                     Terminacao = Environment.NewLine; //#13#10
                     Lendado = 11;
@@ -95,7 +95,7 @@ namespace DigitalScaleNet
                     BaudrateHbm();
                     DataBitStopBitHBM();
                     break;
-                case clsDigitalScale.TipoAD.DHS:
+                case DigitalScale.TipoAD.DHS:
                     CmdPeso = "g?\r";
                     Terminacao = "\r";
                     Lendado = 7;
@@ -108,7 +108,7 @@ namespace DigitalScaleNet
                     DatabitParidadeRange = new int[,] { { DATA7, NONE }, { DATA7, ODD }, { DATA7, EVEN }, { DATA8, NONE }, { DATA8, ODD }, { DATA8, EVEN } };
                     StopBitsRange = new int[] { STOP1, STOP2 };
                     break;
-                case clsDigitalScale.TipoAD.DSC:
+                case DigitalScale.TipoAD.DSC:
                     // The weight request for this model is the single control character 0x05.
                     CmdPeso = ((char)0x05).ToString();
                     Terminacao = "\f";
@@ -122,7 +122,7 @@ namespace DigitalScaleNet
                     DatabitParidadeRange = new int[,] { { DATA7, ODD }, { DATA7, EVEN }, { DATA8, NONE }};
                     StopBitsRange = new int[] { STOP1, STOP2 };
                     break;
-                case clsDigitalScale.TipoAD.HBM:
+                case DigitalScale.TipoAD.HBM:
                     CmdPeso = "MSV?;";
                     Terminacao = Environment.NewLine; //#13#10
                     Lendado = 11;
@@ -134,7 +134,7 @@ namespace DigitalScaleNet
                     BaudratePdccM();
                     DataBitStopBitHBM();
                     break;
-                case clsDigitalScale.TipoAD.iQube2:
+                case DigitalScale.TipoAD.iQube2:
                     CmdPeso = "";
                     Terminacao = Environment.NewLine;
                     Lendado = 11;
@@ -147,7 +147,7 @@ namespace DigitalScaleNet
                     DatabitParidadeRange = new int[,] { { DATA8, NONE }, { DATA7, ODD }, { DATA7, EVEN } };
                     StopBitsRange = new int[] { STOP1, STOP2 };
                     break;
-                case clsDigitalScale.TipoAD.CLM8:
+                case DigitalScale.TipoAD.CLM8:
                     CmdPeso = "";
                     Terminacao = Environment.NewLine;
                     Lendado = 11;
@@ -163,7 +163,7 @@ namespace DigitalScaleNet
                     break;
                 default:
                     // Any unknown model falls back to the PDCC_M settings.
-                    tipoAD = clsDigitalScale.TipoAD.PDCC_M;
+                    tipoAD = DigitalScale.TipoAD.PDCC_M;
                     CmdPeso = "MSV?;";
                     Terminacao = Environment.NewLine; //#13#10
                     Lendado = 11;

@@ -2,7 +2,7 @@ using DigitalScaleNet.Modelo;
 using DigitalScaleNet.Repositorio;
 using Newtonsoft.Json;
 
-namespace DigitalScaleNet
+namespace DigitalScaleNet.Constantes
 {
     /// <summary>
     /// Application-wide shared state, reachable from any class.

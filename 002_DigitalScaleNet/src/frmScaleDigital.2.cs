@@ -1,6 +1,5 @@
 using DigitalScaleNet.Auxiliar;
 using DigitalScaleNet.Constantes;
-using DigitalScaleNet.Database;
 using Fncbase;
 using Firebase.Auth;
 using Google.Cloud.Firestore;
@@ -12,8 +11,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using static DigitalScaleNet.BancodeDados;
-using static DigitalScaleNet.Constantes.Belsavik;
 
 namespace DigitalScaleNet
 {

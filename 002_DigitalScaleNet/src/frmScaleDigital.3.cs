@@ -8,19 +8,14 @@ using System.Windows.Forms;
 using clsBanco;
 using DigitalScaleNet.Auxiliar;
 using DigitalScaleNet.Constantes;
-using DigitalScaleNet.Database;
 using DigitalScaleNet.Firebase.Auth;
-using DigitalScaleNet.Licenca;
 using DigitalScaleNet.Modelo;
 using DigitalScaleNet.SealingBox;
 using DigitalScaleNet.Tela.Monitoramento;
 using DigitalScaleNet.Tela.SealingBoxV2;
-using DigitalScaleNet.WindowsProcessosPendentes;
-using DigitalScaleNet.WindowsUndTec;
 using Fncbase;
 using Fennerix.Constantes;
 using Fennerix.Localization;
-using ClienteTO = DigitalScaleNet.Database.ClienteTO;
 using Funcs = DigitalScaleNet.Auxiliar.Funcs;
 
 #endregion

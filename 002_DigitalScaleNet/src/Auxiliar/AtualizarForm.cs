@@ -1,13 +1,13 @@
 using System.Windows.Forms;
 namespace DigitalScaleNet.Auxiliar
 {
-    class AtualizarForm
+    static class AtualizarForm
     {
         /// <summary>
         /// Assigns only when the text differs, which avoids needless repaints. Must be called on
         /// the UI thread.
         /// </summary>
-        internal static void SetText(Label label, string texto)
+        internal static void SetText(this Label label, string texto)
         {
             if (!label.Text.Equals(texto)) label.Text = texto;
         }

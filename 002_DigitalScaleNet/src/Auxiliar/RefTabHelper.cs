@@ -155,7 +155,7 @@ namespace DigitalScaleNet.Auxiliar
                     if (Convert.ToBoolean(oDataTable.Rows[i]["pegarReferencia"]))
                     {
                         lDados.pIntRefCell[i] = lDados.pIntCount[i];
-                        lDados.pEventoDeConfiguracao[i].TipoEvento = (TipoEvento)EventTypes.Channel_Reference_Changed;
+                        lDados.pEventoDeConfiguracao[i].TipoEvento = TipoEvento.ReferenciaDeMonitoramento;
                     }
                         
                 }

@@ -8,13 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Timers;
-using DigitalScaleNet.AuxClm8;
 using System.Windows.Forms;
-using DigitalScaleNet.ConviteApp;
 
-using static DigitalScaleNet.Constantes.Comm;
-using static DigitalScaleNet.Constantes.Cmdrs;
-using static DigitalScaleNet.Constantes.TratarCmdrs;
 
 namespace DigitalScaleNet.Modbus
 {
@@ -300,7 +295,7 @@ namespace DigitalScaleNet.Modbus
         /// Queues a write only when the value changed and returns the value to keep as the new
         /// previous one. EscritaConcluida is cleared even when nothing is queued.
         /// </summary>
-        internal int AdicionarSeAlterado(int anterior, int atual, int cmdr, string nome, string descricao)
+        internal int AdicionarSeAlterado(int anterior, int atual, int cmdr, string nome, string descricao = "")
         {
             EscritaConcluida = false;
             if (anterior != atual)

@@ -11,7 +11,7 @@ namespace DigitalScaleNet.Modbus
         /// 1 or 2). Returns null when the byte count in buff[2] is not twice the register total, or
         /// when the buffer is too short.
         /// </summary>
-        public  int[] SepararDados(byte[] buff, int[] wordLenght)
+        public  int[] SepararDados(byte[] buff, params int[] wordLenght)
         {
             try
             {

@@ -1,4 +1,3 @@
-using Constantes;
 using DeviceId;
 using DigitalScaleNet.Auxiliar;
 using DigitalScaleNet.Constantes;

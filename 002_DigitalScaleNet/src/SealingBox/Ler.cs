@@ -1361,7 +1361,7 @@ namespace DigitalScaleNet.SealingBox
 
             // SCC usa o nullChar como coringa
             int VERSAO = 0;
-            var analise = new Modelo.AnalisaVersao(Resposta);
+            var analise = new AnalisaVersao(Resposta);
             // An SbV2 module is always treated as at least version 3.
             if (lDados.isSbV2 == true && (analise.VersaoValida == false || analise.Versao < 3))
             {

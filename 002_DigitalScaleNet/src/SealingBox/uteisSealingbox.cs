@@ -1,8 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Windows.Forms;
-using static DigitalScaleNet.ValoresGerais;
-using static DigitalScaleNet.SealingBox.enumSealingbox;
 
 
 namespace DigitalScaleNet.SealingBox
