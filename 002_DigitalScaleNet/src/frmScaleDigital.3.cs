@@ -93,7 +93,7 @@ namespace DigitalScaleNet
                     lDados.pIntUltimoZero[i] = lDados.pIntCount[i];
                 }
 
-                lDados.RegistraCalibracao(TipoEvento.Zero);
+                lDados.RegistraCalibracao(TipoEvento.CalibracaoZero);
                 lDados.tipoCalibracao = TipoCalibracao.zero;
                 lDados.GravarSealingBox();
                 HabilitaBtns();
@@ -346,11 +346,11 @@ namespace DigitalScaleNet
 
                     if (optSecao.Checked)
                     {
-                        lDados.RegistraCalibracao(TipoEvento.AjusteSecao);
+                        lDados.RegistraCalibracao(TipoEvento.CalibracaoSecao);
                     }
                     else
                     {
-                        lDados.RegistraCalibracao(TipoEvento.AjusteCanto);
+                        lDados.RegistraCalibracao(TipoEvento.CalibracaoCelulas);
                     }
 
                     lDados.GravarSealingBox();
@@ -1047,7 +1047,7 @@ namespace DigitalScaleNet
                 else
                 {
                     exibeErro.Acao = Strings.Finalizando;
-                    lDados.RegistraCalibracao(TipoEvento.Backup);
+                    lDados.RegistraCalibracao(TipoEvento.ImportacaoDadosCalibracao);
                     lDados.pBlnPreencherCampos = true;
                     lDados.GravarSealingBox();
                 }
