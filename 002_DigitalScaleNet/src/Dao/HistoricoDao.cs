@@ -103,7 +103,7 @@ namespace DigitalScaleNet.Dao
                     lEvento = (TipoEvento)GetIntP("TipoEvento", i);
                     // Stored addresses start at 1 and the status arrays start at 0, so address 1
                     // maps to index 0.
-                    lIntAdr = GetIntP("Adr", i) - 1;
+                    lIntAdr = (int)GetIntP("Adr", i) - 1;
                     switch (lEvento)
                     {
                         case TipoEvento.nenhum:
@@ -246,13 +246,13 @@ namespace DigitalScaleNet.Dao
                 Evento evento = new Evento
                 {
                     Data = GetDateTimeP("data", i, DateTime.Now),
-                    Adr = GetIntP("adr", i),
-                    Codigo = GetIntP("codigo", i),
+                    Adr = (int)GetIntP("adr", i),
+                    Codigo = (int)GetIntP("codigo", i),
                     TipoEvento = (TipoEvento)GetIntP("tipoEvento", i),
-                    Count = GetIntP("adCount", i),
-                    Peso = GetDoubleP("peso", i),
-                    CellOk = GetBooleanP("commOk", i),
-                    ManterAlerta = GetBooleanP("manterAlerta", i)
+                    Count = (int)GetIntP("adCount", i),
+                    Peso = (double)GetDoubleP("peso", i),
+                    CellOk = (bool)GetBooleanP("commOk", i),
+                    ManterAlerta = (bool)GetBooleanP("manterAlerta", i)
                 };
 
                 lLista.Add(evento);
@@ -313,7 +313,7 @@ namespace DigitalScaleNet.Dao
                     // idxAdr 4 and 5 use section 2.
                     double spanGroup = GetDoubleP("span_secao", i, lDados.pDblSpanSecaoK[Convert.ToInt32(Math.Floor(idxAdr / 2.0))]);
 
-                    int countsCell = GetIntP("adCount", i);
+                    int countsCell = (int)GetIntP("adCount", i);
 
                     double derivaRaw = lDados.calcularDeriva(countsCell, cReferRaw, cMax);
                     double deriva = derivaRaw;
@@ -324,20 +324,20 @@ namespace DigitalScaleNet.Dao
                         Data = GetDateTimeP("data", i, DateTime.Now),
                         BalancaLigadaEm = GetDateTimeP("bal_ligada_em", i),
                         Adr = adr,
-                        Codigo = GetIntP("codigo", i),
+                        Codigo = (int)GetIntP("codigo", i),
                         TipoEvento = (TipoEvento)GetIntP("tipoEvento", i),
                         Count = countsCell,
-                        Peso = GetDoubleP("peso", i),
+                        Peso = (double)GetDoubleP("peso", i),
                         CountsMax = cMax,
                         Deriva = deriva,
                         VidaUtil = vidaUtil,
                         Referencia = cReferRaw,
-                        CellOk = GetBooleanP("commOk", i),
-                        ManterAlerta = GetBooleanP("manterAlerta", i),
+                        CellOk = (bool)GetBooleanP("commOk", i),
+                        ManterAlerta = (bool)GetBooleanP("manterAlerta", i),
                         SpanGeral = spanGeral,
                         SpanCell = spanCell,
                         SpanSecao = spanGroup,
-                        CiclosDoDia = GetIntP("ciclos_do_dia", i),
+                        CiclosDoDia = (int)GetIntP("ciclos_do_dia", i),
                         BrutoMax = GetDoubleP("bruto_max", i)
                     };
 

@@ -10,6 +10,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
 using MySql.Data.MySqlClient;
+using Mono.Data.Sqlite;
 
 namespace clsBanco
 {
@@ -233,6 +234,12 @@ namespace clsBanco
                         setaMySqlAdapter(aStrSql);
                         break;
                     }
+                    case ConnectionManager.TiposDeBanco.SQLite: {
+                        lIdbAdapter = new SqliteDataAdapter(lComandos.AjustaSql(aStrSql), (SqliteConnection)lIdbConnection);
+                        lIdbAdapter.SelectCommand.Transaction = this.lIdbTransaction;
+                        ((SqliteDataAdapter)lIdbAdapter).Fill(lDataTable);
+                        break;
+                    }
                     default: {
                         throw new Exception("Tipo de banco não implentado");
                     }
@@ -275,7 +282,6 @@ namespace clsBanco
         public void Update()
         {
             lBindingSource.EndEdit();
-            OleDbCommandBuilder oOleDbCommandBuilder = new OleDbCommandBuilder();
 
             lIdbAdapter.SelectCommand.Transaction = this.lIdbTransaction;
             lIdbAdapter.InsertCommand.Transaction = this.lIdbTransaction;
@@ -296,6 +302,10 @@ namespace clsBanco
                 }
                 case ConnectionManager.TiposDeBanco.MySql: {
                     updateMySql();
+                    break;
+                }
+                case ConnectionManager.TiposDeBanco.SQLite: {
+                    ((SqliteDataAdapter)lIdbAdapter).Update(lDataTable);
                     break;
                 }
                 default: {
@@ -333,6 +343,10 @@ namespace clsBanco
                 }
                 case ConnectionManager.TiposDeBanco.MySql: {
                     ((MySqlDataAdapter)lIdbAdapter).Dispose();
+                    break;
+                }
+                case ConnectionManager.TiposDeBanco.SQLite: {
+                    ((SqliteDataAdapter)lIdbAdapter).Dispose();
                     break;
                 }
                 default: {
@@ -408,6 +422,11 @@ namespace clsBanco
             oCampoEValor.Add(aStrCampoNome, aStrCampoValor);
         }
 
+        public void AddCol(string aStrCampoNome, TiposDeDados.WtType oWtType)
+        {
+            oCampoEValor.Add(aStrCampoNome, oWtType, 0, false, lTipoBanco);
+        }
+
         public void AddCol(string aStrCampoNome, TiposDeDados.WtType oWtType, int aIntSize)
         {
             oCampoEValor.Add(aStrCampoNome, oWtType, aIntSize, false, lTipoBanco);
@@ -447,6 +466,11 @@ namespace clsBanco
         {
             lIdbDeleteCommand = lComandos.CriaDeleteCommand(aStrTabela, aStrCampoChave, oCampoEValor);
             lIdbDeleteCommand.Connection = lIdbConnection;
+        }
+
+        public void CriaInsertUpdateCommand(string aStrTabela, string[] aStrCampoChave)
+        {
+            CriaInsertUpdateCommand(aStrTabela, aStrCampoChave, null);
         }
 
         public void CriaInsertUpdateCommand(string aStrTabela, string[] aStrCampoChave, string campoIdentity)
