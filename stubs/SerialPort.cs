@@ -1,0 +1,116 @@
+// Stands in for the parts of System.IO.Ports.SerialPort that Mono lacks, for CommHelper's port
+// (SeldeRix.Auxiliar resolves SerialPort to this class): Mono never raises DataReceived, its
+// ReceivedBytesThreshold setter throws NotImplementedException, and its Open fails on a
+// pseudo-terminal (socat) because it always sets the DTR line. Under Mono the port is opened,
+// read and written through Mono's own MonoPosixHelper calls, and a thread raises DataReceived
+// while bytes wait; under .NET every member is the framework's.
+using System;
+using System.IO;
+using System.IO.Ports;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace SeldeRix.Auxiliar
+{
+    internal class SerialPort : System.IO.Ports.SerialPort
+    {
+        private static readonly bool mono = Type.GetType("Mono.Runtime") != null;
+        private int fd = -1;
+        private int limiar = 1;
+        private SerialDataReceivedEventHandler recebido;
+
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int open_serial(string portName);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int close_serial(int fd);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int read_serial(int fd, byte[] buffer, int offset, int count);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int write_serial(int fd, byte[] buffer, int offset, int count, int timeout);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern bool set_attributes(int fd, int baudRate, Parity parity, int dataBits, StopBits stopBits, Handshake handshake);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int get_bytes_in_buffer(int fd, int input);
+
+        public new event SerialDataReceivedEventHandler DataReceived
+        {
+            add { if (mono) recebido += value; else base.DataReceived += value; }
+            remove { if (mono) recebido -= value; else base.DataReceived -= value; }
+        }
+
+        public new int ReceivedBytesThreshold
+        {
+            get { return mono ? limiar : base.ReceivedBytesThreshold; }
+            set { if (mono) limiar = value; else base.ReceivedBytesThreshold = value; }
+        }
+
+        public new bool IsOpen { get { return mono ? fd != -1 : base.IsOpen; } }
+
+        public new int BytesToRead { get { return mono ? Verificar(get_bytes_in_buffer(Aberto(), 1)) : base.BytesToRead; } }
+
+        public new void Open()
+        {
+            if (!mono) { base.Open(); return; }
+            if (fd != -1) throw new InvalidOperationException("Port is already open");
+            int novo = Verificar(open_serial(PortName));
+            if (!set_attributes(novo, BaudRate, Parity, DataBits, StopBits, Handshake))
+            {
+                close_serial(novo);
+                Verificar(-1);
+            }
+            fd = novo;
+            object args = Activator.CreateInstance(typeof(SerialDataReceivedEventArgs), BindingFlags.Instance | BindingFlags.NonPublic,
+                null, new object[] { SerialData.Chars }, null);
+            Thread t = new Thread(() =>
+            {
+                while (fd == novo)
+                {
+                    try
+                    {
+                        if (BytesToRead >= limiar) recebido?.Invoke(this, (SerialDataReceivedEventArgs)args);
+                    }
+                    catch (Exception) { }
+                    Thread.Sleep(10);
+                }
+            });
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public new void Close()
+        {
+            if (!mono) { base.Close(); return; }
+            if (fd == -1) return;
+            int velho = fd;
+            fd = -1;
+            close_serial(velho);
+        }
+
+        public new int ReadByte()
+        {
+            if (!mono) return base.ReadByte();
+            byte[] b = new byte[1];
+            if (Verificar(read_serial(Aberto(), b, 0, 1)) == 0) throw new TimeoutException();
+            return b[0];
+        }
+
+        public new void Write(byte[] buffer, int offset, int count)
+        {
+            if (!mono) { base.Write(buffer, offset, count); return; }
+            Verificar(write_serial(Aberto(), buffer, offset, count, WriteTimeout));
+        }
+
+        private int Aberto()
+        {
+            if (fd == -1) throw new InvalidOperationException("Port is not open");
+            return fd;
+        }
+
+        private static int Verificar(int resultado)
+        {
+            if (resultado == -1) throw new IOException(Marshal.GetLastWin32Error().ToString());
+            return resultado;
+        }
+    }
+}
