@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using clsBanco;
 using Mono.Data.Sqlite;
+using MySql.Data.MySqlClient;
 using Xunit;
 using static clsBanco.ConnectionManager;
 using static clsBanco.TiposDeDados;
@@ -88,6 +89,22 @@ namespace Tests
 
                 Assert.Equal(1, Convert.ToInt32(banco.ExecutarEscalar("SELECT COUNT(*) FROM historico WHERE manterAlerta = 0 AND data BETWEEN CDATE('2026-01-01 00:00:00') AND CDATE('2026-01-01 23:59:59')")));
                 Assert.Equal(new DateTime(2026, 1, 2, 8, 0, 0), Convert.ToDateTime(banco.ExecutarEscalar("SELECT TOP 1 data FROM historico WHERE codigo=3 ORDER BY data DESC")));
+            }
+        }
+
+        // .ci/run starts MariaDB on loopback and sets FENNERIX_MYSQL; there it must run.
+        [Fact]
+        public void MySql_AddNewUpdateDelete()
+        {
+            string conexao = Environment.GetEnvironmentVariable("FENNERIX_MYSQL");
+            if (string.IsNullOrEmpty(conexao))
+            {
+                return;
+            }
+            using (var cnn = new MySqlConnection(conexao))
+            {
+                new clsBanco.clsBanco(cnn, TiposDeBanco.MySql).Execultar("DROP TABLE IF EXISTS geral");
+                AddNewUpdateDelete(cnn, TiposDeBanco.MySql);
             }
         }
     }
