@@ -1,6 +1,9 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DigitalScaleNet;
+using DigitalScaleNet.Tela.Monitoramento;
 using Xunit;
 
 namespace Tests
@@ -42,6 +45,73 @@ namespace Tests
                 frm.ShowDialog();
                 Assert.Equal(frmRestaurarParametros.tipoRestauracao.nenhum, frm.tipoDeRestauracao);
             }
+        }
+
+        [Fact]
+        public void MonitoramentoDevolveATelaEscolhida()
+        {
+            using (var frm = new frmMonitoramento(new DigitalScale(), null))
+            {
+                frm.Shown += (s, e) => frm.btnNuvem.PerformClick();
+                Assert.Equal(DialogResult.OK, frm.ShowDialog());
+                Assert.Equal(frmMonitoramento.formEscolhido.Nuvem, frm.formSelecionado);
+            }
+        }
+
+        [Fact]
+        public void NumeroDeSerieExportaEImportaOArquivoXmlcustom()
+        {
+            var arquivo = Path.Combine(Path.GetTempPath(), "telas" + Guid.NewGuid().ToString("N") + ".xmlcustom");
+            var dados = new DigitalScale { numeroDeSerie = "SN123", pIntAno = 2021, pStrModelo = "Modelo X", pStrPortaria = "123/2020" };
+            string numero = null, ano = null, modelo = null, portaria = null;
+            try
+            {
+                using (var frm = new frmNumeroDeSerie(dados))
+                {
+                    frm.Shown += (s, e) =>
+                    {
+                        ResponderDialogoDeArquivo(arquivo);
+                        frm.btnExportar.PerformClick();
+                        frm.txtModelo.Text = "";
+                        frm.txtPortaria.Text = "";
+                        ResponderDialogoDeArquivo(arquivo);
+                        frm.btnImportar.PerformClick();
+                        numero = frm.txtNumeroDeSerie.Text;
+                        ano = frm.txtAno.Text;
+                        modelo = frm.txtModelo.Text;
+                        portaria = frm.txtPortaria.Text;
+                        frm.Close();
+                    };
+                    frm.ShowDialog();
+                }
+                Assert.True(File.Exists(arquivo));
+                Assert.Equal("SN123", numero);
+                Assert.Equal("2021", ano);
+                Assert.Equal("Modelo X", modelo);
+                Assert.Equal("123/2020", portaria);
+            }
+            finally
+            {
+                File.Delete(arquivo);
+            }
+        }
+
+        // Fills in the file name of the next file dialog and confirms it.
+        private static void ResponderDialogoDeArquivo(string arquivo)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialogo = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (dialogo == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                dialogo.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
+                dialogo.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+            timer.Start();
         }
     }
 }
