@@ -172,7 +172,7 @@ namespace FenneRix.Auxiliar
                 lOFrmFenneRix[i].TerminouDeLerASealingBox += TerminouDeLerASealingBox;
                 lOFrmFenneRix[i].Show();
                 // Tag carries the array index, which Menu_Click uses to find the matching window.
-                lOTooStripMenuItem[i] = new ToolStripMenuItem(rscmdIndicadores.FieldsP("Nome", i).ToString()) { Tag = i };
+                lOTooStripMenuItem[i] = new ToolStripMenuItem(rscmdIndicadores.GetStringP("Nome", i, "")) { Tag = i };
                 lOTooStripMenuItem[i].Click += new EventHandler(Menu_Click);
             }
             InicializarNotifyIcon();
