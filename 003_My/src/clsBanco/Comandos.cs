@@ -13,6 +13,11 @@ namespace clsBanco
     {
         ConnectionManager.TiposDeBanco lTipoBanco;
 
+        static Comandos()
+        {
+            SqliteFunction.RegisterFunction(typeof(CDate));
+        }
+
         public Comandos(ConnectionManager.TiposDeBanco aTipoBanco)
         {
             lTipoBanco = aTipoBanco;
@@ -137,7 +142,8 @@ namespace clsBanco
         }
     }
 
-    // Jet's CDATE in the SQL of the callers, for SQLite: Mono.Data.Sqlite binds it on every connection it opens.
+    // Jet's CDATE in the SQL of the callers, for SQLite: Mono.Data.Sqlite binds it on each connection it opens once
+    // this assembly is loaded (it looks for the attribute) or a Comandos was made.
     // The date comes out as clsBanco.AddColValDate writes dates outside Mdb, so they compare as text.
     [SqliteFunction(Name = "CDATE", Arguments = 1, FuncType = FunctionType.Scalar)]
     public class CDate : SqliteFunction
