@@ -1,5 +1,4 @@
 using DigitalScaleNet.Auxiliar;
-using Microsoft.Reporting.WinForms;
 using System;
 using System.Drawing;
 using System.Linq;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using clsBanco;
 using DigitalScaleNet.Auxiliar;
 using DigitalScaleNet.Constantes;
-using DigitalScaleNet.Firebase.Auth;
 using DigitalScaleNet.Modelo;
 using DigitalScaleNet.SealingBox;
 using DigitalScaleNet.Tela.Monitoramento;
