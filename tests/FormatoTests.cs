@@ -1,5 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Reflection;
 using SeldeRix;
 using Xunit;
@@ -162,6 +167,68 @@ namespace Tests
             Assert.True((bool)processar(resposta(0x0804)));
             Assert.True(f.LerPeso(""));
             Assert.Equal(1, f.SobreCarga);
+        }
+        private static int PortaLivre()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int porta = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return porta;
+        }
+
+        private static string LerLinha(NetworkStream s)
+        {
+            var lido = new StringBuilder();
+            while (!lido.ToString().EndsWith("\r\n")) lido.Append((char)s.ReadByte());
+            return lido.ToString();
+        }
+
+        // ReadWeight reads 9091 frames with checksum from a TCP indicator and relays the weight to
+        // its two outputs, each in its own format.
+        [Fact]
+        public void ReadWeightLeQuadrosTcpERetransmiteNasDuasSaidas()
+        {
+            var indicador = new TcpListener(IPAddress.Loopback, 0);
+            indicador.Start();
+            var entrada = new SerialConfig((int)I.Dutyweight_2, ((IPEndPoint)indicador.LocalEndpoint).Port, "127.0.0.1");
+            var saida1 = new SerialConfig((int)I.SartoriusQC, PortaLivre(), "127.0.0.1") { TipoComunicacao = SerialConfig.TipoDeComunicacao.TCPServer };
+            var saida2 = new SerialConfig((int)I.WT21_W02, PortaLivre(), "127.0.0.1") { TipoComunicacao = SerialConfig.TipoDeComunicacao.TCPServer };
+            var rw = new ReadWeight();
+            try
+            {
+                Assert.True(rw.Comunicar(entrada, saida1, saida2));
+                var aceitar = indicador.AcceptTcpClientAsync();
+                Assert.True(aceitar.Wait(5000));
+                using (TcpClient balanca = aceitar.Result)
+                using (TcpClient cliente1 = new TcpClient("127.0.0.1", saida1.PortaTcp))
+                using (TcpClient cliente2 = new TcpClient("127.0.0.1", saida2.PortaTcp))
+                {
+                    byte[] quadros = Encoding.ASCII.GetBytes("\u0002,1 001234000500\r%\u0002,1 001234000500\r%");
+                    balanca.GetStream().Write(quadros, 0, quadros.Length);
+                    var relogio = Stopwatch.StartNew();
+                    bool leu = false;
+                    while (!(leu = rw.LePeso()) && relogio.ElapsedMilliseconds < 5000) Thread.Sleep(20);
+                    Assert.True(leu);
+                    Assert.Equal(12.34, rw.Peso, 6);
+                    Assert.Equal(5.0, rw.Tara, 6);
+                    Assert.Equal(17.34, rw.PesoBruto, 6);
+                    Assert.False(rw.Bruto);
+
+                    while (!(rw.SaidaConectada && rw.Saida2Conectada) && relogio.ElapsedMilliseconds < 10000) Thread.Sleep(20);
+                    cliente1.GetStream().ReadTimeout = 5000;
+                    cliente2.GetStream().ReadTimeout = 5000;
+                    rw.TransmitirPeso();
+                    rw.TransmitirPeso2();
+                    Assert.Equal("N     +    12.34 kg \r\n", LerLinha(cliente1.GetStream()));
+                    Assert.Equal("ST,NT,+0012.34kg\r\n", LerLinha(cliente2.GetStream()));
+                }
+            }
+            finally
+            {
+                rw.Close();
+                indicador.Stop();
+            }
         }
     }
 }
