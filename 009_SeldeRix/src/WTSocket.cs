@@ -299,13 +299,13 @@ namespace SeldeRix
             try
             {
                 this.oSocket = new Socket(ep.Address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-                this.oSocket.BeginConnect(ep, new AsyncCallback(ConnectCallBack), this.oSocket);
-                // Set only after BeginConnect returns, so a quick callback may clear it before
-                // this line sets it again.
+                // Set before BeginConnect, so a quick callback clears it after, not before.
                 lBlnConectando = true;
+                this.oSocket.BeginConnect(ep, new AsyncCallback(ConnectCallBack), this.oSocket);
             }
             catch (Exception e)
             {
+                lBlnConectando = false;
                 lStrErro = "socketConnect.\n" + e.Message;
                 SocketError?.Invoke(lStrErro);
             }
