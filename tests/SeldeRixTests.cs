@@ -38,6 +38,109 @@ namespace Tests
         }
 
         [Fact]
+        public void SerialConfig_SalvaECarregaCadaCampoPeloIni()
+        {
+            string ini = NovoIni();
+            try
+            {
+                var salvo = new SerialConfig("FenneRix", ini, "Teste")
+                {
+                    Porta = "/dev/ttyUSB3", BaudRate = 19200, Paridade = Parity.Even, DataBits = 7, StopBits = StopBits.Two,
+                    Indicador = FormatoTransmissao.Indicadores.Toledo_9091, PortaTcp = 5601, Ip = "192.168.0.9",
+                    TipoComunicacao = SerialConfig.TipoDeComunicacao.TCPServer
+                };
+                salvo.AddIndicador(FormatoTransmissao.Indicadores.Toledo_9091, "Toledo");
+                salvo.salvaConfiguracao();
+                Assert.Contains("[ComunicacaoSerial_Teste]", File.ReadAllText(ini));
+
+                var lido = new SerialConfig("FenneRix", ini, "Teste");
+                lido.AddIndicador(FormatoTransmissao.Indicadores.Toledo_9091, "Toledo");
+                lido.carregaConfiguracao();
+                Assert.Equal("/dev/ttyUSB3", lido.Porta);
+                Assert.Equal(19200, lido.BaudRate);
+                Assert.Equal(Parity.Even, lido.Paridade);
+                Assert.Equal(7, lido.DataBits);
+                Assert.Equal(StopBits.Two, lido.StopBits);
+                Assert.Equal(FormatoTransmissao.Indicadores.Toledo_9091, lido.Indicador);
+                Assert.Equal(1, lido.Indice);
+                Assert.Equal("Toledo", lido.Descricao);
+                Assert.Equal(5601, lido.PortaTcp);
+                Assert.Equal("192.168.0.9", lido.Ip);
+                Assert.Equal(SerialConfig.TipoDeComunicacao.TCPServer, lido.TipoComunicacao);
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
+
+        [Fact]
+        public void Configurar_MostraOQueEstaNoIniESalvarGrava()
+        {
+            string ini = NovoIni();
+            try
+            {
+                new SerialConfig("FenneRix", ini, "Dialogo")
+                {
+                    Porta = "", BaudRate = 4800, Paridade = Parity.Odd, DataBits = 7, StopBits = StopBits.One,
+                    Indicador = FormatoTransmissao.Indicadores.WT21, PortaTcp = 5600, Ip = "10.0.0.5",
+                    TipoComunicacao = SerialConfig.TipoDeComunicacao.TCPClient
+                }.salvaConfiguracao();
+
+                var config = new SerialConfig("FenneRix", ini, "Dialogo");
+                string titulo = null, tipo = null, ip = null, baud = null, erro = null;
+                bool tcpVisivel = false, serialVisivel = true;
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    var frm = Application.OpenForms.OfType<frmSerialConfig>().FirstOrDefault();
+                    if (frm == null || !frm.Visible) return;
+                    timer.Stop();
+                    try
+                    {
+                        titulo = frm.Text;
+                        tipo = Achar<ComboBox>(frm, "cmbTipoComunicacao").Text;
+                        ip = Achar<TextBox>(frm, "txtIP").Text;
+                        baud = Achar<ComboBox>(frm, "cmbBaudRate").Text;
+                        tcpVisivel = Achar<Panel>(frm, "pnlTcp").Visible;
+                        serialVisivel = Achar<Panel>(frm, "pnlSerial").Visible;
+                        Achar<TextBox>(frm, "txtPortaTcp").Text = "5700";
+                        Achar<ComboBox>(frm, "cmbTipoComunicacao").SelectedIndex = 2;
+                        Achar<Button>(frm, "btnSalvar").PerformClick();
+                    }
+                    catch (Exception ex)
+                    {
+                        erro = ex.ToString();
+                        frm.Close();
+                    }
+                };
+                timer.Start();
+                config.Configurar("Entrada", null);
+                timer.Dispose();
+
+                Assert.Null(erro);
+                Assert.Equal("FenneRix-Entrada", titulo);
+                Assert.Equal("TCP Client", tipo);
+                Assert.Equal("10.0.0.5", ip);
+                Assert.Equal("4800", baud);
+                Assert.True(tcpVisivel);
+                Assert.False(serialVisivel);
+
+                var lido = new SerialConfig("FenneRix", ini, "Dialogo");
+                lido.carregaConfiguracao();
+                Assert.Equal(5700, lido.PortaTcp);
+                Assert.Equal(SerialConfig.TipoDeComunicacao.TCPServer, lido.TipoComunicacao);
+                Assert.Equal("10.0.0.5", lido.Ip);
+                Assert.Equal(4800, lido.BaudRate);
+                Assert.Equal(Parity.Odd, lido.Paridade);
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
+
+        [Fact]
         public void ReadWeight_TcpClient_JuntaQuadrosPeloTerminadorEReconecta()
         {
             var servidor = new TcpListener(IPAddress.Loopback, 0);
