@@ -96,6 +96,33 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ScaleDigitalAbreComOsValoresDaBalanca()
+        {
+            var dados = new DigitalScale { capacidade = 30000, incremento = 10, celQtde = 4, portaBal = "3", pesoSpan = 5000 };
+            string capacidade = null, celulas = null, porta = null, span = null;
+            bool celula5Visivel = true;
+            using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
+            using (var frm = new frmScaleDigital(balanca, dados))
+            {
+                frm.Shown += (s, e) =>
+                {
+                    capacidade = frm.txtCapacidade.Text;
+                    celulas = frm.txtCelQtde.Text;
+                    porta = frm.txtPortaBal.Text;
+                    span = frm.txtSpan.Text;
+                    celula5Visivel = frm.fraPeso4.Visible;
+                    frm.Close();
+                };
+                frm.ShowDialog();
+            }
+            Assert.Equal("30000", capacidade);
+            Assert.Equal("4", celulas);
+            Assert.Equal("3", porta);
+            Assert.Equal("5000", span);
+            Assert.False(celula5Visivel);
+        }
+
         // Fills in the file name of the next file dialog and confirms it.
         private static void ResponderDialogoDeArquivo(string arquivo)
         {
