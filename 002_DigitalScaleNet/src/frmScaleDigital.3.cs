@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using clsBanco;
 using DigitalScaleNet.Auxiliar;
 using DigitalScaleNet.Constantes;
+using DigitalScaleNet.Licenca;
 using DigitalScaleNet.Modelo;
 using DigitalScaleNet.SealingBox;
 using DigitalScaleNet.Tela.Monitoramento;
