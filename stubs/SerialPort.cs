@@ -1,5 +1,5 @@
 // Stands in for the parts of System.IO.Ports.SerialPort that Mono lacks, for CommHelper's port
-// (SeldeRix.Auxiliar resolves SerialPort to this class): Mono never raises DataReceived, its
+// (SeldeRix.Auxiliar resolves SerialPort to this class) and DigitalScaleNet's ComunicacaoSerial: Mono never raises DataReceived, its
 // ReceivedBytesThreshold setter throws NotImplementedException, and its Open fails on a
 // pseudo-terminal (socat) because it always sets the DTR line. Under Mono the port is opened,
 // read and written through Mono's own MonoPosixHelper calls, and a thread raises DataReceived
@@ -32,6 +32,10 @@ namespace SeldeRix.Auxiliar
         private static extern bool set_attributes(int fd, int baudRate, Parity parity, int dataBits, StopBits stopBits, Handshake handshake);
         [DllImport("MonoPosixHelper", SetLastError = true)]
         private static extern int get_bytes_in_buffer(int fd, int input);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int poll_serial(int fd, out int error, int timeout);
+        [DllImport("MonoPosixHelper", SetLastError = true)]
+        private static extern int discard_buffer(int fd, bool input);
 
         public new event SerialDataReceivedEventHandler DataReceived
         {
@@ -91,8 +95,40 @@ namespace SeldeRix.Auxiliar
         {
             if (!mono) return base.ReadByte();
             byte[] b = new byte[1];
+            // Waits up to ReadTimeout for a byte (no wait when the timeout is infinite).
+            int erro;
+            if (poll_serial(Aberto(), out erro, ReadTimeout < 0 ? 0 : ReadTimeout) <= 0) throw new TimeoutException();
             if (Verificar(read_serial(Aberto(), b, 0, 1)) == 0) throw new TimeoutException();
             return b[0];
+        }
+
+        public new string ReadTo(string value)
+        {
+            if (!mono) return base.ReadTo(value);
+            string lido = "";
+            while (!lido.EndsWith(value)) lido += (char)ReadByte();
+            return lido.Substring(0, lido.Length - value.Length);
+        }
+
+        public new string ReadExisting()
+        {
+            if (!mono) return base.ReadExisting();
+            string lido = "";
+            for (int n = BytesToRead; n > 0; n--) lido += (char)ReadByte();
+            return lido;
+        }
+
+        public new void DiscardInBuffer()
+        {
+            if (!mono) { base.DiscardInBuffer(); return; }
+            discard_buffer(Aberto(), true);
+        }
+
+        public new void Write(string text)
+        {
+            if (!mono) { base.Write(text); return; }
+            byte[] b = Encoding.GetBytes(text);
+            Write(b, 0, b.Length);
         }
 
         public new void Write(byte[] buffer, int offset, int count)

@@ -3508,7 +3508,7 @@ namespace DigitalScaleNet
                             if (resposta.Length == lDados.sb.CmdTam[lDados.sb.CmdIndex])
                             {
                                 bufferTemp = "";
-                                Processa("");
+                                Processa(resposta);
                             }
                             else if (resposta.Length >= lDados.sb.CmdTam[lDados.sb.CmdIndex])
                             {
@@ -3518,7 +3518,7 @@ namespace DigitalScaleNet
                         else
                         {
                             bufferTemp = "";
-                            Processa("");
+                            Processa(resposta);
                         }
                     }
                     else if (lDados.sb.Lendo && bufferTemp.EndsWith(lDados.pStrCmd))
@@ -4361,7 +4361,7 @@ namespace DigitalScaleNet
                     cmmBal.DataBits = 8;
                     cmmBal.StopBits = StopBits.One;
                     cmmBal.RtsEnable = lDados.RtsEnabled;
-                    cmmBal.PortName = "COM" + lDados.portaBal;
+                    cmmBal.PortName = NomeDaPorta(lDados.portaBal);
                 }
                 else
                 {
@@ -4508,7 +4508,7 @@ namespace DigitalScaleNet
                             cmmBal.Parity = lDados.Paridade;
                             cmmBal.StopBits = (StopBits)lDados.StopBits;
                             cmmBal.RtsEnable = lDados.RtsEnabled;
-                            cmmBal.PortName = "COM" + lDados.portaBal;
+                            cmmBal.PortName = NomeDaPorta(lDados.portaBal);
                         }
                         else
                         {
@@ -4651,6 +4651,20 @@ namespace DigitalScaleNet
         }
 
 
+        /// <summary>
+        /// The name the system gives a configured port: a number n is COMn on Windows and
+        /// /dev/ttyS(n-1) on Linux; any other text is the device path itself (/dev/ttyUSB0).
+        /// </summary>
+        private static string NomeDaPorta(string porta)
+        {
+            int numero;
+            if (!int.TryParse(porta, out numero))
+            {
+                return porta;
+            }
+            return Path.DirectorySeparatorChar == '/' ? "/dev/ttyS" + (numero - 1) : "COM" + numero;
+        }
+
         private void FecharPortaSincrono()
         {
             try
@@ -4754,7 +4768,7 @@ namespace DigitalScaleNet
 
             if (lDados.pBlnAtivarDisplay)
             {
-                cmmDisplay.PortName = "COM" + lDados.pBtePortaDisplay.ToString();
+                cmmDisplay.PortName = NomeDaPorta(lDados.pBtePortaDisplay.ToString());
                 try
                 {
                     cmmDisplay.Open();
@@ -5261,7 +5275,7 @@ namespace DigitalScaleNet
                 {
                     try
                     {
-                        cmmDisplay.PortName = "COM" + lDados.pBtePortaDisplay.ToString();
+                        cmmDisplay.PortName = NomeDaPorta(lDados.pBtePortaDisplay.ToString());
                         cmmDisplay.Open();
                         cmmDisplayStream = cmmDisplay.BaseStream;
                         tmrDisplay_Tick_blnMostrouErro = false;

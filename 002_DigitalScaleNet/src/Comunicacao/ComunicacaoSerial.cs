@@ -1,5 +1,7 @@
 using System;
 using System.IO.Ports;
+// Under Mono the port is the stand-in that raises DataReceived and opens a pseudo-terminal (stubs/SerialPort.cs).
+using SerialPort = SeldeRix.Auxiliar.SerialPort;
 
 namespace DigitalScaleNet.Comunicacao
 {

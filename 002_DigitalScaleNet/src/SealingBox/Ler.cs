@@ -543,6 +543,13 @@ namespace DigitalScaleNet.SealingBox
             else
             { lDados.sb.CelIndex = 1; }
             lDados.sb.SzrIndex = lDados.sb.CelIndex + lDados.sb.SZR_INICIO;
+            // From version 3 the block carries its checksum field; a block whose field does not
+            // hold the checksum of the parameters is refused (DeuFalhaDeChecksum).
+            if (lIntVersao >= 3)
+            {
+                var checksum = new ChecksumDosParametros(lDados);
+                lDados.sb.DeuFalhaDeChecksum = lDados.sb.Parametro[indiceDoCheckSum] != checksum.pegaCheckSumAcumulado(lDados.pStrDadosSealingBox);
+            }
             if (lIntVersao < 2)
             {
                 DadosVersao_Old();

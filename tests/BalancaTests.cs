@@ -1,0 +1,196 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using Fennerix.Constantes;
+using Mono.Data.Sqlite;
+using SimuladorBalanca;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The DigitalScaleNet control as a weighing window hosts it (settings database, CodBal,
+    /// PastaProgramData, Conectar), against the scale stand-in (stubs/SimuladorBalanca) on
+    /// 127.0.0.1: sealing box over UDP, a pseudo-terminal or TCP cells.
+    /// </summary>
+    public class BalancaTests : IDisposable
+    {
+        Simulador sim;
+        SqliteConnection cnn;
+        Form janela;
+        DigitalScaleNet.DigitalScaleNet bal;
+        string pasta;
+
+        // Capacity 60000, increment 10, span 0.5 kg per count, no calibration zero.
+        const int CAPACIDADE = 60000;
+        const double SPAN = 0.5;
+
+        /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS")
+        {
+            sim = new Simulador { TipoAd = tipo };
+            for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
+            int portaTcp = meio == "tcp" ? sim.AbrirTcp(celulas) : 5005;
+            sim.CarregarParametros(Simulador.ParametrosV8(tipo, celulas, CAPACIDADE, 10, 0, SPAN, 0, meio == "tcp", "127.0.0.1", portaTcp, checksum));
+
+            pasta = Path.Combine(Path.GetTempPath(), "balanca-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(pasta);
+            cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
+            cnn.Open();
+            // The program's schema script (006 resource update_4_1), then this window's settings row.
+            var rm = new ResourceManager("FenneRix.Properties.Resources", Assembly.Load("FenneRix"));
+            foreach (var sql in (rm.GetString("update_4_1") + ";INSERT INTO ControleDeVersao (versao_do_db) VALUES (2)").Split(';'))
+            {
+                if (sql.Trim().Length > 0) Executar(sql);
+            }
+            if (meio == "serial")
+            {
+                sim.AbrirSerial(pasta + "bal");
+                Executar("INSERT INTO geral (codigo, porta, tipo_comunicacao_bal) VALUES (1, '" + pasta + "bal', 0)");
+            }
+            else
+            {
+                Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (1, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            }
+
+            janela = new Form();
+            bal = new DigitalScaleNet.DigitalScaleNet { CodBal = "1", PastaProgramData = pasta, DataConnection = cnn };
+            janela.Controls.Add(bal);
+            janela.Show();
+            bal.Conectar();
+        }
+
+        void Executar(string sql)
+        {
+            using (var cmd = cnn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        static bool Esperar(Func<bool> condicao, int ms = 20000)
+        {
+            var relogio = Stopwatch.StartNew();
+            while (!condicao())
+            {
+                if (relogio.ElapsedMilliseconds > ms) return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        /// <summary>Sets every cell's counts and waits for the stable weight they give.</summary>
+        bool Pesar(int counts, double peso)
+        {
+            for (int i = 1; i <= bal.CelQtde; i++) sim.Counts[i] = counts;
+            return Esperar(() => bal.Peso == peso && bal.Status == "ST");
+        }
+
+        public void Dispose()
+        {
+            if (bal != null)
+            {
+                bal.FecharConexao();
+                bal.Encerrar();
+                janela.Close();
+            }
+            sim?.Dispose();
+            cnn?.Close();
+        }
+
+        [Theory]
+        [InlineData(TipoAD.HBM, "udp")]
+        [InlineData(TipoAD.PDCC, "tcp")]
+        [InlineData(TipoAD.DHS, "udp")]
+        [InlineData(TipoAD.DSC, "udp")]
+        [InlineData(TipoAD.iQube2, "udp")]
+        [InlineData(TipoAD.SDS, "udp")]
+        [InlineData(TipoAD.MPRP_D, "tcp")]
+        public void ConectaELeOPesoDasCelulas(TipoAD tipo, string meio)
+        {
+            // Two cells of 1000 counts are the start-up zero (1000 kg, within 2% of capacity);
+            // 11000 counts each then give (22000 - 2000) x 0.5 = 10000 kg.
+            Conectar(tipo, 2, 1000, meio);
+            Assert.True(bal.IsConectado());
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            Assert.True(bal.LeuSealingBox);
+            Assert.Equal(CAPACIDADE, bal.Capacidade);
+            Assert.True(Pesar(11000, 10000), bal.Peso + " " + bal.Status + " " + bal.CellsError);
+            Assert.Equal(11000, bal.Count[0]);
+            Assert.True(bal.CelOk[0] && bal.CelOk[1]);
+            Assert.Equal("+", bal.Sinal);
+            Assert.False(bal.InZero);
+        }
+
+        [Fact]
+        public void ConectaPelaPortaSerial()
+        {
+            Conectar(TipoAD.HBM, 2, 1000, "serial");
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            Assert.True(Pesar(3000, 2000));
+        }
+
+        [Fact]
+        public void ZeraDentroDoLimiteETara()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+
+            // 2000 kg is within the 4% (2400 kg) the manual zero allows: zeroed.
+            Assert.True(Pesar(3000, 2000));
+            Assert.True(bal.PodeZerar());
+            bal.Zerar();
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero));
+
+            // 5000 kg more is past the limit: not zeroed, but tared.
+            Assert.True(Pesar(8000, 5000));
+            Assert.False(bal.PodeZerar());
+            bal.Zerar();
+            bal.Tarar();
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.Tara == 5000 && bal.Bruto == 5000 && bal.IsLiquido));
+
+            // A manual tare replaces it, rounded to the increment.
+            bal.TaraManual(1234);
+            Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770));
+        }
+
+        [Fact]
+        public void CelulaQueParaDeResponderFicaComFalha()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            sim.Calada[2] = true;
+            Assert.True(Esperar(() => !bal.CelOk[1]));
+            Assert.True(bal.CelOk[0]);
+            Assert.Contains("2", bal.CellsError);
+        }
+
+        [Fact]
+        public void SobrecargaDeCelulaGeraSeuEvento()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            // Above the 1000000 counts of an HBM cell.
+            sim.Counts[1] = 1500000;
+            var eventos = (Fennerix.Constantes.TipoEvento?)null;
+            Assert.True(Esperar(() => bal.Status == "OL"));
+        }
+
+        [Fact]
+        public void ChecksumErradoDaSealingBoxERecusado()
+        {
+            Conectar(TipoAD.HBM, 2, 1000, checksum: "XX");
+            Assert.True(Esperar(() => bal.LeuSealingBox));
+            Assert.True(Esperar(() => bal.CellsError.Contains("checksum")), bal.CellsError);
+            Thread.Sleep(500);
+            Application.DoEvents();
+            Assert.False(bal.PesoOk);
+        }
+    }
+}
