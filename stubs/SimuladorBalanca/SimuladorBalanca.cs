@@ -38,6 +38,8 @@ namespace SimuladorBalanca
         public readonly Dictionary<int, Dictionary<int, ushort>> Registradores = new Dictionary<int, Dictionary<int, ushort>>();
         /// <summary>Lines the display port received (the weight frames), newest last.</summary>
         public readonly List<string> QuadrosDoDisplay = new List<string>();
+        /// <summary>When set, every request and reply is written here.</summary>
+        public TextWriter Log;
 
         const string NULO = "\xFF\xFF\xFF\xFF\xFF\xFF\xFF\xFF";
         readonly object trava = new object();
@@ -173,6 +175,7 @@ namespace SimuladorBalanca
                 {
                     canal.Buffer.Add(dados[i]);
                 }
+                Log?.WriteLine("<- " + canal.Endereco + " " + Legivel(dados.Take(n)));
                 while (canal.Buffer.Count > 0 && Consumir(canal))
                 {
                 }
@@ -282,15 +285,21 @@ namespace SimuladorBalanca
             return true;
         }
 
-        static void Responder(Canal c, string resposta)
+        void Responder(Canal c, string resposta)
         {
-            if (resposta == null) return;
-            c.Responder(resposta.Select(ch => (byte)ch).ToArray());
+            if (resposta != null) Responder(c, resposta.Select(ch => (byte)ch).ToArray());
         }
 
-        static void Responder(Canal c, byte[] resposta)
+        void Responder(Canal c, byte[] resposta)
         {
-            if (resposta != null) c.Responder(resposta);
+            if (resposta == null) return;
+            Log?.WriteLine("-> " + c.Endereco + " " + Legivel(resposta));
+            c.Responder(resposta);
+        }
+
+        static string Legivel(IEnumerable<byte> dados)
+        {
+            return string.Concat(dados.Select(b => b >= 32 && b < 127 ? ((char)b).ToString() : "<" + b.ToString("X2") + ">"));
         }
         #endregion
 
@@ -503,7 +512,7 @@ namespace SimuladorBalanca
     }
 
     /// <summary>
-    /// mono SimuladorBalanca.exe [--tipo PDCC] [--celulas 4] [--counts 1000,1000,...] [--capacidade 60000]
+    /// mono SimuladorBalanca.exe [--log 1] [--tipo PDCC] [--celulas 4] [--counts 1000,1000,...] [--capacidade 60000]
     ///   [--divisao 10] [--casas 0] [--spank 0.5] [--zero 0] [--udp 5000] [--tcp 127.0.0.1:5005] [--serial /tmp/balanca]
     /// then on stdin: "counts ADR N", "calar ADR", "falar ADR", "jumper 0|1", "reg ESCRAVO REG VALOR", "sair".
     /// </summary>
@@ -514,7 +523,7 @@ namespace SimuladorBalanca
             var op = new Dictionary<string, string>();
             for (int i = 0; i + 1 < args.Length; i += 2) op[args[i].TrimStart('-')] = args[i + 1];
             Func<string, string, string> v = (k, d) => op.ContainsKey(k) ? op[k] : d;
-            var sim = new Simulador { TipoAd = (TipoAD)Enum.Parse(typeof(TipoAD), v("tipo", "PDCC")) };
+            var sim = new Simulador { TipoAd = (TipoAD)Enum.Parse(typeof(TipoAD), v("tipo", "PDCC")), Log = op.ContainsKey("log") ? Console.Out : null };
             int celulas = Convert.ToInt32(v("celulas", "4"));
             var counts = v("counts", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < counts.Length; i++) sim.Counts[i + 1] = Convert.ToInt32(counts[i]);
