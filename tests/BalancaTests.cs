@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
-using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
+using clsBanco;
+using FenneRix;
 using Fennerix.Constantes;
 using Mono.Data.Sqlite;
 using SimuladorBalanca;
@@ -41,12 +41,9 @@ namespace Tests
             Directory.CreateDirectory(pasta);
             cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
             cnn.Open();
-            // The program's schema script (006 resource update_4_1), then this window's settings row.
-            var rm = new ResourceManager("FenneRix.Properties.Resources", Assembly.Load("FenneRix"));
-            foreach (var sql in (rm.GetString("update_4_1") + ";INSERT INTO ControleDeVersao (versao_do_db) VALUES (2)").Split(';'))
-            {
-                if (sql.Trim().Length > 0) Executar(sql);
-            }
+            // The program's tables, as Balancas.ConectarAoBanco makes them, then this window's settings row.
+            var banco = new AtualizaVersaoDoBanco(new clsBanco.clsBanco(cnn, ConnectionManager.TiposDeBanco.SQLite), "Testes") { TipoBanco = (int)ConnectionManager.TiposDeBanco.SQLite };
+            if (banco.precisaAtulizar()) banco.atualizar();
             if (meio == "serial")
             {
                 sim.AbrirSerial(pasta + "bal");

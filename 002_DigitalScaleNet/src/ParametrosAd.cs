@@ -69,7 +69,7 @@ namespace DigitalScaleNet.Auxiliar
                     // The weight command and reply format are the same for PDCC_M, PDCC and HBM.
                     // Only the allowed baud rates differ.
                     CmdPeso = "MSV?;";
-                    Terminacao = Environment.NewLine; //#13#10
+                    Terminacao = "\r\n"; //#13#10
                     // 11 bytes are read, and the terminator after them is used only to find the
                     // frame boundary.
                     Lendado = 11;
@@ -84,7 +84,7 @@ namespace DigitalScaleNet.Auxiliar
                     break;
                 case DigitalScale.TipoAD.PDCC:
                     CmdPeso = "MSV?;";
-                    Terminacao = Environment.NewLine; //#13#10
+                    Terminacao = "\r\n"; //#13#10
                     Lendado = 11;
                     DataBits = 8;
                     BaudRate = 9600;
@@ -124,7 +124,7 @@ namespace DigitalScaleNet.Auxiliar
                     break;
                 case DigitalScale.TipoAD.HBM:
                     CmdPeso = "MSV?;";
-                    Terminacao = Environment.NewLine; //#13#10
+                    Terminacao = "\r\n"; //#13#10
                     Lendado = 11;
                     DataBits = 8;
                     BaudRate = 9600;
@@ -136,7 +136,7 @@ namespace DigitalScaleNet.Auxiliar
                     break;
                 case DigitalScale.TipoAD.iQube2:
                     CmdPeso = "";
-                    Terminacao = Environment.NewLine;
+                    Terminacao = "\r\n";
                     Lendado = 11;
                     DataBits = 8;
                     BaudRate = 115200;
@@ -149,7 +149,7 @@ namespace DigitalScaleNet.Auxiliar
                     break;
                 case DigitalScale.TipoAD.CLM8:
                     CmdPeso = "";
-                    Terminacao = Environment.NewLine;
+                    Terminacao = "\r\n";
                     Lendado = 11;
                     DataBits = 8;
                     BaudRate = 115200;
@@ -165,7 +165,7 @@ namespace DigitalScaleNet.Auxiliar
                     // Any unknown model falls back to the PDCC_M settings.
                     tipoAD = DigitalScale.TipoAD.PDCC_M;
                     CmdPeso = "MSV?;";
-                    Terminacao = Environment.NewLine; //#13#10
+                    Terminacao = "\r\n"; //#13#10
                     Lendado = 11;
                     DataBits = 8;
                     BaudRate = 9600;

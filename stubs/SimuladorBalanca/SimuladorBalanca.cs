@@ -241,8 +241,10 @@ namespace SimuladorBalanca
                         return true;
                     }
                 case TipoAD.iQube2:
-                    return Linha(c, "\r\n", cmd =>
+                    // The control ends its iQube2 requests with Environment.NewLine: "\n" under Mono.
+                    return Linha(c, "\n", cmd =>
                     {
+                        cmd = cmd.TrimEnd('\r');
                         if (cmd.StartsWith("LC") && cmd.EndsWith(".COUNTS"))
                         {
                             int adr = Convert.ToInt32(cmd.Substring(2, cmd.Length - 9));

@@ -100,19 +100,22 @@ namespace DigitalScaleNet.Comunicacao
 
         /// <summary>
         /// Receive loop on a pool task. It ends when isConectado turns false or the socket throws,
-        /// and the finally block then closes the client and clears the queue.
+        /// and the finally block then closes the client and clears the queue. The loop keeps to
+        /// the client it was started for, so the end of a closed client's loop leaves a reopened
+        /// one alone.
         /// </summary>
         private void startListening()
         {
+            UdpClient cliente = this.udpClient;
             Task.Run(async () =>
             {
 
                 try
                 {
-                    while (isConectado) //Se tiver conectado
+                    while (isConectado && cliente == this.udpClient) //Se tiver conectado
                     {
                         //Aguarda até que dados estejam disponíveis
-                        UdpReceiveResult result = await this.udpClient.ReceiveAsync();
+                        UdpReceiveResult result = await cliente.ReceiveAsync();
                         int count = result.Buffer.Length;
 
                         // Processa os dados recebidos (se necessário)
@@ -146,12 +149,12 @@ namespace DigitalScaleNet.Comunicacao
                 catch (SocketException ex)
                 {
                     Console.WriteLine($"Erro de socket: {ex.Message}");
-                    this.isConectado = false;
+                    if (cliente == this.udpClient) this.isConectado = false;
                 }
                 catch (ObjectDisposedException)
                 {
                     Console.WriteLine("O socket foi fechado.");
-                    this.isConectado = false;
+                    if (cliente == this.udpClient) this.isConectado = false;
                 }
                 catch (Exception ex)
                 {
@@ -159,7 +162,7 @@ namespace DigitalScaleNet.Comunicacao
                 }
                 finally
                 {
-                    this.fecharPorta();
+                    if (cliente == this.udpClient) this.fecharPorta();
                 }
             });
 
