@@ -27,7 +27,13 @@ namespace DigitalScaleNet
                 lBmp = new Bitmap(aForm.Width, aForm.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 // CopyFromScreen reads the live screen at the form's position, so any window
                 // covering the form is captured too.
-                Graphics.FromImage(lBmp).CopyFromScreen(aForm.Left, aForm.Top, 0, 0, aForm.Size, CopyPixelOperation.SourceCopy);
+                // Only the part on the screen is copied (under X11 a region off the screen ends the
+                // process); the rest of the image stays blank.
+                Rectangle lRetTela = Rectangle.Intersect(aForm.Bounds, SystemInformation.VirtualScreen);
+                if (!lRetTela.IsEmpty)
+                {
+                    Graphics.FromImage(lBmp).CopyFromScreen(lRetTela.Left, lRetTela.Top, lRetTela.Left - aForm.Left, lRetTela.Top - aForm.Top, lRetTela.Size, CopyPixelOperation.SourceCopy);
+                }
                 // The timestamp has one-second resolution, so two captures with the same name,
                 // title and serial number in the same second write to the same file.
                 lStrNomeArquivo = aStrNome + "_" + aStrTitulo + "_" + aStrNumeroDeSerie + "_" + lStrData + ".png";
@@ -38,7 +44,12 @@ namespace DigitalScaleNet
                 // "C:\Data\Log\PrintScreen\name.png".
                 lStrNomeArquivo = aStrPastaProgramData + @"Log\PrintScreen\" + lStrNomeArquivo;
                 lExibeErro.Acao = "Salvanto o arquivo de print screen: " + lStrNomeArquivo;
-                lBmp.Save(lStrNomeArquivo, System.Drawing.Imaging.ImageFormat.Png);
+                System.IO.Directory.CreateDirectory(aStrPastaProgramData + @"Log\PrintScreen\");
+                // Through a managed stream, so Mono's MONO_IOMAP maps the backslashes as well.
+                using (var lFs = System.IO.File.Create(lStrNomeArquivo))
+                {
+                    lBmp.Save(lFs, System.Drawing.Imaging.ImageFormat.Png);
+                }
             }
             catch (Exception f)
             {

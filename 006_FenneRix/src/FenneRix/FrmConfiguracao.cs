@@ -15,6 +15,7 @@ using Fennerix;
 using Fennerix.Constantes;
 using Fennerix.Localization;
 using FenneRix.Auxiliar;
+using FenneRix.Constantes;
 using SeldeRix;
 
 namespace FenneRix
@@ -507,6 +508,12 @@ namespace FenneRix
             {
                 lExibeErro.Acao = Strings.ErroAoAbrirAtabela_ + "'Configuracoes'";
                 rscmdConfiguracoes.Open("SELECT * FROM configuracoes WHERE codigo = " + CodigoParaSql());
+                if (rscmdConfiguracoes.RecordCount == 0)
+                {
+                    rscmdConfiguracoes.AddNew();
+                    rscmdConfiguracoes.SetFields("codigo", CodigoParaSql());
+                    rscmdConfiguracoes.Update();
+                }
 
                 lExibeErro.Acao = Strings.ErroAoAbrirAtabela_ + "'Indicadores'";
 
@@ -572,7 +579,7 @@ namespace FenneRix
                 chkHabilitaFechar.Checked = rscmdConfiguracoes.GetBoolean("HabilitaFechar", true);
 
                 // Arquivo texto
-                lFrmArquivoTexto.chkCriarArquivoTexto.Checked           = rscmdConfiguracoes.GetBoolean("criar_arquivo_texto", false);
+                lFrmArquivoTexto.chkCriarArquivoTexto.Checked           = rscmdConfiguracoes.GetInt("criar_arquivo_texto", 0) == 1;
                 lFrmArquivoTexto.cmbFormaDeAtualizacao.SelectedIndex    = rscmdConfiguracoes.GetInt("forma_atualizacao", 0);
                 lFrmArquivoTexto.txtArquivo.Text                        = rscmdConfiguracoes.GetString("local_arquivo_texto", lStrCaminhoArquivoAberto);
                 lFrmArquivoTexto.txtPrefixo.Text                        = rscmdConfiguracoes.GetString("prefixo_txt", "");
@@ -690,7 +697,7 @@ namespace FenneRix
                 rscmdConfiguracoes.SetFields("HabilitaFechar", chkHabilitaFechar.Checked);
 
                 // Arquivo texto
-                rscmdConfiguracoes.SetFields("criar_arquivo_texto"  , lFrmArquivoTexto.chkCriarArquivoTexto.CheckState);
+                rscmdConfiguracoes.SetInt("criar_arquivo_texto"     , lFrmArquivoTexto.chkCriarArquivoTexto.Checked ? 1 : 0);
                 rscmdConfiguracoes.SetFields("forma_atualizacao"    , lFrmArquivoTexto.cmbFormaDeAtualizacao.SelectedIndex);
                 rscmdConfiguracoes.SetFields("local_arquivo_texto"  , lFrmArquivoTexto.txtArquivo.Text);
                 rscmdConfiguracoes.SetString("prefixo_txt"          , lFrmArquivoTexto.txtPrefixo.Text);

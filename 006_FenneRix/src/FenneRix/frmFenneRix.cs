@@ -173,6 +173,7 @@ namespace FenneRix
             lBlnFechando = true;
             tmrInicializar.Enabled = false;
             sdgBal.FecharConexao();
+            FecharSaidas();
         }
 
         /// <summary>
@@ -208,6 +209,7 @@ namespace FenneRix
                 btnZerar.Enabled = rscmdConfiguracoes.GetBooleanP("HabilitaZero", lIntLinha, true);
                 btnTarar.Enabled = rscmdConfiguracoes.GetBooleanP("HabilitaTara", lIntLinha, true);
                 btnFechar.Enabled = rscmdConfiguracoes.GetBooleanP("HabilitaFechar", lIntLinha, true);
+                CarregaSaidas(rscmdConfiguracoes, lIntLinha);
                 rscmdConfiguracoes.Close();
             }
             catch (Exception e)
@@ -236,6 +238,7 @@ namespace FenneRix
             lblZero.Enabled = sdgBal.InZero;
             lblLiquido.Text = sdgBal.IsLiquido ? "Líquido" : "Bruto";
             lblMensagem.Text = sdgBal.CellsError;
+            EnviarPeso();
         }
 
         /// <summary>
