@@ -1306,7 +1306,7 @@ namespace DigitalScaleNet
                     EnviadoEm = TimeZoneInfo.ConvertTimeToUtc(agora),
                     CiclosDoDia = ciclosDoDia,
                     TipoEvento = tipoEvento,
-                    EstatacaDeTrabalho = this.tokenRepo.SoftkeyToken.EstacaoDeTrabalho,
+                    EstatacaDeTrabalho = this.tokenRepo?.SoftkeyToken?.EstacaoDeTrabalho,
                     SpanGeral = pDblSpank,
                     BrutoMax = brutoMaximo,
                     Versao = new Modelo.Versao()

@@ -119,7 +119,7 @@ namespace DigitalScaleNet {
 
           cmbIndicador.Items.Add(text);
 
-          if (indicador.Nome == lDados.pStrCodigo)
+          if (indicador.Codigo == lDados.pStrCodigo)
             z = i;
         }
         cmbIndicador.SelectedIndex = z;

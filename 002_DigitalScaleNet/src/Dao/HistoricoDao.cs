@@ -52,8 +52,8 @@ namespace DigitalScaleNet.Dao
         internal void RegistrarEvento(Evento aEvento, bool sincronizado)
         {
             ClearCampoEValor();
-            AddColValComoStr("data", aEvento.Data.ToString());
-            AddColValComoStr("bal_ligada_em", aEvento.BalancaLigadaEm.ToString());
+            AddColValDate("data", aEvento.Data);
+            AddColValDate("bal_ligada_em", aEvento.BalancaLigadaEm.GetValueOrDefault());
             AddColValComoNum("adr", aEvento.Adr.ToString());
             AddColValComoNum("codigo", aEvento.Codigo.ToString());
             AddColValComoNum("ciclos_do_dia", aEvento.CiclosDoDia.ToString());
