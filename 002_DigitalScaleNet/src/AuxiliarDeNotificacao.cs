@@ -323,6 +323,8 @@ namespace DigitalScaleNet
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamImportadosDadosCalibracao);
                 case TipoEvento.ConfiguracaoGeral:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAlteradosParametrosConfiguracaoGeral);
+                case TipoEvento.ParemetrosDeFabrica:
+                    return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamRestauradosParametrosFabrica);
                 case TipoEvento.ConfigEnvioAlerta:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAltaradosParametrosEnvioAlerta);
                 case TipoEvento.ConfiguracaoUsuario:
