@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FenneRix;
+using FenneRix.Auxiliar;
+using FenneRix.Constantes;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The program's start as FennerixMain joins it (settings database, one window per indicator,
+    /// tray icon), on a temporary program-data folder.
+    /// </summary>
+    public class FenneRixTests : IDisposable
+    {
+        private readonly string pasta = Path.Combine(Path.GetTempPath(), "fennerix-" + Guid.NewGuid().ToString("N")) + "/";
+
+        public FenneRixTests()
+        {
+            Directory.CreateDirectory(pasta);
+            V.pastaProgramData = pasta;
+            V.oIni.SetDiretorioIni(pasta + "Fennerix.ini");
+        }
+
+        public void Dispose()
+        {
+            Fechar();
+            Directory.Delete(pasta, true);
+        }
+
+        /// <summary>
+        /// What the tray's Fechar does before it ends the process: positions saved, links and
+        /// windows closed; then the statics are cleared as a new process would have them.
+        /// </summary>
+        private static void Fechar()
+        {
+            if (Balancas.lOFrmFenneRix != null)
+                Balancas.FecharIndicadores();
+            var icone = (NotifyIcon)typeof(Balancas).GetField("oNotifyIcon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            if (icone != null)
+                icone.Visible = false;
+            Balancas.cnnSettings?.Close();
+            Balancas.cnnSettings = null;
+            Balancas.rscmdIndicadores = null;
+            Balancas.lOFrmFenneRix = null;
+        }
+
+        private object Escalar(string sql)
+        {
+            using (var cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db"))
+            {
+                cnn.Open();
+                var cmd = cnn.CreateCommand();
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void FirstStartCreatesTheDatabaseWithOneIndicatorAndOpensItsWindow()
+        {
+            Balancas.AbrirIndicadores();
+
+            Assert.Equal(1L, Escalar("SELECT COUNT(*) FROM indicadores"));
+            Assert.Equal(0L, Escalar("SELECT codigo FROM indicadores"));
+            // 002's VersaoDB (version 2) shares this table and must find the database current.
+            Assert.Equal(13L, Escalar("SELECT MAX(versao_do_db) FROM ControleDeVersao"));
+            // The window made its configuracoes row, so the user configuration can save to it.
+            Assert.Equal(1L, Escalar("SELECT COUNT(*) FROM configuracoes WHERE codigo = 0"));
+            var janela = Assert.Single(Balancas.lOFrmFenneRix);
+            Assert.True(janela.Visible);
+            Assert.Equal("0", janela.Codigo);
+            Assert.True(janela.ReconhecerPortaBal);
+            Assert.True(janela.btnZerar.Enabled && janela.btnTarar.Enabled && janela.btnFechar.Enabled);
+        }
+
+        [Fact]
+        public void TwoIndicatorsOpenTwoWindowsAndTheTrayMenuListsBoth()
+        {
+            Balancas.AbrirIndicadores();
+            Fechar();
+            Escalar("INSERT INTO indicadores (codigo, Nome) VALUES (7, 'Rodoviária')");
+            Escalar("UPDATE configuracoes SET HabilitaZero = 0 WHERE codigo = 0");
+
+            Balancas.AbrirIndicadores();
+
+            Assert.Equal(new[] { "0", "7" }, Balancas.lOFrmFenneRix.Select(f => f.Codigo));
+            Assert.All(Balancas.lOFrmFenneRix, f => Assert.True(f.Visible && !f.ReconhecerPortaBal));
+            Assert.False(Balancas.lOFrmFenneRix[0].btnZerar.Enabled);
+            Assert.True(Balancas.lOFrmFenneRix[1].btnZerar.Enabled);
+            var menu = (ContextMenuStrip)typeof(Balancas).GetField("oContextMenuStrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Assert.Equal(5, menu.Items.Count);
+            Assert.Equal("Rodoviária", menu.Items[1].Text);
+            Balancas.lOFrmFenneRix[1].Hide();
+            menu.Items[1].PerformClick();
+            Assert.True(Balancas.lOFrmFenneRix[1].Visible);
+        }
+
+        [Fact]
+        public void PositionsSavedByFecharComeBackOnTheNextStart()
+        {
+            Balancas.AbrirIndicadores();
+            Balancas.lOFrmFenneRix[0].Location = new System.Drawing.Point(123, 45);
+            Fechar();
+
+            Balancas.AbrirIndicadores();
+
+            Assert.Equal(123, Balancas.lOFrmFenneRix[0].Left);
+            Assert.Equal(45, Balancas.lOFrmFenneRix[0].Top);
+        }
+    }
+}
