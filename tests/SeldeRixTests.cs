@@ -202,8 +202,7 @@ namespace Tests
         [Fact]
         public void ReadWeight_PortaSerialEscolhidaNoControleAbreEJuntaQuadros()
         {
-            string ligacao = "/dev/ttyUSBselderix", outra = Path.Combine(Path.GetTempPath(), "selderix_pty_" + Guid.NewGuid().ToString("N"));
-            File.Delete(ligacao);
+            string ligacao = "/dev/ttyUSBselderix" + Guid.NewGuid().ToString("N").Substring(0, 8), outra = Path.Combine(Path.GetTempPath(), "selderix_pty_" + Guid.NewGuid().ToString("N"));
             var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + ligacao + " pty,raw,echo=0,link=" + outra) { UseShellExecute = false });
             var leitor = new ReadWeight();
             var recebidos = new List<string>();
