@@ -6,7 +6,7 @@ using DigitalScaleNet.Modelo;
 using DigitalScaleNet.Repositorio;
 using Google.Cloud.Firestore;
 
-namespace DigitalScaleNet
+namespace DigitalScaleNet.Licenca
 {
     /// <summary>
     /// Pede a licença da nuvem para esta balança: entra com o usuário do parceiro, envia a
