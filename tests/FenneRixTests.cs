@@ -100,6 +100,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ConsoleConnectOpensTheLinksAndDisconnectClosesThem()
+        {
+            Balancas.AbrirIndicadores();
+            var janela = Balancas.lOFrmFenneRix[0];
+            // FennerixMain's handler, which SystemEvents.SessionSwitch calls on Windows (never under Mono).
+            var main = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FennerixMain));
+            var trocar = typeof(FennerixMain).GetMethod("SystemEvents_SessionSwitch", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+            trocar.Invoke(main, new object[] { null, new Microsoft.Win32.SessionSwitchEventArgs(Microsoft.Win32.SessionSwitchReason.ConsoleConnect) });
+            Assert.True(janela.sdgBal.IsConectado());
+
+            trocar.Invoke(main, new object[] { null, new Microsoft.Win32.SessionSwitchEventArgs(Microsoft.Win32.SessionSwitchReason.ConsoleDisconnect) });
+            Assert.False(janela.sdgBal.IsConectado());
+        }
+
+        [Fact]
         public void PositionsSavedByFecharComeBackOnTheNextStart()
         {
             Balancas.AbrirIndicadores();
