@@ -1,7 +1,8 @@
 // Stand-in for DeviceId.Windows and DeviceId.Windows.Wmi (not served here; only the DeviceId
 // core package is): the Windows components of the device id, read through WMI with
-// System.Management. OnWindows runs its builder only on Windows, as the package does; under Mono
-// the WMI components throw NotImplementedException.
+// System.Management. OnWindows runs its builder only on Windows, as the package does. Under Mono
+// WMI throws NotImplementedException: the MAC address then comes from the core package's
+// MacAddressDeviceIdComponent (the package's own fallback), and the drive serial has no value.
 using System;
 using System.Collections.Generic;
 using System.Management;
@@ -90,6 +91,18 @@ namespace DeviceId.Windows.Wmi.Components
 
         public string GetValue()
         {
+            try
+            {
+                return GetValueWmi();
+            }
+            catch (Exception)
+            {
+                return new DeviceId.Components.MacAddressDeviceIdComponent(excludeWireless).GetValue();
+            }
+        }
+
+        private string GetValueWmi()
+        {
             List<string> values = new List<string>();
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT MACAddress, PhysicalAdapter, NetConnectionID FROM Win32_NetworkAdapter WHERE MACAddress IS NOT NULL"))
             {
@@ -111,6 +124,18 @@ namespace DeviceId.Windows.Wmi.Components
     public class WmiSystemDriveSerialNumberDeviceIdComponent : IDeviceIdComponent
     {
         public string GetValue()
+        {
+            try
+            {
+                return GetValueWmi();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private string GetValueWmi()
         {
             string systemDrive = Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 2);
             string query = $"ASSOCIATORS OF {{Win32_LogicalDisk.DeviceID='{systemDrive}'}} WHERE ResultClass = Win32_DiskPartition";

@@ -52,10 +52,12 @@ namespace DigitalScaleNet.Auxiliar
         }
 
         /// <summary>
-        /// MD5 do arquivo em hexadecimal minúsculo
+        /// MD5 do arquivo em hexadecimal minúsculo; arquivo que não existe não tem MD5 (null)
         /// </summary>
         public static string CalculateMD5(string aStrArquivo)
         {
+            if (!File.Exists(aStrArquivo))
+                return null;
             using (MD5 md5 = MD5.Create())
             using (FileStream stream = File.OpenRead(aStrArquivo))
             {

@@ -450,6 +450,7 @@ namespace DigitalScaleNet
 
         internal static string DecriptarW(string aStrTexto)
         {
+            if (string.IsNullOrEmpty(aStrTexto)) return "";
             Auxiliar.Simple3Des cripto = new Auxiliar.Simple3Des(pStrChave);
             return cripto.DecryptData(aStrTexto);
         }

@@ -6,20 +6,28 @@ namespace DigitalScaleNet.Auxiliar
 {
     /// <summary>
     /// Dados do hardware e do sistema lidos por WMI, para a identificação da máquina.
-    /// Fora do Windows (Mono) o WMI lança NotImplementedException.
+    /// Fora do Windows (Mono) o WMI lança NotImplementedException: o dado que não se lê fica sem
+    /// valor (null), sem interromper a identificação da máquina.
     /// </summary>
     internal static class MachineInfo
     {
         /// <summary>
-        /// Valores de uma propriedade em todas as instâncias da classe WMI
+        /// Valores de uma propriedade em todas as instâncias da classe WMI; nenhum se o WMI não lê
         /// </summary>
         private static string[] Ler(string aStrClasse, string aStrPropriedade)
         {
-            using (ManagementObjectSearcher lBusca = new ManagementObjectSearcher($"SELECT {aStrPropriedade} FROM {aStrClasse}"))
+            try
             {
-                return lBusca.Get().Cast<ManagementBaseObject>()
-                    .Select(o => o[aStrPropriedade]?.ToString()?.Trim())
-                    .Where(v => !string.IsNullOrEmpty(v)).ToArray();
+                using (ManagementObjectSearcher lBusca = new ManagementObjectSearcher($"SELECT {aStrPropriedade} FROM {aStrClasse}"))
+                {
+                    return lBusca.Get().Cast<ManagementBaseObject>()
+                        .Select(o => o[aStrPropriedade]?.ToString()?.Trim())
+                        .Where(v => !string.IsNullOrEmpty(v)).ToArray();
+                }
+            }
+            catch (Exception)
+            {
+                return new string[0];
             }
         }
 
@@ -33,7 +41,10 @@ namespace DigitalScaleNet.Auxiliar
         /// </summary>
         internal static string GetPhysicalMemory()
         {
-            double lDblBytes = Ler("Win32_PhysicalMemory", "Capacity").Sum(c => Convert.ToDouble(c));
+            string[] lStrCapacidades = Ler("Win32_PhysicalMemory", "Capacity");
+            if (lStrCapacidades.Length == 0)
+                return null;
+            double lDblBytes = lStrCapacidades.Sum(c => Convert.ToDouble(c));
             return Math.Round(lDblBytes / (1024 * 1024 * 1024), 1) + " GB";
         }
 
@@ -66,6 +77,10 @@ namespace DigitalScaleNet.Auxiliar
 
         internal static string GetComputerName() => Environment.MachineName;
 
-        internal static string GetOSInformation() => LerPrimeiro("Win32_OperatingSystem", "Caption") + " " + LerPrimeiro("Win32_OperatingSystem", "Version");
+        internal static string GetOSInformation()
+        {
+            string lStrNome = LerPrimeiro("Win32_OperatingSystem", "Caption");
+            return lStrNome == null ? null : lStrNome + " " + LerPrimeiro("Win32_OperatingSystem", "Version");
+        }
     }
 }

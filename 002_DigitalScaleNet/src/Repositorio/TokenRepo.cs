@@ -167,7 +167,16 @@ namespace DigitalScaleNet.Repositorio
         {
             TokenAssinado token = lerTokenSalvo(); 
             bool hashOk = WeighnetRepo.VerificarHash();
-            bool verificado = isVerified(token);
+            bool verificado;
+            try
+            {
+                verificado = isVerified(token);
+            }
+            catch (Exception)
+            {
+                // A signature that cannot be read is refused like a wrong one.
+                verificado = false;
+            }
             if (hashOk && verificado)
             {
                 try
@@ -191,7 +200,7 @@ namespace DigitalScaleNet.Repositorio
                 this.softkeyToken = new SoftkeyToken();
             }
             this.softkeyToken.HashSbReal = lDados.hashSb;
-            this.softkeyToken.MaquinaIdReal = V.maquina.MaquinaId;
+            this.softkeyToken.MaquinaIdReal = V.maquina?.MaquinaId;
             this.softkeyToken.WeighnetIdSb = this.lDados.weighnetIdSb;
             this.softkeyToken.HashOk = hashOk;
             this.softkeyToken.Verificado = verificado;
@@ -214,8 +223,8 @@ zlXTV7SLzirFgvrEIwBQcgy9qvMZ8OiR5QLWcNnN89I+C+OjqS5nKfCb1EPTSpVp
 WwIDAQAB
 -----END PUBLIC KEY-----";
             byte[] data = Encoding.UTF8.GetBytes(token.Payload);
-            // An assinatura that is not valid Base64 throws here, and ConferirToken does not catch
-            // it.
+            // An assinatura that is not valid Base64 (or too long for the key) throws here;
+            // ConferirToken takes it as not verified.
             byte[] signature = Convert.FromBase64String(token.Assinatura);
             object pemObj = new PemReader(new StringReader(publicKeyPem)).ReadObject();
             AsymmetricKeyParameter publicKey = (AsymmetricKeyParameter)pemObj;

@@ -502,8 +502,8 @@ namespace DigitalScaleNet.Repositorio
                     new ArqHash(slocal+"\\DeviceId.Windows.Wmi.dll", "1087e3aac39b8d3fd713d87a7cb9f275")
 
             };
-            // The first mismatch stops the loop and fails the whole check. The behaviour when a
-            // file is missing depends on Funcs.CalculateMD5.
+            // The first mismatch stops the loop and fails the whole check. A missing file has no
+            // MD5, so it fails the check too.
             foreach (var i in harqs)
             {
                 string hash = Funcs.CalculateMD5(i.nome);
