@@ -8,7 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DigitalScaleNet;
 using DigitalScaleNet.Constantes;
-using DigitalScaleNet.Firebase.Auth;
+using DigitalScaleNet.Licenca;
 using DigitalScaleNet.Repositorio;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -30,9 +30,9 @@ namespace Tests
             Directory.CreateDirectory(pasta);
             cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
             cnn.Open();
-            // The program's schema script (006 resource update_4_1).
+            // The program's schema script (006 resource update_0_1).
             var rm = new ResourceManager("FenneRix.Properties.Resources", Assembly.Load("FenneRix"));
-            foreach (var sql in (rm.GetString("update_4_1") + ";INSERT INTO ControleDeVersao (versao_do_db) VALUES (2)").Split(';'))
+            foreach (var sql in (rm.GetString("update_0_1") + ";INSERT INTO ControleDeVersao (versao_do_db) VALUES (2)").Split(';'))
             {
                 if (sql.Trim().Length > 0) Executar(sql);
             }

@@ -8,7 +8,7 @@ using DigitalScaleNet.Repositorio;
 using Firebase.Auth;
 using Google.Cloud.Firestore;
 
-namespace DigitalScaleNet.Firebase.Auth
+namespace DigitalScaleNet.Licenca
 {
     /// <summary>
     /// Nuvem: entra na conta (e-mail e senha), lista os grupos e as balanças do parceiro e
