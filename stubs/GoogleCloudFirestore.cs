@@ -147,7 +147,6 @@ namespace Google.Cloud.Firestore
 
     public sealed class WriteResult
     {
-        public Timestamp UpdateTime { get; }
     }
 
     public sealed class SetOptions
@@ -156,7 +155,6 @@ namespace Google.Cloud.Firestore
 
         private SetOptions(bool merge) { Merge = merge; }
 
-        public static SetOptions Overwrite { get; } = new SetOptions(false);
         public static SetOptions MergeAll { get; } = new SetOptions(true);
     }
 
@@ -165,7 +163,6 @@ namespace Google.Cloud.Firestore
     {
         private DocumentSnapshot() { }
 
-        public string Id { get; }
         public bool Exists { get; }
 
         public T ConvertTo<T>() => default(T);
