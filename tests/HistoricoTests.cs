@@ -19,8 +19,24 @@ namespace Tests
     /// [historico]: events recorded in Historico by the scale control, the alert status read back
     /// at start, and the history screen with its report, on a temporary SQLite settings database.
     /// </summary>
-    public class HistoricoTests
+    public class HistoricoTests : IDisposable
     {
+        /// <summary>
+        /// The scales of all tests share one queue of events to record (DigitalScale.filaDeEventosBal),
+        /// and a scale's event timer stops only on its next tick (1 s) after the queue empties: until
+        /// then it would write a later test's event into its own database. So each test starts and
+        /// ends with a second's pause.
+        /// </summary>
+        public HistoricoTests()
+        {
+            Thread.Sleep(1100);
+        }
+
+        public void Dispose()
+        {
+            Thread.Sleep(1100);
+        }
+
         /// <summary>
         /// One settings database for the tests, as the program has one for all its scales (the
         /// scales share the queue of events to record): made by FenneRix's own schema scripts, in
