@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using DigitalScaleNet;
@@ -39,20 +37,17 @@ namespace Tests
 
         /// <summary>
         /// One settings database for the tests, as the program has one for all its scales (the
-        /// scales share the queue of events to record): made by FenneRix's own schema scripts, in
-        /// order, with indicators 1 and 2.
+        /// scales share the queue of events to record): made as FenneRix makes it, with indicators 1
+        /// and 2.
         /// </summary>
         private static readonly Lazy<SqliteConnection> banco = new Lazy<SqliteConnection>(() =>
         {
             var cnn = new SqliteConnection("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db"));
             cnn.Open();
-            var recursos = new ResourceManager("FenneRix.Properties.Resources", Assembly.Load("FenneRix"));
-            var scripts = recursos.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, true, true).Cast<System.Collections.DictionaryEntry>()
-                .Select(r => (string)r.Key).Where(n => n.StartsWith("update_4_")).OrderBy(n => int.Parse(n.Substring(9)));
-            foreach (string nome in scripts)
-                foreach (string sql in recursos.GetString(nome).Split(';').Where(s => s.Trim() != ""))
-                    using (var cmd = new SqliteCommand(sql, cnn))
-                        cmd.ExecuteNonQuery();
+            // As FenneRix opens its settings database (Balancas.ConectarAoBanco).
+            var atualiza = new FenneRix.AtualizaVersaoDoBanco(new clsBanco.clsBanco(cnn, clsBanco.ConnectionManager.TiposDeBanco.SQLite), "Testes") { TipoBanco = (int)clsBanco.ConnectionManager.TiposDeBanco.SQLite };
+            Assert.True(atualiza.precisaAtulizar());
+            atualiza.atualizar();
             using (var cmd = new SqliteCommand("INSERT INTO indicadores (codigo, Nome) VALUES (1, 'Rodoviária'), (2, 'Gado')", cnn))
                 cmd.ExecuteNonQuery();
             return cnn;
