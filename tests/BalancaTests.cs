@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using clsBanco;
@@ -82,11 +83,23 @@ namespace Tests
             return true;
         }
 
+        /// <summary>Lets a few readings pass (a zero or tare takes the next one as its new base), then waits for a stable weight.</summary>
+        bool Estavel()
+        {
+            Esperar(() => false, 300);
+            return Esperar(() => bal.Status == "ST");
+        }
+
         /// <summary>Sets every cell's counts and waits for the stable weight they give.</summary>
         bool Pesar(int counts, double peso)
         {
             for (int i = 1; i <= bal.CelQtde; i++) sim.Counts[i] = counts;
             return Esperar(() => bal.Peso == peso && bal.Status == "ST");
+        }
+
+        string Estado()
+        {
+            return "peso " + bal.Peso + ", tara " + bal.Tara + ", bruto " + bal.Bruto + ", " + bal.Status + ", " + bal.CellsError;
         }
 
         public void Dispose()
@@ -118,7 +131,7 @@ namespace Tests
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
             Assert.True(bal.LeuSealingBox);
             Assert.Equal(CAPACIDADE, bal.Capacidade);
-            Assert.True(Pesar(11000, 10000), bal.Peso + " " + bal.Status + " " + bal.CellsError);
+            Assert.True(Pesar(11000, 10000), Estado());
             Assert.Equal(11000, bal.Count[0]);
             Assert.True(bal.CelOk[0] && bal.CelOk[1]);
             Assert.Equal("+", bal.Sinal);
@@ -130,7 +143,7 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000, "serial");
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            Assert.True(Pesar(3000, 2000));
+            Assert.True(Pesar(3000, 2000), Estado());
         }
 
         [Fact]
@@ -140,21 +153,23 @@ namespace Tests
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
 
             // 2000 kg is within the 4% (2400 kg) the manual zero allows: zeroed.
-            Assert.True(Pesar(3000, 2000));
+            Assert.True(Pesar(3000, 2000), Estado());
             Assert.True(bal.PodeZerar());
             bal.Zerar();
-            Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero));
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero), Estado());
 
             // 5000 kg more is past the limit: not zeroed, but tared.
-            Assert.True(Pesar(8000, 5000));
+            Assert.True(Pesar(8000, 5000), Estado());
             Assert.False(bal.PodeZerar());
             bal.Zerar();
+            Assert.True(Estavel() && bal.Peso == 5000, Estado());
             bal.Tarar();
-            Assert.True(Esperar(() => bal.Peso == 0 && bal.Tara == 5000 && bal.Bruto == 5000 && bal.IsLiquido));
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.Tara == 5000 && bal.Bruto == 5000 && bal.IsLiquido), Estado());
 
             // A manual tare replaces it, rounded to the increment.
+            Assert.True(Estavel());
             bal.TaraManual(1234);
-            Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770));
+            Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770), Estado());
         }
 
         [Fact]
@@ -163,9 +178,8 @@ namespace Tests
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
             sim.Calada[2] = true;
-            Assert.True(Esperar(() => !bal.CelOk[1]));
+            Assert.True(Esperar(() => !bal.CelOk[1] && bal.CellsError.EndsWith(" 2")), bal.CellsError);
             Assert.True(bal.CelOk[0]);
-            Assert.Contains("2", bal.CellsError);
         }
 
         [Fact]
@@ -173,10 +187,13 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            // Above the 1000000 counts of an HBM cell.
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // Past the 1000000 counts of an HBM cell (CountsMax): that cell's event turns into an
+            // overload alert, and the weight, past capacity, shows OL.
             sim.Counts[1] = 1500000;
-            var eventos = (Fennerix.Constantes.TipoEvento?)null;
-            Assert.True(Esperar(() => bal.Status == "OL"));
+            Assert.True(Esperar(() => dados.pEventoLeitura[0].TipoEvento == TipoEvento.SobreCargaCelula && bal.Status == "OL"));
+            Assert.True(dados.pStausDeAlerta.SobreCargaCelula(0));
+            Assert.False(dados.pStausDeAlerta.SobreCargaCelula(1));
         }
 
         [Fact]
