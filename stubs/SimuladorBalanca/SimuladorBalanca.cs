@@ -38,6 +38,8 @@ namespace SimuladorBalanca
         public readonly Dictionary<int, Dictionary<int, ushort>> Registradores = new Dictionary<int, Dictionary<int, ushort>>();
         /// <summary>Lines the display port received (the weight frames), newest last.</summary>
         public readonly List<string> QuadrosDoDisplay = new List<string>();
+        /// <summary>Milliseconds before each reply: the time a device takes to answer on its line.</summary>
+        public int Atraso = 20;
         /// <summary>When set, every request and reply is written here.</summary>
         public TextWriter Log;
 
@@ -52,6 +54,7 @@ namespace SimuladorBalanca
             public int Endereco;        // selected with "Sxx;"; fixed for a cell's TCP socket
             public bool Fixo;
             public Action<byte[]> Responder;
+            public Queue<byte[]> Saida = new Queue<byte[]>();
         }
 
         #region Transportes
@@ -180,6 +183,12 @@ namespace SimuladorBalanca
                 {
                 }
             }
+            // A device answers after its line time, not at once.
+            while (canal.Saida.Count > 0)
+            {
+                Thread.Sleep(Atraso);
+                canal.Responder(canal.Saida.Dequeue());
+            }
         }
 
         static string Texto(List<byte> buf, int n)
@@ -296,7 +305,7 @@ namespace SimuladorBalanca
         {
             if (resposta == null) return;
             Log?.WriteLine("-> " + c.Endereco + " " + Legivel(resposta));
-            c.Responder(resposta);
+            c.Saida.Enqueue(resposta);
         }
 
         static string Legivel(IEnumerable<byte> dados)
