@@ -1,8 +1,7 @@
 namespace FenneRix
 {
     /// <summary>
-    /// Configuração do usuário. Fora do build (Compile Remove) até FrmConfiguracao compilar
-    /// ([config-usuario]); sem este arquivo o botão não faz nada.
+    /// Configuração do usuário (FrmConfiguracao), aberta pelo botão da janela.
     /// </summary>
     partial class frmFenneRix
     {
@@ -14,7 +13,11 @@ namespace FenneRix
                 DataConnection = DataConnection
             };
             lFrmConfiguracao.ShowDialog(this);
-            CarregaConfiguracoes();
+            // A lista de indicadores (botão Indicadores) fecha esta janela e abre as novas.
+            if (!IsDisposed)
+            {
+                CarregaConfiguracoes();
+            }
         }
     }
 }
