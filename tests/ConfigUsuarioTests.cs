@@ -10,6 +10,7 @@ using FenneRix;
 using FenneRix.Auxiliar;
 using FenneRix.Constantes;
 using SeldeRix;
+using SimuladorBalanca;
 using Xunit;
 
 namespace Tests
@@ -21,6 +22,7 @@ namespace Tests
     public class ConfigUsuarioTests : IDisposable
     {
         private readonly string lStrPasta;
+        private Simulador sim;
 
         public ConfigUsuarioTests()
         {
@@ -31,12 +33,39 @@ namespace Tests
             V.arquivoPrintScreen = null;
             Balancas.cnnSettings = null;
             Balancas.rscmdIndicadores = null;
+        }
+
+        /// <summary>
+        /// Abre as janelas do banco novo; com balança, a do indicador 0 lê a balança substituta
+        /// (stubs/SimuladorBalanca: 4 células de 1000 counts, 2000 kg).
+        /// </summary>
+        private frmFenneRix Abrir(bool comBalanca = false)
+        {
+            Balancas.DadosDosIndicadores();
+            if (comBalanca)
+            {
+                sim = new Simulador { TipoAd = TipoAD.HBM };
+                for (int i = 1; i <= 4; i++) sim.Counts[i] = 1000;
+                sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 4, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
+                Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            }
             Balancas.AbrirIndicadores();
+            return Balancas.lOFrmFenneRix[0];
+        }
+
+        private static object Executar(string sql)
+        {
+            using (var cmd = Balancas.cnnSettings.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
+            }
         }
 
         public void Dispose()
         {
             Balancas.FecharIndicadores();
+            sim?.Dispose();
             Balancas.cnnSettings.Close();
             Balancas.cnnSettings = null;
             Balancas.rscmdIndicadores = null;
@@ -130,24 +159,28 @@ namespace Tests
             return porta;
         }
 
-        private static string Ler(TcpClient cliente, Func<string, bool> completo)
+        /// <summary>
+        /// O primeiro quadro recebido, até o terminador.
+        /// </summary>
+        private static string Ler(TcpClient cliente, string terminador)
         {
             var lido = new StringBuilder();
             var buffer = new byte[256];
-            cliente.ReceiveTimeout = 5000;
-            while (!completo(lido.ToString()))
+            cliente.ReceiveTimeout = 8000;
+            while (!lido.ToString().Contains(terminador))
             {
                 int n = cliente.GetStream().Read(buffer, 0, buffer.Length);
                 if (n == 0) break;
                 lido.Append(Encoding.GetEncoding(28591).GetString(buffer, 0, n));
             }
-            return lido.ToString();
+            string texto = lido.ToString();
+            return texto.Substring(0, texto.IndexOf(terminador) + terminador.Length);
         }
 
         [Fact]
         public void ConfiguracaoSalvaVoltaIgualAoReabrir()
         {
-            frmFenneRix janela = Balancas.lOFrmFenneRix[0];
+            frmFenneRix janela = Abrir();
             Configurar(janela, f =>
             {
                 ConfigurarSaida(f, 1, false, SerialConfig.TipoDeComunicacao.Serial, 23, FormatoTransmissao.Indicadores.Dutyweight);
@@ -182,7 +215,6 @@ namespace Tests
             Assert.True(janela.btnTarar.Enabled);
             Assert.False(janela.btnFechar.Enabled);
             Assert.Equal("es", V.oIni.ReadINI("Config", "Language", ""));
-            Assert.NotEmpty(Directory.GetFiles(V.pastaProgramData + "Log/PrintScreen", "*ConfigUsuario*.png"));
 
             string[] lido = null;
             Quando<FrmConfiguracao>(f =>
@@ -217,9 +249,11 @@ namespace Tests
         }
 
         [Fact]
-        public void SaidaServidorTcpEntregaOPesoNoFormatoDeCadaSaida()
+        public void SaidaServidorTcpEntregaOPesoDaBalancaNoFormatoDeCadaSaida()
         {
-            frmFenneRix janela = Balancas.lOFrmFenneRix[0];
+            frmFenneRix janela = Abrir(true);
+            Esperar(30000, () => janela.sdgBal.Status == "ST" && janela.sdgBal.Peso == 2000);
+            Assert.Equal(2000, janela.sdgBal.Peso);
             int porta1 = PortaLivre(), porta3 = PortaLivre();
             Configurar(janela, f =>
             {
@@ -227,21 +261,32 @@ namespace Tests
                 ConfigurarSaida(f, 3, false, SerialConfig.TipoDeComunicacao.TCPServer, porta3, FormatoTransmissao.Indicadores.SartoriusQC);
             });
 
+            // Salvar tira a tela e registra o evento ConfiguracaoUsuario da balança.
+            Assert.NotEmpty(Directory.GetFiles(lStrPasta + "Log/PrintScreen", "*ConfigUsuario*.png"));
+            Esperar(5000, () => Convert.ToInt32(Executar("SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)Fennerix.Constantes.TipoEvento.ConfiguracaoUsuario)) > 0);
+            Assert.NotEqual(0, Convert.ToInt32(Executar("SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)Fennerix.Constantes.TipoEvento.ConfiguracaoUsuario)));
+
             using (var cliente1 = new TcpClient("127.0.0.1", porta1))
             using (var cliente3 = new TcpClient("127.0.0.1", porta3))
             {
-                Esperar(500);
-                // O peso chega à janela como o controle o entrega a cada leitura.
-                janela.NovoPesoNasSaidas("ST", false, 1234.5, 1);
+                string quadro1 = null, quadro3 = null;
+                var leitura = System.Threading.Tasks.Task.Run(() =>
+                {
+                    quadro1 = Ler(cliente1, "\r");
+                    quadro3 = Ler(cliente3, "\r\n");
+                });
+                // Os pesos chegam pela janela, que segue lendo a balança.
+                Esperar(10000, () => leitura.IsCompleted);
+                leitura.Wait();
 
                 var toledo = new FormatoTransmissao { IndicadorEntrada = FormatoTransmissao.Indicadores.Dutyweight };
-                Assert.True(toledo.LerPeso(Ler(cliente1, s => s.EndsWith("\r"))));
-                Assert.Equal(1234.5, toledo.Peso);
+                Assert.True(toledo.LerPeso(quadro1), quadro1);
+                Assert.Equal(2000, toledo.Peso);
                 Assert.True(toledo.Estavel);
 
                 var sartorius = new FormatoTransmissao { IndicadorEntrada = FormatoTransmissao.Indicadores.SartoriusQC };
-                Assert.True(sartorius.LerPeso(Ler(cliente3, s => s.EndsWith("\r\n"))));
-                Assert.Equal(1234.5, sartorius.Peso);
+                Assert.True(sartorius.LerPeso(quadro3), quadro3);
+                Assert.Equal(2000, sartorius.Peso);
                 Assert.Equal("kg", sartorius.Unidade);
             }
         }
@@ -249,7 +294,7 @@ namespace Tests
         [Fact]
         public void ArquivoTextoRecebePrefixoPesoSufixoEReescreveNoPesoEstavelSeguinte()
         {
-            frmFenneRix janela = Balancas.lOFrmFenneRix[0];
+            frmFenneRix janela = Abrir();
             string arquivo = lStrPasta + "peso.txt";
             Configurar(janela, f =>
             {
@@ -280,6 +325,7 @@ namespace Tests
         [Fact]
         public void IndicadoresAdicionarRecusaCodigoUsadoEVoltarReabreAsJanelas()
         {
+            Abrir();
             string[] caixa = null;
             Quando<FrmConfiguracao>(f =>
             {
@@ -299,8 +345,10 @@ namespace Tests
                 });
                 f.btnIndicadores.PerformClick();
             });
+            frmFenneRix antiga = Balancas.lOFrmFenneRix[0];
             Balancas.lOFrmFenneRix[0].btnConfiguracao.PerformClick();
 
+            Assert.True(antiga.IsDisposed);
             Assert.Equal(Fennerix.Localization.Strings.String145, caixa[0]);
             Assert.Equal(2, Balancas.lOFrmFenneRix.Length);
             Assert.Equal("5", Balancas.lOFrmFenneRix[1].Codigo);

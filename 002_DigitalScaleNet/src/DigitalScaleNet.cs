@@ -5362,6 +5362,11 @@ namespace DigitalScaleNet
         {
             lDados.pStrArquivoPrintScreen = aStrArquivoPrintScreen;
             lDados.RegistraCalibracao(aTipoEvento);
+            // The event waits in pEventoDeConfiguracao until TmrNotificar records it.
+            Invoke((MethodInvoker)(() =>
+            {
+                tmrNotificar.Enabled = true;
+            }));
         }
 
         private void OLeSB_TesteDaSealingBoxRealizado(string aStrTestMessage)

@@ -228,6 +228,12 @@ namespace FenneRix.Auxiliar
                 { }
                 oForm.FecharConexoes();
                 oForm.Close();
+                // Mono ignores Close while a modal form is open (the indicator list closes the
+                // windows from its Load): the window is then disposed.
+                if (!oForm.IsDisposed)
+                {
+                    oForm.Dispose();
+                }
             }
         }
 
