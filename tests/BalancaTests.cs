@@ -173,6 +173,22 @@ namespace Tests
         }
 
         [Fact]
+        public void GravaOsParametrosNaSealingBoxComOJumper()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // As the calibration screen saves: the block goes to the box position by position once
+            // its jumper is in the calibration position (JMP? answers 1).
+            sim.Jumper = "1";
+            dados.capacidade = 50000;
+            Assert.True(dados.GravarSealingBox());
+            Assert.True(Esperar(() => dados.pBlnGravouParametros && !dados.sb.Gravando), bal.CellsError);
+            Assert.Equal(dados.pStrBkpCalib, sim.Parametros().TrimEnd());
+            Assert.Contains("|50000|", sim.Parametros());
+        }
+
+        [Fact]
         public void CelulaQueParaDeResponderFicaComFalha()
         {
             Conectar(TipoAD.HBM, 2, 1000);
