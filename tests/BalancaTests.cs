@@ -31,9 +31,10 @@ namespace Tests
         const double SPAN = 0.5;
 
         /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
-        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS")
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null)
         {
             sim = new Simulador { TipoAd = tipo };
+            preparar?.Invoke(sim);
             for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
             int portaTcp = meio == "tcp" ? sim.AbrirTcp(celulas) : 5005;
             sim.CarregarParametros(Simulador.ParametrosV8(tipo, celulas, CAPACIDADE, 10, 0, SPAN, 0, meio == "tcp", "127.0.0.1", portaTcp, checksum));
@@ -186,6 +187,26 @@ namespace Tests
             Assert.True(Esperar(() => dados.pBlnGravouParametros && !dados.sb.Gravando), bal.CellsError);
             Assert.Equal(dados.pStrBkpCalib, sim.Parametros().TrimEnd());
             Assert.Contains("|50000|", sim.Parametros());
+        }
+
+        [Fact]
+        public void Clm8LeSeusParametrosEOPesoEGravaAConfiguracao()
+        {
+            // The CLM8 weighs by itself: its status, gross, net and division registers, and its
+            // capacity parameter (read command 6512), which the control takes after its first weight.
+            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
+            {
+                s.ParametrosClm8[6512] = 30000;
+                s.EscreverRegistrador(1, 6, 2048);
+                s.EscreverRegistrador(1, 8, 1234);
+                s.EscreverRegistrador(1, 10, 1234);
+                s.EscreverRegistrador(1, 13, 6);
+            });
+            Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234 && bal.Status == "ST"), Estado());
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // A setting is written with its write command (6511, capacity), then read back as 6512.
+            dados.clm8.ExecutarComando(6511, 40000);
+            Assert.True(Esperar(() => dados.clm8.EscritaConcluida && sim.ParametrosClm8[6512] == 40000), Estado());
         }
 
         [Fact]

@@ -446,13 +446,13 @@ namespace SimuladorBalanca
 
         ushort Registrador(int escravo, int reg)
         {
-            // MPRP_D keeps each cell's counts at registers 2-3 of its own address; CLM8 (slave 1) the
-            // counts of cells 1..8 at registers 50-65.
+            // MPRP_D keeps each cell's counts at registers 2-3 of its own address; CLM8 (slave 1)
+            // shows four cells' counts at registers 50-57 after command 25 (cells 1-4), 26, 33 or 34.
             if (TipoAd == TipoAD.MPRP_D && (reg == 2 || reg == 3) && escravo < Counts.Length)
                 return (ushort)(reg == 2 ? Counts[escravo] >> 16 : Counts[escravo] & 0xFFFF);
-            if (TipoAd == TipoAD.CLM8 && reg >= 50 && reg < 66)
+            if (TipoAd == TipoAD.CLM8 && reg >= 50 && reg < 58 && celulasClm8 > 0)
             {
-                int cel = (reg - 50) / 2 + 1;
+                int cel = celulasClm8 + (reg - 50) / 2;
                 return (ushort)((reg - 50) % 2 == 0 ? Counts[cel] >> 16 : Counts[cel] & 0xFFFF);
             }
             Dictionary<int, ushort> regs;
@@ -499,6 +499,7 @@ namespace SimuladorBalanca
             {
                 if (fn == 6) EscreverRegistrador(escravo, reg, (ushort)qtd);
                 else if (fn == 0x10) for (int i = 0; i < qtd; i++) EscreverRegistrador(escravo, reg + i, (ushort)(q[7 + 2 * i] << 8 | q[8 + 2 * i]));
+                if (TipoAd == TipoAD.CLM8 && fn == 0x10 && reg == 5) ComandoClm8(escravo, q[7] << 8 | q[8]);
                 r = new byte[8];
                 Array.Copy(q, r, 6);
             }
@@ -507,6 +508,32 @@ namespace SimuladorBalanca
             r[r.Length - 1] = rc[1];
             Responder(c, r);
             return true;
+        }
+
+        /// <summary>CLM8 parameters by their read command (6502 full scale, 6512 capacity...); the write
+        /// command, one less, stores the value left at registers 50-51 (R1W1).</summary>
+        public readonly Dictionary<int, int> ParametrosClm8 = new Dictionary<int, int>();
+        int celulasClm8;
+
+        /// <summary>A command written to register 5 (CMDR): done at once, its code left at register 63 (Exc).</summary>
+        void ComandoClm8(int escravo, int cmdr)
+        {
+            Dictionary<int, ushort> regs;
+            Registradores.TryGetValue(escravo, out regs);
+            celulasClm8 = cmdr == 25 ? 1 : cmdr == 26 ? 5 : cmdr == 33 ? 9 : cmdr == 34 ? 13 : 0;
+            int valor;
+            if (cmdr >= 6500 && cmdr % 2 == 0)
+            {
+                ParametrosClm8.TryGetValue(cmdr, out valor);
+                EscreverRegistrador(escravo, 50, (ushort)(valor >> 16));
+                EscreverRegistrador(escravo, 51, (ushort)valor);
+            }
+            else if (cmdr >= 6500)
+            {
+                ParametrosClm8[cmdr + 1] = Registrador(escravo, 50) << 16 | Registrador(escravo, 51);
+            }
+            EscreverRegistrador(escravo, 61, 0);
+            EscreverRegistrador(escravo, 63, (ushort)cmdr);
         }
 
         public static byte[] Crc16(byte[] b, int n)
