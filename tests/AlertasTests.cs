@@ -7,8 +7,11 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using DigitalScaleNet;
+using clsBanco;
+using FenneRix;
 using Fennerix.Constantes;
 using Fennerix.Localization;
+using Mono.Data.Sqlite;
 using Stubs;
 using Xunit;
 
@@ -233,6 +236,58 @@ namespace Tests
             finally
             {
                 File.Delete(print);
+            }
+        }
+
+        [Fact]
+        public void SobrecargaEDerivaDaCelulaEnviamOsAlertas()
+        {
+            var pasta = Path.Combine(Path.GetTempPath(), "alertas" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(pasta);
+            var cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
+            cnn.Open();
+            try
+            {
+                using (var sink = new SmtpSink())
+                {
+                    // The settings database as the program makes it, then what the sealing box read gives.
+                    var banco = new AtualizaVersaoDoBanco(new clsBanco.clsBanco(cnn, ConnectionManager.TiposDeBanco.SQLite), "Testes") { TipoBanco = (int)ConnectionManager.TiposDeBanco.SQLite };
+                    if (banco.precisaAtulizar()) banco.atualizar();
+                    using (var cmd = cnn.CreateCommand())
+                    {
+                        cmd.CommandText = "INSERT INTO geral (codigo) VALUES (1)";
+                        cmd.ExecuteNonQuery();
+                    }
+                    var dados = BalancaComEmail(sink, true);
+                    dados.pStrCodigo = "1";
+                    dados.cnnSettings = cnn;
+                    dados.pStrPastaProgramData = pasta;
+                    dados.CarregarConfiguracao();
+                    dados.celQtde = 2;
+                    dados.tipoAd = DigitalScale.TipoAD.DSC;
+                    dados.LeituraFinalizada();
+                    Assert.True(Esperar(() => dados.tokenRepo?.SoftkeyToken != null));
+
+                    using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
+                    {
+                        var processa = typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("ProcessaPesoIndividual", BindingFlags.Instance | BindingFlags.NonPublic);
+                        // Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
+                        // again until both alerts went out: the drift one and, after 10 s, the overload one.
+                        string deriva = ("Balança nº SN1 Bal1 - " + Strings.AlertaDeVidaUtilObalancoDeZeroEstaAcimaDe).Trim();
+                        string sobrecarga = "Balança nº SN1 Bal1 - " + Strings.AlertaDeSobrecargaDePeso;
+                        Assert.True(Esperar(() =>
+                        {
+                            processa.Invoke(balanca, new object[] { (dados.pIntAdr == 1 ? dados.CountsMax + 1000 : 0).ToString() });
+                            if (dados.pIntAdr > dados.celQtde) dados.pIntAdr = 1;
+                            return sink.Recebidas().Any(m => m.Assunto == sobrecarga) && sink.Recebidas().Any(m => m.Assunto == deriva);
+                        }, 40000), string.Join(", ", sink.Recebidas().Select(m => m.Assunto)));
+                    }
+                }
+            }
+            finally
+            {
+                cnn.Close();
+                Directory.Delete(pasta, true);
             }
         }
     }

@@ -608,7 +608,8 @@ namespace DigitalScaleNet
 
         /// <summary>
         /// Single exit point to SMTP. Every property of the shared oEmail is reassigned on each
-        /// call, so nothing from a previous message carries into the next one.
+        /// call, so nothing from a previous message carries into the next one. Alerts are sent from
+        /// thread-pool tasks (drift, overload), so one call fills and sends oEmail at a time.
         /// </summary>
         private void enviarEmail(string aStrAssunto, string aStrCorpo, string aStrAnexos)
         {
@@ -623,25 +624,28 @@ namespace DigitalScaleNet
             // string. Such a failure leaves no trace and nothing is sent.
             try
             {
-                oEmail.Anexos = aStrAnexos;
-                // Authentication is always on, and the sender address is the login user, so the
-                // server must accept that user as From.
-                oEmail.AutenticarServidor = true;
-                oEmail.ServidorSmtp = lDados.pStrEmailServidorSmtp;
-                oEmail.Usuario = lDados.pStrEmailUsuario;
-                oEmail.Senha = lDados.pStrEmailSenha;
-                oEmail.PortaSmtp = Convert.ToInt32(lDados.pStrEmailPortaSmtp);
-                oEmail.EnableSsl = lDados.pBlnEmailSsl;
-                oEmail.From = lDados.pStrEmailUsuario;
-                oEmail.Para = lDados.pStrEmailPara;
-                oEmail.Assunto = aStrAssunto;
-                oEmail.Corpo = aStrCorpo;
-                oEmail.BodyHtml = true;
-                // Only the action text is set on lObjError here; this method does not display it.
-                lObjError.Acao = Strings.EnviandoEmail;
-                // The send is asynchronous, so send errors surface through SendCompleted rather
-                // than through the catch below.
-                oEmail.EnviarAssincrono();
+                lock (oEmail)
+                {
+                    oEmail.Anexos = aStrAnexos;
+                    // Authentication is always on, and the sender address is the login user, so the
+                    // server must accept that user as From.
+                    oEmail.AutenticarServidor = true;
+                    oEmail.ServidorSmtp = lDados.pStrEmailServidorSmtp;
+                    oEmail.Usuario = lDados.pStrEmailUsuario;
+                    oEmail.Senha = lDados.pStrEmailSenha;
+                    oEmail.PortaSmtp = Convert.ToInt32(lDados.pStrEmailPortaSmtp);
+                    oEmail.EnableSsl = lDados.pBlnEmailSsl;
+                    oEmail.From = lDados.pStrEmailUsuario;
+                    oEmail.Para = lDados.pStrEmailPara;
+                    oEmail.Assunto = aStrAssunto;
+                    oEmail.Corpo = aStrCorpo;
+                    oEmail.BodyHtml = true;
+                    // Only the action text is set on lObjError here; this method does not display it.
+                    lObjError.Acao = Strings.EnviandoEmail;
+                    // The send is asynchronous, so send errors surface through SendCompleted rather
+                    // than through the catch below.
+                    oEmail.EnviarAssincrono();
+                }
             }
             catch (Exception )
             {
