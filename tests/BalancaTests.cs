@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using clsBanco;
@@ -30,9 +31,10 @@ namespace Tests
         const double SPAN = 0.5;
 
         /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
-        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS")
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null)
         {
             sim = new Simulador { TipoAd = tipo };
+            preparar?.Invoke(sim);
             for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
             int portaTcp = meio == "tcp" ? sim.AbrirTcp(celulas) : 5005;
             sim.CarregarParametros(Simulador.ParametrosV8(tipo, celulas, CAPACIDADE, 10, 0, SPAN, 0, meio == "tcp", "127.0.0.1", portaTcp, checksum));
@@ -82,11 +84,23 @@ namespace Tests
             return true;
         }
 
+        /// <summary>Lets a few readings pass (a zero or tare takes the next one as its new base), then waits for a stable weight.</summary>
+        bool Estavel()
+        {
+            Esperar(() => false, 300);
+            return Esperar(() => bal.Status == "ST");
+        }
+
         /// <summary>Sets every cell's counts and waits for the stable weight they give.</summary>
         bool Pesar(int counts, double peso)
         {
             for (int i = 1; i <= bal.CelQtde; i++) sim.Counts[i] = counts;
             return Esperar(() => bal.Peso == peso && bal.Status == "ST");
+        }
+
+        string Estado()
+        {
+            return "peso " + bal.Peso + ", tara " + bal.Tara + ", bruto " + bal.Bruto + ", " + bal.Status + ", " + bal.CellsError;
         }
 
         public void Dispose()
@@ -118,7 +132,7 @@ namespace Tests
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
             Assert.True(bal.LeuSealingBox);
             Assert.Equal(CAPACIDADE, bal.Capacidade);
-            Assert.True(Pesar(11000, 10000), bal.Peso + " " + bal.Status + " " + bal.CellsError);
+            Assert.True(Pesar(11000, 10000), Estado());
             Assert.Equal(11000, bal.Count[0]);
             Assert.True(bal.CelOk[0] && bal.CelOk[1]);
             Assert.Equal("+", bal.Sinal);
@@ -130,7 +144,7 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000, "serial");
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            Assert.True(Pesar(3000, 2000));
+            Assert.True(Pesar(3000, 2000), Estado());
         }
 
         [Fact]
@@ -140,21 +154,59 @@ namespace Tests
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
 
             // 2000 kg is within the 4% (2400 kg) the manual zero allows: zeroed.
-            Assert.True(Pesar(3000, 2000));
+            Assert.True(Pesar(3000, 2000), Estado());
             Assert.True(bal.PodeZerar());
             bal.Zerar();
-            Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero));
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero), Estado());
 
             // 5000 kg more is past the limit: not zeroed, but tared.
-            Assert.True(Pesar(8000, 5000));
+            Assert.True(Pesar(8000, 5000), Estado());
             Assert.False(bal.PodeZerar());
             bal.Zerar();
+            Assert.True(Estavel() && bal.Peso == 5000, Estado());
             bal.Tarar();
-            Assert.True(Esperar(() => bal.Peso == 0 && bal.Tara == 5000 && bal.Bruto == 5000 && bal.IsLiquido));
+            Assert.True(Esperar(() => bal.Peso == 0 && bal.Tara == 5000 && bal.Bruto == 5000 && bal.IsLiquido), Estado());
 
             // A manual tare replaces it, rounded to the increment.
+            Assert.True(Estavel());
             bal.TaraManual(1234);
-            Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770));
+            Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770), Estado());
+        }
+
+        [Fact]
+        public void GravaOsParametrosNaSealingBoxComOJumper()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // As the calibration screen saves: the block goes to the box position by position once
+            // its jumper is in the calibration position (JMP? answers 1).
+            sim.Jumper = "1";
+            dados.capacidade = 50000;
+            Assert.True(dados.GravarSealingBox());
+            Assert.True(Esperar(() => dados.pBlnGravouParametros && !dados.sb.Gravando), bal.CellsError);
+            Assert.Equal(dados.pStrBkpCalib, sim.Parametros().TrimEnd());
+            Assert.Contains("|50000|", sim.Parametros());
+        }
+
+        [Fact]
+        public void Clm8LeSeusParametrosEOPesoEGravaAConfiguracao()
+        {
+            // The CLM8 weighs by itself: its status, gross, net and division registers, and its
+            // capacity parameter (read command 6512), which the control takes after its first weight.
+            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
+            {
+                s.ParametrosClm8[6512] = 30000;
+                s.EscreverRegistrador(1, 6, 2048);
+                s.EscreverRegistrador(1, 8, 1234);
+                s.EscreverRegistrador(1, 10, 1234);
+                s.EscreverRegistrador(1, 13, 6);
+            });
+            Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234 && bal.Status == "ST"), Estado());
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // A setting is written with its write command (6511, capacity), then read back as 6512.
+            dados.clm8.ExecutarComando(6511, 40000);
+            Assert.True(Esperar(() => dados.clm8.EscritaConcluida && sim.ParametrosClm8[6512] == 40000), Estado());
         }
 
         [Fact]
@@ -163,9 +215,8 @@ namespace Tests
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
             sim.Calada[2] = true;
-            Assert.True(Esperar(() => !bal.CelOk[1]));
+            Assert.True(Esperar(() => !bal.CelOk[1] && bal.CellsError.EndsWith(" 2")), bal.CellsError);
             Assert.True(bal.CelOk[0]);
-            Assert.Contains("2", bal.CellsError);
         }
 
         [Fact]
@@ -173,10 +224,13 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            // Above the 1000000 counts of an HBM cell.
+            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            // Past the 1000000 counts of an HBM cell (CountsMax): that cell's event turns into an
+            // overload alert, and the weight, past capacity, shows OL.
             sim.Counts[1] = 1500000;
-            var eventos = (Fennerix.Constantes.TipoEvento?)null;
-            Assert.True(Esperar(() => bal.Status == "OL"));
+            Assert.True(Esperar(() => dados.pEventoLeitura[0].TipoEvento == TipoEvento.SobreCargaCelula && bal.Status == "OL"));
+            Assert.True(dados.pStausDeAlerta.SobreCargaCelula(0));
+            Assert.False(dados.pStausDeAlerta.SobreCargaCelula(1));
         }
 
         [Fact]

@@ -450,6 +450,7 @@ namespace DigitalScaleNet
 
         internal static string DecriptarW(string aStrTexto)
         {
+            if (string.IsNullOrEmpty(aStrTexto)) return "";
             Auxiliar.Simple3Des cripto = new Auxiliar.Simple3Des(pStrChave);
             return cripto.DecryptData(aStrTexto);
         }
@@ -1306,7 +1307,7 @@ namespace DigitalScaleNet
                     EnviadoEm = TimeZoneInfo.ConvertTimeToUtc(agora),
                     CiclosDoDia = ciclosDoDia,
                     TipoEvento = tipoEvento,
-                    EstatacaDeTrabalho = this.tokenRepo.SoftkeyToken.EstacaoDeTrabalho,
+                    EstatacaDeTrabalho = this.tokenRepo?.SoftkeyToken?.EstacaoDeTrabalho,
                     SpanGeral = pDblSpank,
                     BrutoMax = brutoMaximo,
                     Versao = new Modelo.Versao()
