@@ -73,7 +73,7 @@ namespace Tests
         }
 
         /// <summary>The operator: OK to every MessageBox, the password to frmPassWord (Cancel after a
-        /// refusal), and the test's steps once frmScaleDigital is up, which is then closed.</summary>
+        /// refusal), the jumper where its prompt asks, and the test's steps once frmScaleDigital is up, which is then closed.</summary>
         void Operar(object sender, EventArgs e)
         {
             var abertas = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
@@ -87,6 +87,9 @@ namespace Tests
             if (caixas.Length > 0) return;
             foreach (var f in abertas)
             {
+                // The jumper prompt: in the operation position for a read of the sealing box (the
+                // control reads it again when it reopens its port), in the calibration one otherwise.
+                if (f is frmJumper) sim.Jumper = dados.sb.Lendo ? "0" : "1";
                 if (f is frmPassWord pw && !clicando)
                 {
                     clicando = true;
@@ -105,7 +108,8 @@ namespace Tests
                     passos = null;
                     Depois(() =>
                     {
-                        try { a(tela); } catch (Exception ex) { falha = ex; }
+                        // As a user does, the steps start once the screen has filled its fields.
+                        try { Assert.True(Esperar(() => !tela.tmrInicializar.Enabled)); a(tela); } catch (Exception ex) { falha = ex; }
                         // The jumper back in the operation position, as the sealing box is read
                         // again once the screen closes.
                         sim.Jumper = "0";

@@ -55,7 +55,7 @@ namespace DigitalScaleNet
                     porta.Parity = Parity.Even;
                     porta.DataBits = 8;
                     porta.StopBits = StopBits.One;
-                    porta.PortName = "COM" + lDados.portaBal;
+                    porta.PortName = DigitalScaleNet.NomeDaPorta(lDados.portaBal);
                 }
                 else
                 {
