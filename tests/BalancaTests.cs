@@ -137,6 +137,8 @@ namespace Tests
             Assert.True(bal.CelOk[0] && bal.CelOk[1]);
             Assert.Equal("+", bal.Sinal);
             Assert.False(bal.InZero);
+            bal.FecharConexao();
+            Assert.False(bal.IsConectado());
         }
 
         [Fact]
@@ -184,8 +186,7 @@ namespace Tests
             sim.Jumper = "1";
             dados.capacidade = 50000;
             Assert.True(dados.GravarSealingBox());
-            Assert.True(Esperar(() => dados.pBlnGravouParametros && !dados.sb.Gravando), bal.CellsError);
-            Assert.Equal(dados.pStrBkpCalib, sim.Parametros().TrimEnd());
+            Assert.True(Esperar(() => dados.pBlnGravouParametros && sim.Parametros().TrimEnd() == dados.pStrBkpCalib), bal.CellsError);
             Assert.Contains("|50000|", sim.Parametros());
         }
 
