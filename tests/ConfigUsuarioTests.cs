@@ -69,6 +69,7 @@ namespace Tests
             Balancas.cnnSettings.Close();
             Balancas.cnnSettings = null;
             Balancas.rscmdIndicadores = null;
+            Directory.Delete(lStrPasta, true);
         }
 
         private static void Esperar(int ms, Func<bool> ate = null)
