@@ -98,6 +98,12 @@ namespace Tests
             return Esperar(() => bal.Peso == peso && bal.Status == "ST");
         }
 
+        /// <summary>The control's scale data, where the calibration screen and the alerts work.</summary>
+        DigitalScaleNet.DigitalScale Dados()
+        {
+            return (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+        }
+
         string Estado()
         {
             return "peso " + bal.Peso + ", tara " + bal.Tara + ", bruto " + bal.Bruto + ", " + bal.Status + ", " + bal.CellsError;
@@ -180,7 +186,7 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            var dados = Dados();
             // As the calibration screen saves: the block goes to the box position by position once
             // its jumper is in the calibration position (JMP? answers 1).
             sim.Jumper = "1";
@@ -204,7 +210,7 @@ namespace Tests
                 s.EscreverRegistrador(1, 13, 6);
             });
             Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234 && bal.Status == "ST"), Estado());
-            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            var dados = Dados();
             // A setting is written with its write command (6511, capacity), then read back as 6512.
             dados.clm8.ExecutarComando(6511, 40000);
             Assert.True(Esperar(() => dados.clm8.EscritaConcluida && sim.ParametrosClm8[6512] == 40000), Estado());
@@ -215,9 +221,11 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            var dados = Dados();
             sim.Calada[2] = true;
             Assert.True(Esperar(() => !bal.CelOk[1] && bal.CellsError.EndsWith(" 2")), bal.CellsError);
             Assert.True(bal.CelOk[0]);
+            Assert.Equal(TipoEvento.FalhaCell, dados.pEventoLeitura[1].TipoEvento);
         }
 
         [Fact]
@@ -225,7 +233,7 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            var dados = Dados();
             // Past the 1000000 counts of an HBM cell (CountsMax): that cell's event turns into an
             // overload alert, and the weight, past capacity, shows OL.
             sim.Counts[1] = 1500000;
