@@ -122,6 +122,11 @@ namespace Tests
             return texto;
         }
 
+        private static T Balanca<T>(string campo)
+        {
+            return (T)typeof(Balancas).GetField(campo, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        }
+
         private static T Controle<T>(Form f, string nome) where T : Control
         {
             return (T)f.Controls.Find(nome, true).Single();
@@ -163,14 +168,14 @@ namespace Tests
         /// <summary>
         /// O primeiro quadro recebido, até o terminador.
         /// </summary>
-        private static string Ler(TcpClient cliente, string terminador)
+        private static string Ler(Stream fluxo, string terminador)
         {
             var lido = new StringBuilder();
             var buffer = new byte[256];
-            cliente.ReceiveTimeout = 8000;
+            if (fluxo.CanTimeout) fluxo.ReadTimeout = 8000;
             while (!lido.ToString().Contains(terminador))
             {
-                int n = cliente.GetStream().Read(buffer, 0, buffer.Length);
+                int n = fluxo.Read(buffer, 0, buffer.Length);
                 if (n == 0) break;
                 lido.Append(Encoding.GetEncoding(28591).GetString(buffer, 0, n));
             }
@@ -186,13 +191,14 @@ namespace Tests
             {
                 ConfigurarSaida(f, 1, false, SerialConfig.TipoDeComunicacao.Serial, 23, FormatoTransmissao.Indicadores.Dutyweight);
                 var s1 = Controle<SerialConfigControl>(f, "saida1");
-                s1.Porta = "COM3";
+                s1.Porta = "/dev/ttyS2";
                 s1.BaudRate = 19200;
                 s1.Paridade = Parity.Even;
                 s1.DataBits = 7;
                 s1.StopBits = StopBits.Two;
                 ConfigurarSaida(f, 2, true, SerialConfig.TipoDeComunicacao.TCPClient, 4001, FormatoTransmissao.Indicadores.SartoriusQC);
                 Controle<SerialConfigControl>(f, "saida2").Ip = "127.0.0.2";
+                Controle<SerialConfigControl>(f, "saida2").Porta = "/dev/ttyS0";
                 ConfigurarSaida(f, 3, false, SerialConfig.TipoDeComunicacao.TCPServer, PortaLivre(), FormatoTransmissao.Indicadores.WT27W07);
                 Controle<CheckBox>(f, "chkHabilitarSaida3").Checked = false;
                 f.chkHabilitaZero.Checked = false;
@@ -236,8 +242,8 @@ namespace Tests
             });
             janela.btnConfiguracao.PerformClick();
 
-            Assert.Equal("True|False|Serial|COM3|19200|Even|7|Two|127.0.0.1|23|Dutyweight", lido[0]);
-            Assert.Equal("True|True|TCPClient|COM1|9600|None|8|One|127.0.0.2|4001|SartoriusQC", lido[1].Replace("COM0", "COM1"));
+            Assert.Equal("True|False|Serial|/dev/ttyS2|19200|Even|7|Two|127.0.0.1|23|Dutyweight", lido[0]);
+            Assert.Equal("True|True|TCPClient|/dev/ttyS0|9600|None|8|One|127.0.0.2|4001|SartoriusQC", lido[1]);
             Assert.StartsWith("False|False|TCPServer|", lido[2]);
             Assert.EndsWith("|WT27W07", lido[2]);
             Assert.Equal("False|True|False", lido[3]);
@@ -255,6 +261,9 @@ namespace Tests
             frmFenneRix janela = Abrir(true);
             Esperar(30000, () => janela.sdgBal.Status == "ST" && janela.sdgBal.Peso == 2000);
             Assert.Equal(2000, janela.sdgBal.Peso);
+            // A janela mostra o peso da balança.
+            Esperar(2000, () => janela.lblPeso.Text == "2000 kg");
+            Assert.Equal("2000 kg", janela.lblPeso.Text);
             int porta1 = PortaLivre(), porta3 = PortaLivre();
             Configurar(janela, f =>
             {
@@ -273,8 +282,8 @@ namespace Tests
                 string quadro1 = null, quadro3 = null;
                 var leitura = System.Threading.Tasks.Task.Run(() =>
                 {
-                    quadro1 = Ler(cliente1, "\r");
-                    quadro3 = Ler(cliente3, "\r\n");
+                    quadro1 = Ler(cliente1.GetStream(), "\r");
+                    quadro3 = Ler(cliente3.GetStream(), "\r\n");
                 });
                 // Os pesos chegam pela janela, que segue lendo a balança.
                 Esperar(10000, () => leitura.IsCompleted);
@@ -289,6 +298,47 @@ namespace Tests
                 Assert.True(sartorius.LerPeso(quadro3), quadro3);
                 Assert.Equal(2000, sartorius.Peso);
                 Assert.Equal("kg", sartorius.Unidade);
+            }
+        }
+
+        /// <summary>
+        /// A saída serial n abre, no Linux, /dev/ttyS(n-1): aqui um pty do socat ligado em /dev/ttyS5.
+        /// </summary>
+        [Fact]
+        public void SaidaSerialEntregaOPesoNoFormatoEscolhido()
+        {
+            string ligacao = "/dev/ttyS5", outra = Path.Combine(Path.GetTempPath(), "saida_pty_" + Guid.NewGuid().ToString("N"));
+            var socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", "pty,raw,echo=0,link=" + ligacao + " pty,raw,echo=0,link=" + outra) { UseShellExecute = false });
+            try
+            {
+                Esperar(5000, () => File.Exists(ligacao) && File.Exists(outra));
+                frmFenneRix janela = Abrir();
+                Configurar(janela, f =>
+                {
+                    ConfigurarSaida(f, 2, false, SerialConfig.TipoDeComunicacao.Serial, 23, FormatoTransmissao.Indicadores.SartoriusQC);
+                    Controle<SerialConfigControl>(f, "saida2").Porta = ligacao;
+                });
+                Assert.Equal(6, Convert.ToInt32(Executar("SELECT PortaCom2 FROM configuracoes WHERE codigo = 0")));
+
+                using (var pty = new FileStream(outra, FileMode.Open, FileAccess.Read))
+                {
+                    string quadro = null;
+                    var leitura = System.Threading.Tasks.Task.Run(() => quadro = Ler(pty, "\r\n"));
+                    janela.NovoPesoNasSaidas("ST", false, 1234, 0);
+                    Esperar(8000, () => leitura.IsCompleted);
+                    Assert.True(leitura.IsCompleted);
+
+                    var sartorius = new FormatoTransmissao { IndicadorEntrada = FormatoTransmissao.Indicadores.SartoriusQC };
+                    Assert.True(sartorius.LerPeso(quadro), quadro);
+                    Assert.Equal(1234, sartorius.Peso);
+                }
+            }
+            finally
+            {
+                socat.Kill();
+                socat.WaitForExit();
+                File.Delete(ligacao);
+                File.Delete(outra);
             }
         }
 
@@ -327,6 +377,8 @@ namespace Tests
         public void IndicadoresAdicionarRecusaCodigoUsadoEVoltarReabreAsJanelas()
         {
             Abrir();
+            bool iconeDescartado = false;
+            Balanca<NotifyIcon>("oNotifyIcon").Disposed += (s, e) => iconeDescartado = true;
             string[] caixa = null;
             Quando<FrmConfiguracao>(f =>
             {
@@ -353,6 +405,9 @@ namespace Tests
             Assert.Equal(Fennerix.Localization.Strings.String145, caixa[0]);
             Assert.Equal(2, Balancas.lOFrmFenneRix.Length);
             Assert.Equal("5", Balancas.lOFrmFenneRix[1].Codigo);
+            // Um só ícone na bandeja, com o menu dos indicadores atuais.
+            Assert.True(iconeDescartado);
+            Assert.Equal("Balança 5", Balanca<ContextMenuStrip>("oContextMenuStrip").Items[1].Text);
             Assert.True(File.Exists(V.arquivoPrintScreen));
 
             Quando<FrmConfiguracao>(f =>
@@ -370,6 +425,7 @@ namespace Tests
 
             Assert.Single(Balancas.lOFrmFenneRix);
             Assert.Equal("0", Balancas.lOFrmFenneRix[0].Codigo);
+            Assert.Equal(3, Balanca<ContextMenuStrip>("oContextMenuStrip").Items.Count);
         }
     }
 }

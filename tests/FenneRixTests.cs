@@ -6,6 +6,7 @@ using FenneRix;
 using FenneRix.Auxiliar;
 using FenneRix.Constantes;
 using Mono.Data.Sqlite;
+using SimuladorBalanca;
 using Xunit;
 
 namespace Tests
@@ -17,6 +18,7 @@ namespace Tests
     public class FenneRixTests : IDisposable
     {
         private readonly string pasta = Path.Combine(Path.GetTempPath(), "fennerix-" + Guid.NewGuid().ToString("N")) + "/";
+        private Simulador sim;
 
         public FenneRixTests()
         {
@@ -28,6 +30,7 @@ namespace Tests
         public void Dispose()
         {
             Fechar();
+            sim?.Dispose();
             Directory.Delete(pasta, true);
         }
 
@@ -75,6 +78,41 @@ namespace Tests
             Assert.Equal("0", janela.Codigo);
             Assert.True(janela.ReconhecerPortaBal);
             Assert.True(janela.btnZerar.Enabled && janela.btnTarar.Enabled && janela.btnFechar.Enabled);
+        }
+
+        /// <summary>
+        /// The window on the scale stand-in (4 cells, 0.5 kg a count): it starts on the empty
+        /// platform, shows the 2000 kg load put on it, and its Zerar button zeroes that load
+        /// (within the zero limit, 4% of 60000 kg).
+        /// </summary>
+        [Fact]
+        public void WindowShowsTheStandInsWeightAndZerarZeroesIt()
+        {
+            sim = new Simulador { TipoAd = TipoAD.HBM };
+            sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 4, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
+            Balancas.DadosDosIndicadores();
+            Escalar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            Balancas.AbrirIndicadores();
+            var janela = Balancas.lOFrmFenneRix[0];
+            Esperar(30000, () => janela.sdgBal.Inicializado);
+
+            for (int i = 1; i <= 4; i++) sim.Counts[i] = 1000;
+            Esperar(10000, () => janela.lblPeso.Text == "2000 kg" && janela.lblEstavel.Enabled);
+            Assert.Equal("2000 kg", janela.lblPeso.Text);
+
+            janela.btnZerar.PerformClick();
+            Esperar(10000, () => janela.lblPeso.Text == "0 kg");
+            Assert.Equal("0 kg", janela.lblPeso.Text);
+        }
+
+        private static void Esperar(int ms, Func<bool> ate)
+        {
+            var fim = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < fim && !ate())
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
         }
 
         [Fact]

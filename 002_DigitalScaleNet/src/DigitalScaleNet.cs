@@ -4655,7 +4655,7 @@ namespace DigitalScaleNet
         /// The name the system gives a configured port: a number n is COMn on Windows and
         /// /dev/ttyS(n-1) on Linux; any other text is the device path itself (/dev/ttyUSB0).
         /// </summary>
-        private static string NomeDaPorta(string porta)
+        public static string NomeDaPorta(string porta)
         {
             int numero;
             if (!int.TryParse(porta, out numero))

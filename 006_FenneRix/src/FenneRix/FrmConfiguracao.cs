@@ -526,9 +526,9 @@ namespace FenneRix
                 // Funcs.baudRatesRef.Length sets this flag. It changes how adaptarStopBits and
                 // AdaptarIndicador read the stored values.
                 bool LegacyMigration = rscmdConfiguracoes.GetInt("BaudRate", 4) >= Funcs.baudRatesRef.Length;                
-                // The port is stored as a bare number. 3 becomes "COM3", and a missing value gives
-                // "COM0".
-                saida1.Porta = "COM" + rscmdConfiguracoes.GetInt("PortaCom", 0).ToString();
+                // The port is stored as a bare number: 3 becomes "COM3" on Windows, "/dev/ttyS2" on
+                // Linux (DigitalScaleNet.NomeDaPorta), and a missing value gives port 0.
+                saida1.Porta = DigitalScaleNet.DigitalScaleNet.NomeDaPorta(rscmdConfiguracoes.GetInt("PortaCom", 0).ToString());
                 saida1.BaudRate = Funcs.adaptarBaudRate(rscmdConfiguracoes.GetInt("BaudRate", 4));
                 
                 saida1.Paridade = (System.IO.Ports.Parity)rscmdConfiguracoes.GetInt("Paridade", 0);
@@ -543,7 +543,7 @@ namespace FenneRix
                 chkHabilitarSaida2.Checked = rscmdConfiguracoes.GetBoolean("TransmiteSerial2", false);
                 chkTransmitirRegular2.Checked = (rscmdConfiguracoes.GetInt("taxa_transmissao2", 1) == 1);
                 LegacyMigration = rscmdConfiguracoes.GetInt("BaudRate2", 4) >= Funcs.baudRatesRef.Length;                
-                saida2.Porta = "COM" + rscmdConfiguracoes.GetInt("PortaCom2", 0).ToString();
+                saida2.Porta = DigitalScaleNet.DigitalScaleNet.NomeDaPorta(rscmdConfiguracoes.GetInt("PortaCom2", 0).ToString());
                 saida2.BaudRate = Funcs.adaptarBaudRate(rscmdConfiguracoes.GetInt("BaudRate2", 4));
                 saida2.Paridade = (System.IO.Ports.Parity)rscmdConfiguracoes.GetInt("Paridade2", 0);
                 saida2.DataBits = Funcs.adaptarDataBits(rscmdConfiguracoes.GetInt("DataBits2", 1));
@@ -558,7 +558,7 @@ namespace FenneRix
                 // Output 3 sets the flag differently: it is true when tipo_comunicacao3 holds a
                 // value, and it only affects AdaptarIndicador.
                 LegacyMigration = !Convert.IsDBNull(rscmdConfiguracoes.Fields("tipo_comunicacao3"));
-                saida3.Porta = "COM" + rscmdConfiguracoes.GetInt("PortaCom3", 0).ToString();
+                saida3.Porta = DigitalScaleNet.DigitalScaleNet.NomeDaPorta(rscmdConfiguracoes.GetInt("PortaCom3", 0).ToString());
                 // Output 3 reads baud rate, data bits and stop bits as raw numbers, without the
                 // adapt functions used for outputs 1 and 2.
                 saida3.BaudRate = rscmdConfiguracoes.GetInt("BaudRate3", 4);
@@ -716,13 +716,15 @@ namespace FenneRix
         }
 
         /// <summary>
-        /// Inverse of the load step: "COM3" gives 3. Null, empty or any non-numeric rest gives 0,
-        /// which loads back as "COM0".
+        /// Inverse of the load step: "COM3" and "/dev/ttyS2" give 3. Null, empty or any
+        /// non-numeric rest gives 0, which loads back as port 0.
         /// </summary>
         private int AdaptarPortaCom(string porta)
         {
             try
             {
+                if (porta.StartsWith("/dev/ttyS"))
+                    return Convert.ToInt32(porta.Substring(9)) + 1;
                 return Convert.ToInt32(porta.Replace("COM", ""));
             }
             catch (Exception)

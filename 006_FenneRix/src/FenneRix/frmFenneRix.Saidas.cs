@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using FenneRix.Auxiliar;
 using FenneRix.Constantes;
 using SeldeRix;
+using SerialPort = SeldeRix.Auxiliar.SerialPort;
 
 namespace FenneRix
 {
@@ -65,7 +66,7 @@ namespace FenneRix
                 bool lBlnFormatoNovo = i == 2 ? rs.FieldsP("tipo_comunicacao3", aIntLinha) != null : lIntBaud >= Funcs.baudRatesRef.Length;
                 var lConfig = new SerialConfig()
                 {
-                    Porta = "COM" + rs.GetIntP("PortaCom" + s, aIntLinha, 0).ToString(),
+                    Porta = DigitalScaleNet.DigitalScaleNet.NomeDaPorta(rs.GetIntP("PortaCom" + s, aIntLinha, 0).ToString()),
                     BaudRate = i == 2 ? lIntBaud : Funcs.adaptarBaudRate(lIntBaud),
                     Paridade = (Parity)rs.GetIntP("Paridade" + s, aIntLinha, 0),
                     DataBits = i == 2 ? rs.GetIntP("DataBits3", aIntLinha, 1) : Funcs.adaptarDataBits(rs.GetIntP("DataBits" + s, aIntLinha, 1)),
@@ -109,7 +110,7 @@ namespace FenneRix
                 switch (c.TipoComunicacao)
                 {
                     case SerialConfig.TipoDeComunicacao.Serial:
-                        aSaida.Porta = new SerialPort(c.Porta, c.BaudRate, c.Paridade, c.DataBits, c.StopBits);
+                        aSaida.Porta = new SerialPort() { PortName = c.Porta, BaudRate = c.BaudRate, Parity = c.Paridade, DataBits = c.DataBits, StopBits = c.StopBits };
                         aSaida.Porta.Open();
                         break;
                     case SerialConfig.TipoDeComunicacao.TCPClient:

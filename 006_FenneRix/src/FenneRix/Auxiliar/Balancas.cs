@@ -50,6 +50,8 @@ namespace FenneRix.Auxiliar
             MostrarToolStripMenuItem.Click += new EventHandler(MostrarToolStripMenuItem_Click);
             FecharToolStripMenuItem.Click += new EventHandler(FecharToolStripMenuItem_Click);
 
+            // Voltar da lista de indicadores reabre as janelas: o ícone anterior sai da bandeja.
+            oNotifyIcon?.Dispose();
             oNotifyIcon = new NotifyIcon();
             oNotifyIcon.Icon = V.icon;
             oNotifyIcon.Text = Application.ProductName;
