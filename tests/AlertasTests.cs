@@ -271,7 +271,8 @@ namespace Tests
                     using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
                     {
                         var processa = typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("ProcessaPesoIndividual", BindingFlags.Instance | BindingFlags.NonPublic);
-                        // Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
+                        // The replies go straight to the control's per-cell reading (the scale stand-in of [balanca] is not
+                        // on main yet). Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
                         // again until both alerts went out: the drift one and, after 10 s, the overload one.
                         string deriva = ("Balança nº SN1 Bal1 - " + Strings.AlertaDeVidaUtilObalancoDeZeroEstaAcimaDe).Trim();
                         string sobrecarga = "Balança nº SN1 Bal1 - " + Strings.AlertaDeSobrecargaDePeso;
