@@ -31,9 +31,10 @@ namespace Tests
         const double SPAN = 0.5;
 
         /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
-        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS")
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null)
         {
             sim = new Simulador { TipoAd = tipo };
+            preparar?.Invoke(sim);
             for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
             int portaTcp = meio == "tcp" ? sim.AbrirTcp(celulas) : 5005;
             sim.CarregarParametros(Simulador.ParametrosV8(tipo, celulas, CAPACIDADE, 10, 0, SPAN, 0, meio == "tcp", "127.0.0.1", portaTcp, checksum));
@@ -97,6 +98,12 @@ namespace Tests
             return Esperar(() => bal.Peso == peso && bal.Status == "ST");
         }
 
+        /// <summary>The control's scale data, where the calibration screen and the alerts work.</summary>
+        DigitalScaleNet.DigitalScale Dados()
+        {
+            return (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+        }
+
         string Estado()
         {
             return "peso " + bal.Peso + ", tara " + bal.Tara + ", bruto " + bal.Bruto + ", " + bal.Status + ", " + bal.CellsError;
@@ -136,6 +143,8 @@ namespace Tests
             Assert.True(bal.CelOk[0] && bal.CelOk[1]);
             Assert.Equal("+", bal.Sinal);
             Assert.False(bal.InZero);
+            bal.FecharConexao();
+            Assert.False(bal.IsConectado());
         }
 
         [Fact]
@@ -173,13 +182,50 @@ namespace Tests
         }
 
         [Fact]
+        public void GravaOsParametrosNaSealingBoxComOJumper()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            var dados = Dados();
+            // As the calibration screen saves: the block goes to the box position by position once
+            // its jumper is in the calibration position (JMP? answers 1).
+            sim.Jumper = "1";
+            dados.capacidade = 50000;
+            Assert.True(dados.GravarSealingBox());
+            Assert.True(Esperar(() => dados.pBlnGravouParametros && sim.Parametros().TrimEnd() == dados.pStrBkpCalib), bal.CellsError);
+            Assert.Contains("|50000|", sim.Parametros());
+        }
+
+        [Fact]
+        public void Clm8LeSeusParametrosEOPesoEGravaAConfiguracao()
+        {
+            // The CLM8 weighs by itself: its status, gross, net and division registers, and its
+            // capacity parameter (read command 6512), which the control takes after its first weight.
+            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
+            {
+                s.ParametrosClm8[6512] = 30000;
+                s.EscreverRegistrador(1, 6, 2048);
+                s.EscreverRegistrador(1, 8, 1234);
+                s.EscreverRegistrador(1, 10, 1234);
+                s.EscreverRegistrador(1, 13, 6);
+            });
+            Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234 && bal.Status == "ST"), Estado());
+            var dados = Dados();
+            // A setting is written with its write command (6511, capacity), then read back as 6512.
+            dados.clm8.ExecutarComando(6511, 40000);
+            Assert.True(Esperar(() => dados.clm8.EscritaConcluida && sim.ParametrosClm8[6512] == 40000), Estado());
+        }
+
+        [Fact]
         public void CelulaQueParaDeResponderFicaComFalha()
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            var dados = Dados();
             sim.Calada[2] = true;
             Assert.True(Esperar(() => !bal.CelOk[1] && bal.CellsError.EndsWith(" 2")), bal.CellsError);
             Assert.True(bal.CelOk[0]);
+            Assert.Equal(TipoEvento.FalhaCell, dados.pEventoLeitura[1].TipoEvento);
         }
 
         [Fact]
@@ -187,7 +233,7 @@ namespace Tests
         {
             Conectar(TipoAD.HBM, 2, 1000);
             Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
-            var dados = (DigitalScaleNet.DigitalScale)typeof(DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bal);
+            var dados = Dados();
             // Past the 1000000 counts of an HBM cell (CountsMax): that cell's event turns into an
             // overload alert, and the weight, past capacity, shows OL.
             sim.Counts[1] = 1500000;
