@@ -291,5 +291,34 @@ namespace Tests
                 Directory.Delete(pasta, true);
             }
         }
+
+        [Fact]
+        public void BackupDaCalibracaoSegueAnexoPorEmail()
+        {
+            var pasta = Path.Combine(Path.GetTempPath(), "alertas" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(pasta + "Log/Cal");
+            try
+            {
+                using (var sink = new SmtpSink())
+                {
+                    var dados = BalancaComEmail(sink, true);
+                    dados.pStrPastaProgramData = pasta;
+                    dados.pStrBkpCalib = "V8|1|0|60000|";
+                    dados.oAuxiliarDeNotificacao = new AuxiliarDeNotificacao(dados);
+                    using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
+                    {
+                        typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("BackupDosParametros", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(balanca, null);
+                    }
+                    Assert.True(Esperar(() => sink.Recebidas().Count > 0));
+                    var recebida = Assert.Single(sink.Recebidas());
+                    Assert.Equal("Balança nº SN1 Bal1 - " + Strings.ArquivoBackupCalibracao, recebida.Assunto);
+                    Assert.Contains(".calbkp", recebida.Dados);
+                }
+            }
+            finally
+            {
+                Directory.Delete(pasta, true);
+            }
+        }
     }
 }
