@@ -271,7 +271,8 @@ namespace Tests
                     using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
                     {
                         var processa = typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("ProcessaPesoIndividual", BindingFlags.Instance | BindingFlags.NonPublic);
-                        // Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
+                        // The replies go straight to the control's per-cell reading (the scale stand-in of [balanca] is not
+                        // on main yet). Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
                         // again until both alerts went out: the drift one and, after 10 s, the overload one.
                         string deriva = ("Balança nº SN1 Bal1 - " + Strings.AlertaDeVidaUtilObalancoDeZeroEstaAcimaDe).Trim();
                         string sobrecarga = "Balança nº SN1 Bal1 - " + Strings.AlertaDeSobrecargaDePeso;
@@ -287,6 +288,35 @@ namespace Tests
             finally
             {
                 cnn.Close();
+                Directory.Delete(pasta, true);
+            }
+        }
+
+        [Fact]
+        public void BackupDaCalibracaoSegueAnexoPorEmail()
+        {
+            var pasta = Path.Combine(Path.GetTempPath(), "alertas" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(pasta + "Log/Cal");
+            try
+            {
+                using (var sink = new SmtpSink())
+                {
+                    var dados = BalancaComEmail(sink, true);
+                    dados.pStrPastaProgramData = pasta;
+                    dados.pStrBkpCalib = "V8|1|0|60000|";
+                    dados.oAuxiliarDeNotificacao = new AuxiliarDeNotificacao(dados);
+                    using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
+                    {
+                        typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("BackupDosParametros", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(balanca, null);
+                    }
+                    Assert.True(Esperar(() => sink.Recebidas().Count > 0));
+                    var recebida = Assert.Single(sink.Recebidas());
+                    Assert.Equal("Balança nº SN1 Bal1 - " + Strings.ArquivoBackupCalibracao, recebida.Assunto);
+                    Assert.Contains(".calbkp", recebida.Dados);
+                }
+            }
+            finally
+            {
                 Directory.Delete(pasta, true);
             }
         }
