@@ -12,6 +12,7 @@ using FenneRix;
 using Fennerix.Constantes;
 using Fennerix.Localization;
 using Mono.Data.Sqlite;
+using SimuladorBalanca;
 using Stubs;
 using Xunit;
 
@@ -240,7 +241,66 @@ namespace Tests
         }
 
         [Fact]
-        public void SobrecargaEDerivaDaCelulaEnviamOsAlertas()
+        public void SobrecargaDeCelulaNaBalancaEnviaOAlerta()
+        {
+            var pasta = Path.Combine(Path.GetTempPath(), "alertas" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(pasta);
+            var cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
+            cnn.Open();
+            var janela = new Form();
+            try
+            {
+                using (var sink = new SmtpSink())
+                using (var sim = new Simulador { TipoAd = TipoAD.HBM })
+                {
+                    // The scale stand-in's sealing box (two HBM cells at 1000 counts) on 127.0.0.1, the
+                    // settings database as the program makes it, and the control connected as a window hosts it.
+                    sim.Counts[1] = sim.Counts[2] = 1000;
+                    sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 2, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
+                    var banco = new AtualizaVersaoDoBanco(new clsBanco.clsBanco(cnn, ConnectionManager.TiposDeBanco.SQLite), "Testes") { TipoBanco = (int)ConnectionManager.TiposDeBanco.SQLite };
+                    if (banco.precisaAtulizar()) banco.atualizar();
+                    using (var cmd = cnn.CreateCommand())
+                    {
+                        cmd.CommandText = "INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (1, 1, '127.0.0.1', " + sim.AbrirUdp() + ")";
+                        cmd.ExecuteNonQuery();
+                    }
+                    var bal = new global::DigitalScaleNet.DigitalScaleNet { CodBal = "1", PastaProgramData = pasta, DataConnection = cnn };
+                    janela.Controls.Add(bal);
+                    janela.Show();
+                    bal.Conectar();
+                    var dados = (DigitalScale)typeof(global::DigitalScaleNet.DigitalScaleNet).GetField("lDados", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bal);
+                    try
+                    {
+                        Assert.True(Esperar(() => bal.Inicializado && dados.tokenRepo?.SoftkeyToken != null), bal.CellsError);
+                        // Alerts switched on with this machine's SMTP sink, as the alert screen's Salvar leaves them.
+                        dados.pBlnEnviarEmail = true;
+                        dados.pStrEmailServidorSmtp = "127.0.0.1";
+                        dados.pStrEmailPortaSmtp = sink.Porta.ToString();
+                        dados.pStrEmailUsuario = "balanca@teste.local";
+                        dados.pStrEmailPara = "um@teste.local";
+
+                        // Cell 1 past the 1000000 counts of an HBM cell: the overload, kept for 10 s, goes out by e-mail.
+                        sim.Counts[1] = 1500000;
+                        string sobrecarga = "Balança nº " + dados.numeroDeSerie + " " + dados.pStrNome + " - " + Strings.AlertaDeSobrecargaDePeso;
+                        Assert.True(Esperar(() => sink.Recebidas().Any(m => m.Assunto == sobrecarga), 30000), string.Join(", ", sink.Recebidas().Select(m => m.Assunto)));
+                    }
+                    finally
+                    {
+                        bal.FecharConexao();
+                        bal.Encerrar();
+                    }
+                }
+            }
+            finally
+            {
+                janela.Close();
+                cnn.Close();
+                Directory.Delete(pasta, true);
+            }
+        }
+
+        [Fact]
+        public void DerivaESobrecargaJuntasSaemCadaUmaComSeuAssunto()
         {
             var pasta = Path.Combine(Path.GetTempPath(), "alertas" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(pasta);
@@ -271,9 +331,9 @@ namespace Tests
                     using (var balanca = new global::DigitalScaleNet.DigitalScaleNet(dados))
                     {
                         var processa = typeof(global::DigitalScaleNet.DigitalScaleNet).GetMethod("ProcessaPesoIndividual", BindingFlags.Instance | BindingFlags.NonPublic);
-                        // The replies go straight to the control's per-cell reading (the scale stand-in of [balanca] is not
-                        // on main yet). Cell 1 over its counts (and far past its reference), cell 2 at zero, read again and
-                        // again until both alerts went out: the drift one and, after 10 s, the overload one.
+                        // The replies go straight to the control's per-cell reading, the drift analysis and the overload
+                        // running at once on the thread pool. Cell 1 over its counts (and far past its reference), cell 2
+                        // at zero, read again and again until both alerts went out, each with its own subject.
                         string deriva = ("Balança nº SN1 Bal1 - " + Strings.AlertaDeVidaUtilObalancoDeZeroEstaAcimaDe).Trim();
                         string sobrecarga = "Balança nº SN1 Bal1 - " + Strings.AlertaDeSobrecargaDePeso;
                         Assert.True(Esperar(() =>
