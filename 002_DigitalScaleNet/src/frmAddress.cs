@@ -65,7 +65,12 @@ namespace DigitalScaleNet
                 porta.DiscardInBuffer();
                 porta.Write(cmd);
                 System.Threading.Thread.Sleep(500);
-                string resposta = porta.ReadExisting();
+                // Byte by byte: the UDP and TCP ports give nothing to ReadExisting.
+                string resposta = "";
+                while (porta.BytesToRead > 0)
+                {
+                    resposta += (char)porta.ReadByte();
+                }
                 lblMsg.Text = "Célula " + nudNovo.Value + ": " + (resposta.Trim() == "" ? "sem resposta" : resposta.Trim());
                 if (resposta.Trim() != "" && nudNovo.Value < nudNovo.Maximum)
                 {
