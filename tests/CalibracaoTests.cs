@@ -39,6 +39,9 @@ namespace Tests
         Exception falha;
         /// <summary>What the operator does on reading a MessageBox, before pressing OK.</summary>
         Action<string> aoLer;
+        /// <summary>What the operator does in any other window the screen opens, once.</summary>
+        Action<Form> aoAbrir;
+        readonly HashSet<Form> vistas = new HashSet<Form>();
 
         /// <summary>Two or four HBM cells over UDP; capacity 60000, increment 10, span 0.5, password SENHA.</summary>
         void Conectar(int celulas, int counts)
@@ -100,6 +103,11 @@ namespace Tests
                         clicando = false;
                         botao.PerformClick();
                     });
+                }
+                else if (aoAbrir != null && f != janela && !(f is frmScaleDigital || f is frmJumper) && vistas.Add(f))
+                {
+                    var a = aoAbrir;
+                    Depois(() => a(f));
                 }
                 else if (f is frmScaleDigital tela && passos != null)
                 {
@@ -290,6 +298,30 @@ namespace Tests
             Assert.False(abriuConfiguracao);
             Assert.Single(mensagens);
             Assert.False(dados.pBlnPermConfig);
+        }
+
+        [Fact]
+        public void EnderecaACelulaPelaTelaDeEnderecos()
+        {
+            Conectar(2, 1000);
+            sim.Jumper = "1";
+            string resposta = null;
+            aoAbrir = f =>
+            {
+                var endereco = (frmAddress)f;
+                endereco.btnEnderecar.PerformClick();
+                resposta = endereco.lblMsg.Text;
+                endereco.Close();
+            };
+            passos = tela =>
+            {
+                tela.btnAddress.PerformClick();
+                Assert.True(Esperar(() => resposta != null && tela.btnZero.Enabled));
+            };
+            bal.Configurar();
+            if (falha != null) throw falha;
+            // The cell's replies to SPW, ADR and TDD1 (the stand-in knows no ADR: "?").
+            Assert.StartsWith("Célula 1: 0", resposta);
         }
     }
 }
