@@ -49,10 +49,13 @@ namespace Tests
             }
         }
 
+        /// <summary>Read on a connection of its own, while the scale writes on the shared one.</summary>
         long Contar(string sql)
         {
-            using (var cmd = cnn.CreateCommand())
+            using (var leitura = new SqliteConnection(cnn.ConnectionString))
+            using (var cmd = leitura.CreateCommand())
             {
+                leitura.Open();
                 cmd.CommandText = sql;
                 return Convert.ToInt64(cmd.ExecuteScalar());
             }
