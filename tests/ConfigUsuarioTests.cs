@@ -49,6 +49,12 @@ namespace Tests
                 sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 4, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
                 Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
             }
+            else
+            {
+                // Sem balança: uma porta serial que a máquina não tem, não a COM1 (/dev/ttyS0) dela.
+                foreach (int codigo in new[] { 0, 5 })
+                    Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, porta) VALUES (" + codigo + ", 0, '" + lStrPasta + "sem_porta')");
+            }
             Balancas.AbrirIndicadores();
             return Balancas.lOFrmFenneRix[0];
         }

@@ -62,9 +62,21 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The indicators' sealing boxes on a serial device this machine lacks: with no geral row the
+        /// window opens COM1, the machine's own /dev/ttyS0, which may block the test when written to.
+        /// </summary>
+        private void SemBalanca(params int[] codigos)
+        {
+            Balancas.DadosDosIndicadores();
+            foreach (int codigo in codigos)
+                Escalar("INSERT INTO geral (codigo, tipo_comunicacao_bal, porta) VALUES (" + codigo + ", 0, '" + pasta + "sem_porta')");
+        }
+
         [Fact]
         public void FirstStartCreatesTheDatabaseWithOneIndicatorAndOpensItsWindow()
         {
+            SemBalanca(0);
             Balancas.AbrirIndicadores();
 
             Assert.Equal(1L, Escalar("SELECT COUNT(*) FROM indicadores"));
@@ -118,6 +130,7 @@ namespace Tests
         [Fact]
         public void TwoIndicatorsOpenTwoWindowsAndTheTrayMenuListsBoth()
         {
+            SemBalanca(0, 7);
             Balancas.AbrirIndicadores();
             Fechar();
             Escalar("INSERT INTO indicadores (codigo, Nome) VALUES (7, 'Rodoviária')");
@@ -140,6 +153,9 @@ namespace Tests
         [Fact]
         public void ConsoleConnectOpensTheLinksAndDisconnectClosesThem()
         {
+            sim = new Simulador { TipoAd = TipoAD.HBM };
+            Balancas.DadosDosIndicadores();
+            Escalar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
             Balancas.AbrirIndicadores();
             var janela = Balancas.lOFrmFenneRix[0];
             // FennerixMain's handler, which SystemEvents.SessionSwitch calls on Windows (never under Mono).
@@ -156,6 +172,7 @@ namespace Tests
         [Fact]
         public void PositionsSavedByFecharComeBackOnTheNextStart()
         {
+            SemBalanca(0);
             Balancas.AbrirIndicadores();
             Balancas.lOFrmFenneRix[0].Location = new System.Drawing.Point(123, 45);
             Fechar();
