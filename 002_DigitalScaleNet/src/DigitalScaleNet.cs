@@ -3277,6 +3277,7 @@ namespace DigitalScaleNet
             try
             {
                 lObjErr.Acao = "Erro ao salvar o arquivo de backup";
+                Directory.CreateDirectory(lDados.pStrPastaProgramData + @"Log\Cal\");
                 File.WriteAllText(file, lDados.Encriptar(lDados.pStrBkpCalib));
                 lDados.oAuxiliarDeNotificacao.enviarBackupDeCalibracao(file);
             }
