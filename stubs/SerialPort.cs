@@ -1,5 +1,5 @@
 // Stands in for the parts of System.IO.Ports.SerialPort that Mono lacks, for CommHelper's port
-// (SeldeRix.Auxiliar resolves SerialPort to this class) and DigitalScaleNet's ComunicacaoSerial: Mono never raises DataReceived, its
+// (SeldeRix.Auxiliar resolves SerialPort to this class), DigitalScaleNet's ComunicacaoSerial and its display port: Mono never raises DataReceived, its
 // ReceivedBytesThreshold setter throws NotImplementedException, and its Open fails on a
 // pseudo-terminal (socat) because it always sets the DTR line. Under Mono the port is opened,
 // read and written through Mono's own MonoPosixHelper calls, and a thread raises DataReceived
@@ -37,6 +37,9 @@ namespace SeldeRix.Auxiliar
         [DllImport("MonoPosixHelper", SetLastError = true)]
         private static extern int discard_buffer(int fd, bool input);
 
+        public SerialPort() { }
+        public SerialPort(System.ComponentModel.IContainer container) : base(container) { }
+
         public new event SerialDataReceivedEventHandler DataReceived
         {
             add { if (mono) recebido += value; else base.DataReceived += value; }
@@ -50,6 +53,9 @@ namespace SeldeRix.Auxiliar
         }
 
         public new bool IsOpen { get { return mono ? fd != -1 : base.IsOpen; } }
+
+        // Under Mono a stream over the open descriptor (Mono.Posix's UnixStream), which the port keeps and closes itself.
+        public new Stream BaseStream { get { return mono ? (Stream)Activator.CreateInstance(Type.GetType("Mono.Unix.UnixStream, Mono.Posix, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756", true), Aberto(), false) : base.BaseStream; } }
 
         public new int BytesToRead { get { return mono ? Verificar(get_bytes_in_buffer(Aberto(), 1)) : base.BytesToRead; } }
 

@@ -31,7 +31,7 @@ namespace Tests
         const double SPAN = 0.5;
 
         /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
-        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null)
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null, int portaDisplay = 0)
         {
             sim = new Simulador { TipoAd = tipo };
             preparar?.Invoke(sim);
@@ -54,6 +54,13 @@ namespace Tests
             else
             {
                 Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (1, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            }
+
+            if (portaDisplay > 0)
+            {
+                // The display repeater's port number n is /dev/ttyS(n-1): a pseudo-terminal linked there.
+                sim.AbrirSerial("/dev/ttyS" + (portaDisplay - 1), true);
+                Executar("UPDATE geral SET PortaDisplay = " + portaDisplay + ", AtivarDisplay = 1");
             }
 
             janela = new Form();
@@ -179,6 +186,26 @@ namespace Tests
             Assert.True(Estavel());
             bal.TaraManual(1234);
             Assert.True(Esperar(() => bal.Tara == 1230 && bal.Peso == 3770), Estado());
+        }
+
+        [Fact]
+        public void ODisplayRecebeOPesoEZeraPelaTecla()
+        {
+            try
+            {
+                Conectar(TipoAD.HBM, 2, 1000, portaDisplay: 8);
+                Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+                // 2340 kg goes to the display as "=" and its 7 digits reversed.
+                Assert.True(Pesar(3340, 2340), Estado());
+                Assert.True(Esperar(() => sim.QuadrosDoDisplay.Contains("=0432000")), string.Join(" ", sim.QuadrosDoDisplay));
+                // The display's Z key zeroes the scale.
+                sim.TeclaDoDisplay(new[] { (byte)'Z' });
+                Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero), Estado());
+            }
+            finally
+            {
+                File.Delete("/dev/ttyS7");
+            }
         }
 
         [Fact]

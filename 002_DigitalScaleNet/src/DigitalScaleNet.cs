@@ -163,7 +163,7 @@ namespace DigitalScaleNet
         internal Timer tmrInicializa;
         internal Timer tmrFiltra;
         internal Timer tmrCheca;
-        internal SerialPort cmmDisplay;
+        internal SeldeRix.Auxiliar.SerialPort cmmDisplay;
         internal Timer tmrDisplay;
         internal Timer tmrNotificar;
         internal System.Windows.Forms.Timer tmrExecutaStop;
@@ -950,7 +950,11 @@ namespace DigitalScaleNet
             {
                 if (!tmrDisplay.Enabled)
                 {
-                    tmrDisplay.Enabled = true;
+                    // Readings are summed on the port's thread; the timer runs on the window's.
+                    Invoke((MethodInvoker)(() =>
+                    {
+                        tmrDisplay.Enabled = true;
+                    }));
                 }
             }
         }
@@ -5505,7 +5509,7 @@ namespace DigitalScaleNet
             this.tmrInicializa = new System.Windows.Forms.Timer(this.components);
             this.tmrFiltra = new System.Windows.Forms.Timer(this.components);
             this.tmrCheca = new System.Windows.Forms.Timer(this.components);
-            this.cmmDisplay = new System.IO.Ports.SerialPort(this.components);
+            this.cmmDisplay = new SeldeRix.Auxiliar.SerialPort(this.components);
             this.tmrDisplay = new System.Windows.Forms.Timer(this.components);
             this.tmrNotificar = new System.Windows.Forms.Timer(this.components);
             this.tmrExecutaStop = new System.Windows.Forms.Timer(this.components);

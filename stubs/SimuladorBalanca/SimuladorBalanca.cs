@@ -38,6 +38,8 @@ namespace SimuladorBalanca
         public readonly Dictionary<int, Dictionary<int, ushort>> Registradores = new Dictionary<int, Dictionary<int, ushort>>();
         /// <summary>Lines the display port received (the weight frames), newest last.</summary>
         public readonly List<string> QuadrosDoDisplay = new List<string>();
+        /// <summary>Sends the display's keys (Z zero, T tare) to the program, once a display port is open.</summary>
+        public Action<byte[]> TeclaDoDisplay;
         /// <summary>Milliseconds before each reply: the time a device takes to answer on its line.</summary>
         public int Atraso = 20;
         /// <summary>When set, every request and reply is written here.</summary>
@@ -122,18 +124,20 @@ namespace SimuladorBalanca
             var canal = new Canal { Responder = b => { fluxo.Write(b, 0, b.Length); fluxo.Flush(); } };
             if (display)
             {
+                TeclaDoDisplay = canal.Responder;
                 var linha = new StringBuilder();
                 Iniciar(() =>
                 {
                     int b;
                     while (aberto && (b = fluxo.ReadByte()) >= 0)
                     {
-                        if (b == '\n' || (b == '\r' && linha.Length > 0))
+                        // A frame ends at its line end, or (W06, no line end) where the next "=" begins.
+                        if ((b == '\n' || b == '\r' || b == '=') && linha.Length > 0)
                         {
                             lock (trava) { QuadrosDoDisplay.Add(linha.ToString()); }
                             linha.Clear();
                         }
-                        else if (b != '\r')
+                        if (b != '\r' && b != '\n')
                         {
                             linha.Append((char)b);
                         }
