@@ -205,6 +205,7 @@ namespace Tests
             finally
             {
                 File.Delete("/dev/ttyS7");
+                File.Delete("/dev/ttyS7.sim");
             }
         }
 
