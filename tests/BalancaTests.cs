@@ -245,6 +245,27 @@ namespace Tests
         }
 
         [Fact]
+        public void Clm8ReiniciaEOControleLeDeNovo()
+        {
+            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
+            {
+                s.ParametrosClm8[6512] = 30000;
+                s.EscreverRegistrador(1, 6, 2048);
+                s.EscreverRegistrador(1, 8, 1234);
+                s.EscreverRegistrador(1, 10, 1234);
+                s.EscreverRegistrador(1, 13, 6);
+            });
+            Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234), Estado());
+            // The settings screen's restart button: command 9999, then the control reads the weight and all parameters again.
+            sim.ParametrosClm8[6512] = 35000;
+            Dados().clm8.ExecutarComando(9999, null);
+            Assert.True(Esperar(() => sim.Reinicios == 1 && bal.Capacidade == 35000), Estado());
+            sim.EscreverRegistrador(1, 8, 2345);
+            sim.EscreverRegistrador(1, 10, 2345);
+            Assert.True(Esperar(() => bal.Peso == 2345), Estado());
+        }
+
+        [Fact]
         public void CelulaQueParaDeResponderFicaComFalha()
         {
             Conectar(TipoAD.HBM, 2, 1000);

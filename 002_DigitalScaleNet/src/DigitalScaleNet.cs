@@ -951,7 +951,7 @@ namespace DigitalScaleNet
                 if (!tmrDisplay.Enabled)
                 {
                     // Readings are summed on the port's thread; the timer runs on the window's.
-                    Invoke((MethodInvoker)(() =>
+                    BeginInvoke((MethodInvoker)(() =>
                     {
                         tmrDisplay.Enabled = true;
                     }));

@@ -518,12 +518,15 @@ namespace SimuladorBalanca
         /// command, one less, stores the value left at registers 50-51 (R1W1).</summary>
         public readonly Dictionary<int, int> ParametrosClm8 = new Dictionary<int, int>();
         int celulasClm8;
+        /// <summary>How many restarts (command 9999) the CLM8 was sent.</summary>
+        public int Reinicios;
 
         /// <summary>A command written to register 5 (CMDR): done at once, its code left at register 63 (Exc).</summary>
         void ComandoClm8(int escravo, int cmdr)
         {
             Dictionary<int, ushort> regs;
             Registradores.TryGetValue(escravo, out regs);
+            if (cmdr == 9999) Reinicios++;
             celulasClm8 = cmdr == 25 ? 1 : cmdr == 26 ? 5 : cmdr == 33 ? 9 : cmdr == 34 ? 13 : 0;
             int valor;
             if (cmdr >= 6500 && cmdr % 2 == 0)
