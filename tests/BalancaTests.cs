@@ -31,7 +31,7 @@ namespace Tests
         const double SPAN = 0.5;
 
         /// <summary>Starts the stand-in with the parameters of a sealing box and connects the control to it.</summary>
-        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null)
+        void Conectar(TipoAD tipo, int celulas, int counts, string meio = "udp", string checksum = "CS", Action<Simulador> preparar = null, int portaDisplay = 0)
         {
             sim = new Simulador { TipoAd = tipo };
             preparar?.Invoke(sim);
@@ -54,6 +54,13 @@ namespace Tests
             else
             {
                 Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (1, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            }
+
+            if (portaDisplay > 0)
+            {
+                // The display repeater's port number n is /dev/ttyS(n-1): a pseudo-terminal linked there.
+                sim.AbrirSerial("/dev/ttyS" + (portaDisplay - 1), true);
+                Executar("UPDATE geral SET PortaDisplay = " + portaDisplay + ", AtivarDisplay = 1");
             }
 
             janela = new Form();
@@ -182,6 +189,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ODisplayRecebeOPesoEZeraPelaTecla()
+        {
+            try
+            {
+                Conectar(TipoAD.HBM, 2, 1000, portaDisplay: 8);
+                Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+                // 2340 kg goes to the display as "=" and its 7 digits reversed.
+                Assert.True(Pesar(3340, 2340), Estado());
+                Assert.True(Esperar(() => sim.QuadrosDoDisplay.Contains("=0432000")), string.Join(" ", sim.QuadrosDoDisplay));
+                // The display's Z key zeroes the scale.
+                sim.TeclaDoDisplay(new[] { (byte)'Z' });
+                Assert.True(Esperar(() => bal.Peso == 0 && bal.InZero), Estado());
+            }
+            finally
+            {
+                File.Delete("/dev/ttyS7");
+                File.Delete("/dev/ttyS7.sim");
+            }
+        }
+
+        [Fact]
         public void GravaOsParametrosNaSealingBoxComOJumper()
         {
             Conectar(TipoAD.HBM, 2, 1000);
@@ -214,6 +242,27 @@ namespace Tests
             // A setting is written with its write command (6511, capacity), then read back as 6512.
             dados.clm8.ExecutarComando(6511, 40000);
             Assert.True(Esperar(() => dados.clm8.EscritaConcluida && sim.ParametrosClm8[6512] == 40000), Estado());
+        }
+
+        [Fact]
+        public void Clm8ReiniciaEOControleLeDeNovo()
+        {
+            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
+            {
+                s.ParametrosClm8[6512] = 30000;
+                s.EscreverRegistrador(1, 6, 2048);
+                s.EscreverRegistrador(1, 8, 1234);
+                s.EscreverRegistrador(1, 10, 1234);
+                s.EscreverRegistrador(1, 13, 6);
+            });
+            Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234), Estado());
+            // The settings screen's restart button: command 9999, then the control reads the weight and all parameters again.
+            sim.ParametrosClm8[6512] = 35000;
+            Dados().clm8.ExecutarComando(9999, null);
+            Assert.True(Esperar(() => sim.Reinicios == 1 && bal.Capacidade == 35000), Estado());
+            sim.EscreverRegistrador(1, 8, 2345);
+            sim.EscreverRegistrador(1, 10, 2345);
+            Assert.True(Esperar(() => bal.Peso == 2345), Estado());
         }
 
         [Fact]

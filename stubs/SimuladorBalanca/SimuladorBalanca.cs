@@ -38,6 +38,8 @@ namespace SimuladorBalanca
         public readonly Dictionary<int, Dictionary<int, ushort>> Registradores = new Dictionary<int, Dictionary<int, ushort>>();
         /// <summary>Lines the display port received (the weight frames), newest last.</summary>
         public readonly List<string> QuadrosDoDisplay = new List<string>();
+        /// <summary>Sends the display's keys (Z zero, T tare) to the program, once a display port is open.</summary>
+        public Action<byte[]> TeclaDoDisplay;
         /// <summary>Milliseconds before each reply: the time a device takes to answer on its line.</summary>
         public int Atraso = 20;
         /// <summary>When set, every request and reply is written here.</summary>
@@ -122,18 +124,20 @@ namespace SimuladorBalanca
             var canal = new Canal { Responder = b => { fluxo.Write(b, 0, b.Length); fluxo.Flush(); } };
             if (display)
             {
+                TeclaDoDisplay = canal.Responder;
                 var linha = new StringBuilder();
                 Iniciar(() =>
                 {
                     int b;
                     while (aberto && (b = fluxo.ReadByte()) >= 0)
                     {
-                        if (b == '\n' || (b == '\r' && linha.Length > 0))
+                        // A frame ends at its line end, or (W06, no line end) where the next "=" begins.
+                        if ((b == '\n' || b == '\r' || b == '=') && linha.Length > 0)
                         {
                             lock (trava) { QuadrosDoDisplay.Add(linha.ToString()); }
                             linha.Clear();
                         }
-                        else if (b != '\r')
+                        if (b != '\r' && b != '\n')
                         {
                             linha.Append((char)b);
                         }
@@ -514,12 +518,15 @@ namespace SimuladorBalanca
         /// command, one less, stores the value left at registers 50-51 (R1W1).</summary>
         public readonly Dictionary<int, int> ParametrosClm8 = new Dictionary<int, int>();
         int celulasClm8;
+        /// <summary>How many restarts (command 9999) the CLM8 was sent.</summary>
+        public int Reinicios;
 
         /// <summary>A command written to register 5 (CMDR): done at once, its code left at register 63 (Exc).</summary>
         void ComandoClm8(int escravo, int cmdr)
         {
             Dictionary<int, ushort> regs;
             Registradores.TryGetValue(escravo, out regs);
+            if (cmdr == 9999) Reinicios++;
             celulasClm8 = cmdr == 25 ? 1 : cmdr == 26 ? 5 : cmdr == 33 ? 9 : cmdr == 34 ? 13 : 0;
             int valor;
             if (cmdr >= 6500 && cmdr % 2 == 0)
