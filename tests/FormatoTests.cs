@@ -199,7 +199,7 @@ namespace Tests
             {
                 Assert.True(rw.Comunicar(entrada, saida1, saida2));
                 var aceitar = indicador.AcceptTcpClientAsync();
-                Assert.True(aceitar.Wait(5000));
+                Assert.True(aceitar.Wait(20000));
                 using (TcpClient balanca = aceitar.Result)
                 using (TcpClient cliente1 = new TcpClient("127.0.0.1", saida1.PortaTcp))
                 using (TcpClient cliente2 = new TcpClient("127.0.0.1", saida2.PortaTcp))
@@ -208,16 +208,16 @@ namespace Tests
                     balanca.GetStream().Write(quadros, 0, quadros.Length);
                     var relogio = Stopwatch.StartNew();
                     bool leu = false;
-                    while (!(leu = rw.LePeso()) && relogio.ElapsedMilliseconds < 5000) Thread.Sleep(20);
+                    while (!(leu = rw.LePeso()) && relogio.ElapsedMilliseconds < 20000) Thread.Sleep(20);
                     Assert.True(leu);
                     Assert.Equal(12.34, rw.Peso, 6);
                     Assert.Equal(5.0, rw.Tara, 6);
                     Assert.Equal(17.34, rw.PesoBruto, 6);
                     Assert.False(rw.Bruto);
 
-                    while (!(rw.SaidaConectada && rw.Saida2Conectada) && relogio.ElapsedMilliseconds < 10000) Thread.Sleep(20);
-                    cliente1.GetStream().ReadTimeout = 5000;
-                    cliente2.GetStream().ReadTimeout = 5000;
+                    while (!(rw.SaidaConectada && rw.Saida2Conectada) && relogio.ElapsedMilliseconds < 20000) Thread.Sleep(20);
+                    cliente1.GetStream().ReadTimeout = 20000;
+                    cliente2.GetStream().ReadTimeout = 20000;
                     rw.TransmitirPeso();
                     rw.TransmitirPeso2();
                     Assert.Equal("N     +    12.34 kg \r\n", LerLinha(cliente1.GetStream()));

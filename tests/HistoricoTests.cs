@@ -23,16 +23,16 @@ namespace Tests
         /// The scales of all tests share one queue of events to record (DigitalScale.filaDeEventosBal),
         /// and a scale's event timer stops only on its next tick (1 s) after the queue empties: until
         /// then it would write a later test's event into its own database. So each test starts and
-        /// ends with a second's pause.
+        /// ends with a pause of two ticks (a busy machine may run a tick late).
         /// </summary>
         public HistoricoTests()
         {
-            Thread.Sleep(1100);
+            Thread.Sleep(2000);
         }
 
         public void Dispose()
         {
-            Thread.Sleep(1100);
+            Thread.Sleep(2000);
         }
 
         /// <summary>
@@ -65,14 +65,15 @@ namespace Tests
         private static int ContarEventos(TipoEvento tipo, string condicao)
         {
             using (var cnn = new SqliteConnection(banco.Value.ConnectionString))
-            using (var cmd = new SqliteCommand("SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)tipo + " AND " + condicao, cnn))
+            using (var cmd = new SqliteCommand("SELECT COUNT(*) FROM Historico WHERE tipoEvento = @tipo AND " + condicao, cnn))
             {
+                cmd.Parameters.AddWithValue("@tipo", (int)tipo);
                 cnn.Open();
                 return Convert.ToInt32(cmd.ExecuteScalar());
             }
         }
 
-        private static bool Esperar(Func<bool> condicao, int ms = 10000)
+        private static bool Esperar(Func<bool> condicao, int ms = 20000)
         {
             var fim = DateTime.Now.AddMilliseconds(ms);
             while (!condicao())

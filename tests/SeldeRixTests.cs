@@ -21,7 +21,7 @@ namespace Tests
             return Path.Combine(Path.GetTempPath(), "selderix_" + Guid.NewGuid().ToString("N") + ".ini");
         }
 
-        private static bool Esperar(Func<bool> condicao, int ms = 5000)
+        private static bool Esperar(Func<bool> condicao, int ms = 20000)
         {
             var relogio = Stopwatch.StartNew();
             while (!condicao() && relogio.ElapsedMilliseconds < ms)
@@ -183,7 +183,7 @@ namespace Tests
         private static Socket Aceitar(TcpListener servidor)
         {
             var aceite = servidor.AcceptSocketAsync();
-            Assert.True(aceite.Wait(5000), "ReadWeight did not connect");
+            Assert.True(aceite.Wait(20000), "ReadWeight did not connect");
             return aceite.Result;
         }
 

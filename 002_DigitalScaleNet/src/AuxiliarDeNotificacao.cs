@@ -29,7 +29,7 @@ namespace DigitalScaleNet
 
         /// <summary>
         /// Status text for the last table column. Only the zero-balance and overload types get a
-        /// real message; every other type, including None, falls back to the dash placeholder, so
+        /// real message; every other type, including Nenhum, falls back to the dash placeholder, so
         /// unknown types never throw here.
         /// </summary>
         public string mensagemDeStatus(TipoEvento aTipoEvento)
@@ -68,8 +68,8 @@ namespace DigitalScaleNet
         }
 
         /// <summary>
-        /// Any event type other than None turns the whole row red, so a cell counts as "needing
-        /// attention" exactly when its TipoEvento is not None.
+        /// Any event type other than Nenhum turns the whole row red, so a cell counts as "needing
+        /// attention" exactly when its TipoEvento is not Nenhum.
         /// </summary>
         public string destacaLinha(TipoEvento aTipoEvento)
         {
@@ -316,9 +316,8 @@ namespace DigitalScaleNet
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamAlteradosDadosIdentificacaoBalanca);
                 case TipoEvento.ImportacaoDadosCalibracao:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamImportadosDadosCalibracao);
-                // Shares its introduction text with
-                // InformacaoDeConfiguracoesCelulaDeCargaAlterados, so both produce identical
-                // mails.
+                // Shares its introduction text with ImportacaoDadosCalibracao, so both produce
+                // identical mails.
                 case TipoEvento.InformacaoDeAjusteDeCelulaDigital:
                     return new AssuntoIntroducao(preAssunto() + Strings.NotificacaoDeConfiguracao, Strings.ForamImportadosDadosCalibracao);
                 case TipoEvento.ConfiguracaoGeral:
@@ -405,7 +404,7 @@ namespace DigitalScaleNet
         }
 
         /// <summary>
-        /// Lists the addresses of every InformacaoDeEnderecoAlterado event, comma-separated in
+        /// Lists the addresses of every EnderecamentoCelulas event, comma-separated in
         /// array order; other event types are skipped. Duplicates are listed as many times as they
         /// occur.
         /// </summary>
@@ -518,7 +517,7 @@ namespace DigitalScaleNet
         }
 
         /// <summary>
-        /// Collects the addresses of AlarmeDeFalhaDeConnectIQube2 events. The singular form is also
+        /// Collects the addresses of iQube2CellConnect events. The singular form is also
         /// used when none match.
         /// </summary>
         public void enviarNotificacaoiQube2CellConnect(Modelo.Evento[] aEvento, string aStrAnexos)
@@ -558,7 +557,7 @@ namespace DigitalScaleNet
 
         /// <summary>
         /// aStrPlacasSecundarias is inserted into the body exactly as the caller formatted it. The
-        /// cell list comes from AlarmeDeFalhaDeMsIQube2 events, and the body has no singular form.
+        /// cell list comes from iQube2MsConnect events, and the body has no singular form.
         /// </summary>
         public void enviarNotificacaoiQube2MsConnect(Modelo.Evento[] aEvento, string aStrAnexos, string aStrPlacasSecundarias)
         {

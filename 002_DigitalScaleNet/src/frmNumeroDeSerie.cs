@@ -446,7 +446,7 @@ namespace DigitalScaleNet
 			}
 		}
 		/// <summary>
-		/// Order matters: screenshot, then the calibration event of type TrocaDadosFabricante, then
+		/// Order matters: screenshot, then the calibration event of type IdentificacaoBalanca, then
 		/// the sealing record.
 		/// </summary>
 		private void salvarDados()

@@ -292,8 +292,8 @@ namespace DigitalScaleNet.Dao
 
                 int adrAnterior = -1;
                 List<Evento> conjuntoDeEventos = new List<Evento>();
-                // The group's main event type is the last type seen that is neither nenhum nor
-                // store_ad. It does not reset between groups, so it carries over until another
+                // The group's main event type is the last type seen that is neither Nenhum nor
+                // LogDiario. It does not reset between groups, so it carries over until another
                 // such type appears.
                 TipoEvento eventoPrincipal = TipoEvento.LogDiario;
                 int ciclosDoDia = 0;

@@ -65,7 +65,7 @@ namespace DigitalScaleNet.Modelo
 
         public string RetornaDescricaoDoEvento()
         {
-            // Nenhum, Comando and unknown values give empty text. Every other type maps to a
+            // Nenhum, LogDiario and unknown values give empty text. Every other type maps to a
             // localized string.
             switch (TipoEvento)
             {
