@@ -38,13 +38,6 @@ namespace Google.Cloud.Firestore
 
         public static Timestamp GetCurrentTimestamp() => new Timestamp(DateTime.UtcNow);
 
-        public static Timestamp FromDateTime(DateTime dateTime)
-        {
-            if (dateTime.Kind != DateTimeKind.Utc)
-                throw new ArgumentException("Conversion from DateTime to Timestamp requires the DateTime kind to be Utc", nameof(dateTime));
-            return new Timestamp(dateTime);
-        }
-
         public DateTime ToDateTime() => DateTime.SpecifyKind(_utc, DateTimeKind.Utc);
 
         public override string ToString() => ToDateTime().ToString("o");
@@ -209,9 +202,7 @@ namespace Google.Cloud.Firestore.V1
     {
         public class FirestoreClient
         {
-            public FirestoreClient(ChannelBase channel) { Channel = channel; }
-
-            public ChannelBase Channel { get; }
+            public FirestoreClient(ChannelBase channel) { }
         }
     }
 
@@ -224,9 +215,6 @@ namespace Google.Cloud.Firestore.V1
     {
         public FirestoreClientImpl(Firestore.FirestoreClient grpcClient, FirestoreSettings settings, object logger = null)
         {
-            GrpcClient = grpcClient;
         }
-
-        public Firestore.FirestoreClient GrpcClient { get; }
     }
 }

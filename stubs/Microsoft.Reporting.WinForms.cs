@@ -18,7 +18,7 @@ namespace Microsoft.Reporting.WinForms
 {
     public enum DisplayMode { Normal, PrintLayout }
 
-    public enum ZoomMode { FullPage, PageWidth, Percent }
+    public enum ZoomMode { Percent }
 
     public sealed class ReportParameter
     {
