@@ -79,5 +79,16 @@ namespace Tests
             Assert.True(mapa.EvitarPosicao(120));
             Assert.False(mapa.EvitarPosicao(121));
         }
+
+        [Fact]
+        public void ChecksumDosParametrosDaSempreOMesmoTexto()
+        {
+            // The sealing box parameter set carries "CS" in both checksum fields, whatever the
+            // packed parameters hold.
+            var checksum = new ChecksumDosParametros(null);
+            checksum.Clear();
+            Assert.Equal("CS", checksum.pegaCheckSumAcumulado("V5|3|1000|60000|20|1"));
+            Assert.Equal("CS", checksum.pegaCheckSumAcumulado(null));
+        }
     }
 }

@@ -47,5 +47,32 @@ namespace Tests
             Assert.Equal(7, ini.GetInt("Config", "Left", 7));
             Assert.Equal("en", ini.ReadINI("FenneRix", "Outra", "Top", "en"));
         }
+
+        [Fact]
+        public void Write_TwiceKeepsTheLastValue()
+        {
+            ini.WriteINI("FenneRix", "Config", "Language", "es");
+            ini.WriteINI("FenneRix", "Config", "Language", "en");
+            Assert.Equal("en", ini.ReadINI("FenneRix", "Config", "Language", ""));
+        }
+
+        [Fact]
+        public void Write_SameKeyInTwoSectionsStaysApart()
+        {
+            ini.SetInt("1", "Top", 100);
+            ini.SetInt("2", "Top", 200);
+            Assert.Equal(100, ini.GetInt("1", "Top", 0));
+            Assert.Equal(200, ini.GetInt("2", "Top", 0));
+        }
+
+        [Fact]
+        public void Write_PathWithBackslashesReachesTheFile()
+        {
+            // FennerixMain builds the INI path with "\\" separators.
+            var comBarras = new Ini();
+            comBarras.SetDiretorioIni(Path.GetDirectoryName(arquivo) + "\\" + Path.GetFileName(arquivo));
+            comBarras.SetInt("Config", "Top", 5);
+            Assert.Equal(5, ini.GetInt("Config", "Top", 0));
+        }
     }
 }

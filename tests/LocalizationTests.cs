@@ -17,5 +17,12 @@ namespace Tests
                 .ToList();
             Assert.Empty(semTexto);
         }
+
+        [Fact]
+        public void Strings_ReturnsPortugueseTexts()
+        {
+            Assert.Equal("Abrindo conexão com a base de dados em ", Strings.AbrindoConexaoComABaseDeDadosEm_);
+            Assert.Equal("Célula", Strings.Celula);
+        }
     }
 }
