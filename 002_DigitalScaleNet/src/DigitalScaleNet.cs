@@ -2920,7 +2920,10 @@ namespace DigitalScaleNet
         private void TmrAbreFrmJumper_Tick(System.Object sender, EventArgs e)
         {
             tmrAbreFrmJumper.Enabled = false;
-            loFrmJumper = new frmJumper();
+            // Shows the prompt GravarSealingBox filled, unless the write it asks for already ended
+            // (FinalizaGravacao closed it): a new form here was blank and stayed open for good.
+            if (!lBlnPediuJumper)
+                return;
 
             if (loFrmJumper.ShowDialog() == DialogResult.Cancel)
             {
