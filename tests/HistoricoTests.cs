@@ -171,7 +171,8 @@ namespace Tests
             Assert.True(dados.AdicionarCounts(Funcs.CopiarEventos(dados.pEventoLeitura)));
             Assert.True(Esperar(() => ContarEventos(TipoEvento.SobreCargaCelula, "manterAlerta = 1") == 1));
 
-            Assert.True(Balanca().pStausDeAlerta.SobreCargaCelula(0));
+            // Loaded again until the scale's own recording task has let go of the shared connection.
+            Assert.True(Esperar(() => Balanca().pStausDeAlerta.SobreCargaCelula(0)));
 
             // As the return to zero below 80% of the cell's counts does.
             dados.rscmdHistorico.darBaixaNoAlerta(new Evento(1, 1, TipoEvento.SobreCargaCelula));
