@@ -132,6 +132,10 @@ namespace Tests
             Assert.True(Esperar(() => lDados.tokenRepo?.SoftkeyToken != null));
             Assert.False(lDados.tokenRepo.SoftkeyToken.La);
 
+            // Scales of earlier tests share the queue of events to record (DigitalScale.filaDeEventosBal):
+            // until their event timers tick (1 s) on an empty queue and stop, one of them could take
+            // this event into its own database.
+            Thread.Sleep(2000);
             lDados.SalvarCiclos(lDados.pEventoLeitura);
             Assert.True(Esperar(() => Contar("SELECT COUNT(*) FROM Historico WHERE codigo = 1") > 0));
             Assert.Equal(0, Contar("SELECT COUNT(*) FROM Historico WHERE sincronizado <> 0"));
