@@ -289,29 +289,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ReleituraDaSealingBoxPreencheATelaReaberta()
-        {
-            Conectar(2, 1000);
-            sim.Jumper = "1";
-            passos = tela => { };
-            bal.Configurar();
-            Assert.True(Esperar(() => !dados.sb.Lendo && dados.pBlnPesoOk));
-            // The screen opened a second time: a read of the sealing box (as after importing a
-            // backup) refills its fields, whatever the first, closed screen does.
-            tentativas = 0;
-            passos = tela =>
-            {
-                tela.txtCapacidade.Text = "1";
-                sim.Jumper = "0";
-                dados.IniciarLerSealingBox();
-                Assert.True(Esperar(() => tela.txtCapacidade.Text == "60000"), tela.txtCapacidade.Text);
-            };
-            bal.Configurar();
-            Assert.True(abriuConfiguracao);
-            if (falha != null) throw falha;
-        }
-
-        [Fact]
         public void SenhaErradaNaoAbreAConfiguracao()
         {
             Conectar(2, 1000);

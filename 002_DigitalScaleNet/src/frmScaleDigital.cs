@@ -78,7 +78,8 @@ namespace DigitalScaleNet
         private int frmScaleDigital_MouseMove_intYOld;
 
         /// <summary>
-        /// Subscribes this window to three events of the DigitalScaleNet instance, until it closes.
+        /// Subscribes this window to three events of the DigitalScaleNet instance. The constructor
+        /// never unsubscribes, so the handlers stay attached for as long as that instance lives.
         /// </summary>
         public frmScaleDigital(DigitalScaleNet digitalScaleNet, DigitalScale aDados)
         {
@@ -91,12 +92,6 @@ namespace DigitalScaleNet
             // stop the timer rely on this event or on their own callback to turn it back on.
             digitalScaleNet.ContinuarLeituraEvent += continuarLeitura;
             digitalScaleNet.HabilitarBotoesEvent += habilitaBtnsEvent;
-            FormClosed += (s, e) =>
-            {
-                digitalScaleNet.LeituraDaSealingBoxFinalizada -= leituraDaSealingBoxFinalizada;
-                digitalScaleNet.ContinuarLeituraEvent -= continuarLeitura;
-                digitalScaleNet.HabilitarBotoesEvent -= habilitaBtnsEvent;
-            };
         }
 
         private void habilitaBtnsEvent(object sender, EventArgs args)
