@@ -224,11 +224,10 @@ namespace Tests
             Assert.Contains("|50000|", sim.Parametros());
         }
 
-        [Fact]
-        public void Clm8LeSeusParametrosEOPesoEGravaAConfiguracao()
+        /// <summary>A CLM8 of two cells: its status, gross, net and division registers (stable, 1234 kg)
+        /// and its capacity parameter (read command 6512, 30000).</summary>
+        void ConectarClm8()
         {
-            // The CLM8 weighs by itself: its status, gross, net and division registers, and its
-            // capacity parameter (read command 6512), which the control takes after its first weight.
             Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
             {
                 s.ParametrosClm8[6512] = 30000;
@@ -237,6 +236,14 @@ namespace Tests
                 s.EscreverRegistrador(1, 10, 1234);
                 s.EscreverRegistrador(1, 13, 6);
             });
+        }
+
+        [Fact]
+        public void Clm8LeSeusParametrosEOPesoEGravaAConfiguracao()
+        {
+            // The CLM8 weighs by itself: its status, gross, net and division registers, and its
+            // capacity parameter (read command 6512), which the control takes after its first weight.
+            ConectarClm8();
             Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234 && bal.Status == "ST"), Estado());
             var dados = Dados();
             // A setting is written with its write command (6511, capacity), then read back as 6512.
@@ -247,14 +254,7 @@ namespace Tests
         [Fact]
         public void Clm8ReiniciaEOControleLeDeNovo()
         {
-            Conectar(TipoAD.CLM8, 2, 1000, preparar: s =>
-            {
-                s.ParametrosClm8[6512] = 30000;
-                s.EscreverRegistrador(1, 6, 2048);
-                s.EscreverRegistrador(1, 8, 1234);
-                s.EscreverRegistrador(1, 10, 1234);
-                s.EscreverRegistrador(1, 13, 6);
-            });
+            ConectarClm8();
             Assert.True(Esperar(() => bal.Capacidade == 30000 && bal.Peso == 1234), Estado());
             // The settings screen's restart button: command 9999, then the control reads the weight and all parameters again.
             sim.ParametrosClm8[6512] = 35000;
