@@ -24,6 +24,7 @@ namespace Tests
     public class CalibracaoTests : IDisposable
     {
         const string SENHA = "1234";
+        const string MENSAGEM = "Suporte: ramal 22";
         Simulador sim;
         SqliteConnection cnn;
         Form janela;
@@ -43,13 +44,14 @@ namespace Tests
         Action<Form> aoAbrir;
         readonly HashSet<Form> vistas = new HashSet<Form>();
 
-        /// <summary>Two or four HBM cells over UDP; capacity 60000, increment 10, span 0.5, password SENHA.</summary>
+        /// <summary>Two or four HBM cells over UDP; capacity 60000, increment 10, span 0.5, password SENHA, support message MENSAGEM.</summary>
         void Conectar(int celulas, int counts)
         {
             sim = new Simulador { TipoAd = TipoAD.HBM };
             for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
             var campos = Simulador.ParametrosV8(TipoAD.HBM, celulas, 60000, 10, 0, 0.5, 0, false, "", 5005).Split('|');
             campos[17] = new DigitalScale().Encriptar(SENHA);
+            campos[24] = MENSAGEM;
             sim.CarregarParametros(string.Join("|", campos));
 
             string pasta = Path.Combine(Path.GetTempPath(), "calibracao-" + Guid.NewGuid().ToString("N")) + "/";
@@ -296,7 +298,8 @@ namespace Tests
             passos = tela => { };
             bal.Configurar();
             Assert.False(abriuConfiguracao);
-            Assert.Single(mensagens);
+            // The refusal shows the support message the sealing box holds.
+            Assert.Equal(MENSAGEM, Assert.Single(mensagens));
             Assert.False(dados.pBlnPermConfig);
         }
 

@@ -842,7 +842,7 @@ namespace DigitalScaleNet.SealingBox
             //'Carregando Valores extras
             System.IO.File.AppendAllText(logpath, "5" + Environment.NewLine);
             string pwdString = lDados.sb.Parametro[17];
-            lDados.pStrMsgUrano = lDados.sb.Parametro[24];
+            lDados.pStrMsgNorverio = lDados.sb.Parametro[24];
             if (!string.IsNullOrEmpty(pwdString))
             {
                 try
@@ -1025,7 +1025,7 @@ namespace DigitalScaleNet.SealingBox
             //'Carregando Valores extras
             System.IO.File.AppendAllText(logpath, "5" + Environment.NewLine);
             string pwdString = lDados.sb.Parametro[17];
-            lDados.pStrMsgUrano = lDados.sb.Parametro[24];
+            lDados.pStrMsgNorverio = lDados.sb.Parametro[24];
             if (!string.IsNullOrEmpty(pwdString))
             {
                 try
