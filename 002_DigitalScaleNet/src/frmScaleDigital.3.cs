@@ -378,7 +378,7 @@ namespace DigitalScaleNet
                     lblMsg.Text = Convert.ToString(optSecao.Checked
                         ? Strings.String32 + " " + indexOfFase
                         : Strings.String31 + " " + indexOfFase);
-                    btnAjustarCanto.Text = Strings.String11 + " " + indexOfFase;
+                    btnAjustarCanto.Text = (optSecao.Checked ? Strings.String12 : Strings.String11) + " " + indexOfFase;
                     ResetaCores();
                     pBar.Visible = false;
                     btnAjustarCanto.Focus();

@@ -453,8 +453,8 @@ namespace DigitalScaleNet
 
                 etapa = 0;
                 fase = 1;
-                btnAjustarCanto.Text = Convert.ToString(lDados.pBlnPorSecao ? Strings.String12 + " " : Strings.String11) + " " + fase.ToString();
-                lblMsg.Text = Convert.ToString(lDados.pBlnPorSecao ? Strings.String32 + " " : Strings.String31) + " " + fase.ToString();
+                btnAjustarCanto.Text = Convert.ToString(optSecao.Checked ? Strings.String12 + " " : Strings.String11) + " " + fase.ToString();
+                lblMsg.Text = Convert.ToString(optSecao.Checked ? Strings.String32 + " " : Strings.String31) + " " + fase.ToString();
             }
 
             U = FaseU(fase);
