@@ -291,6 +291,31 @@ namespace Tests
         }
 
         [Fact]
+        public void SalvarConfigGuardaFaixasFracionarias()
+        {
+            Conectar(2, 1000);
+            passos = tela =>
+            {
+                // Auto-zero 0.25 d and stability 0.5 d, the fractional steps the lists offer.
+                tela.cmbAutoZeroF.SelectedIndex = 1;
+                tela.cmbEstabF.SelectedIndex = 0;
+                tela.btnSalvarConfig.PerformClick();
+            };
+            bal.Configurar();
+            if (falha != null) throw falha;
+            using (var cmd = cnn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT AutoZeroF, EstabF FROM geral WHERE codigo = 1";
+                using (var r = cmd.ExecuteReader())
+                {
+                    Assert.True(r.Read());
+                    Assert.Equal(0.25, Convert.ToDouble(r.GetValue(0)));
+                    Assert.Equal(0.5, Convert.ToDouble(r.GetValue(1)));
+                }
+            }
+        }
+
+        [Fact]
         public void SenhaErradaNaoAbreAConfiguracao()
         {
             Conectar(2, 1000);

@@ -23,10 +23,10 @@ namespace DigitalScaleNet.Dao
 			AddCol("PortaDisplay", WtType.wtdNumICurle);
 			AddCol("AtivarDisplay", WtType.wtdLogico);
 			AddCol("MemTaraZero", WtType.wtdLogico);
-			AddCol("EstabF", WtType.wtdNumICurle);
-			AddCol("EstabT", WtType.wtdNumICurle);
-			AddCol("AutoZeroF", WtType.wtdNumICurle);
-			AddCol("AutoZeroT", WtType.wtdNumICurle);
+			AddCol("EstabF", WtType.wtdNumCurle);
+			AddCol("EstabT", WtType.wtdNumCurle);
+			AddCol("AutoZeroF", WtType.wtdNumCurle);
+			AddCol("AutoZeroT", WtType.wtdNumCurle);
 			AddCol("ZeroInicial", WtType.wtdNumICurle);
 			AddCol("Filtro", WtType.wtdNumICurle);
 			AddCol("ModoAnimal", WtType.wtdNumICurle);
