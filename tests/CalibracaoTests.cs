@@ -44,10 +44,11 @@ namespace Tests
         Action<Form> aoAbrir;
         readonly HashSet<Form> vistas = new HashSet<Form>();
 
-        /// <summary>Two or four HBM cells over UDP; capacity 60000, increment 10, span 0.5, password SENHA, support message MENSAGEM.</summary>
-        void Conectar(int celulas, int counts)
+        /// <summary>Two or four HBM cells over UDP behind a Sealing Box V1 or V2; capacity 60000, increment 10, span 0.5, password SENHA, support message MENSAGEM.</summary>
+        void Conectar(int celulas, int counts, bool sbv2 = false)
         {
             sim = new Simulador { TipoAd = TipoAD.HBM };
+            if (sbv2) sim.Idn = sim.Idn.Replace("SBV1", "SBV2");
             for (int i = 1; i <= celulas; i++) sim.Counts[i] = counts;
             var campos = Simulador.ParametrosV8(TipoAD.HBM, celulas, 60000, 10, 0, 0.5, 0, false, "", 5005).Split('|');
             campos[17] = new DigitalScale().Encriptar(SENHA);
@@ -313,6 +314,41 @@ namespace Tests
                     Assert.Equal(0.5, Convert.ToDouble(r.GetValue(1)));
                 }
             }
+        }
+
+        [Fact]
+        public void RedeWifiGravadaNaSealingBoxV2ReabreSemAspas()
+        {
+            Conectar(2, 1000, true);
+            sim.Jumper = "1";
+            string reaberta = null;
+            int vez = 0;
+            aoAbrir = f =>
+            {
+                var sbv2 = (global::DigitalScaleNet.Tela.SealingBoxV2.SealingBoxV2Form)f;
+                if (vez++ > 0)
+                {
+                    reaberta = sbv2.txtNomeDaRede.Text;
+                    sbv2.Close();
+                    return;
+                }
+                sbv2.cmbTipoComunicacao.SelectedIndex = 2;
+                sbv2.txtNomeDaRede.Text = "Rede 2";
+                sbv2.txtSenha.Text = "segredo 12";
+                sbv2.btnOk.PerformClick();
+            };
+            passos = tela =>
+            {
+                tela.btnConfigSbv2.PerformClick();
+                Assert.True(Esperar(() => sim.Sbv2["PWW"] == "segredo 12" && !dados.sbv2.LendoEscrevendoParametros), string.Join(" / ", mensagens));
+                tela.btnConfigSbv2.PerformClick();
+            };
+            bal.Configurar();
+            if (falha != null) throw falha;
+            // The box got the name without the quotes the command carries, and the screen shows it as typed.
+            Assert.Equal("Rede 2", sim.Sbv2["SID"]);
+            Assert.Equal("segredo 12", sim.Sbv2["PWW"]);
+            Assert.Equal("Rede 2", reaberta);
         }
 
         [Fact]

@@ -31,6 +31,13 @@ namespace SimuladorBalanca
         /// <summary>"0": operation position (reading), "1": calibration position (writing).</summary>
         public string Jumper = "0";
         public string Idn = "CYBERIA,SBV1,SIM0001,P21";
+        /// <summary>A Sealing Box V2's settings, answered when Idn names SBV2: IP, mask and gateway as 4 raw bytes,
+        /// the TCP port as 2 (high byte first), the Wi-Fi name and password as text, authentication and encryption as numbers.</summary>
+        public readonly Dictionary<string, string> Sbv2 = new Dictionary<string, string>
+        {
+            ["SIP"] = "\x7F\x00\x00\x01", ["PRT"] = "\x13\x8D", ["MSK"] = "\xFF\x00\x00\x00", ["GTW"] = "\x7F\x00\x00\x01",
+            ["SID"] = "Rede 1", ["PWW"] = "senha 1", ["AUT"] = "3", ["ENC"] = "3",
+        };
         public readonly int[] Filtro = new int[17];
         /// <summary>Sealing-box memory: SCC position (101, 102...) to its 8 characters.</summary>
         public readonly Dictionary<int, string> Memoria = new Dictionary<int, string>();
@@ -77,7 +84,9 @@ namespace SimuladorBalanca
                 }
             });
             fechar.Add(udp.Close);
-            return ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            porta = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            Sbv2["PRT"] = ((char)(porta / 256)).ToString() + (char)(porta % 256);
+            return porta;
         }
 
         /// <summary>One TCP listener per cell, on consecutive addresses from ipBase (127.0.0.1, 127.0.0.2...),
@@ -338,6 +347,14 @@ namespace SimuladorBalanca
                 if (u.StartsWith("IGN")) return null;
                 if (u == "IDN?") return Idn + "\r\n";
                 if (u == "JMP?") return Jumper + "\r\n";
+                // SBV2 settings: "SIP?" reads, "SIP" + value writes (text between quotes).
+                string nome = cmd.Length >= 3 ? cmd.Substring(0, 3).ToUpperInvariant() : "";
+                if (Idn.Contains("SBV2") && Sbv2.ContainsKey(nome))
+                {
+                    if (cmd.Length == 4 && cmd[3] == '?') return Sbv2[nome] + "\r\n";
+                    Sbv2[nome] = cmd.Substring(3).Trim('"');
+                    return "0\r\n";
+                }
                 if (u.StartsWith("SCC") && u.EndsWith("?") && u.Length == 9)
                 {
                     string v;
@@ -558,7 +575,7 @@ namespace SimuladorBalanca
 
     /// <summary>
     /// mono SimuladorBalanca.exe [--log 1] [--tipo PDCC] [--celulas 4] [--counts 1000,1000,...] [--capacidade 60000]
-    ///   [--divisao 10] [--casas 0] [--spank 0.5] [--zero 0] [--udp 5000] [--tcp 127.0.0.1:5005] [--serial /tmp/balanca]
+    ///   [--divisao 10] [--casas 0] [--spank 0.5] [--zero 0] [--udp 5000] [--tcp 127.0.0.1:5005] [--serial /tmp/balanca] [--idn SBV2]
     /// then on stdin: "counts ADR N", "calar ADR", "falar ADR", "jumper 0|1", "reg ESCRAVO REG VALOR", "sair".
     /// </summary>
     static class Programa
@@ -569,6 +586,7 @@ namespace SimuladorBalanca
             for (int i = 0; i + 1 < args.Length; i += 2) op[args[i].TrimStart('-')] = args[i + 1];
             Func<string, string, string> v = (k, d) => op.ContainsKey(k) ? op[k] : d;
             var sim = new Simulador { TipoAd = (TipoAD)Enum.Parse(typeof(TipoAD), v("tipo", "PDCC")), Log = op.ContainsKey("log") ? Console.Out : null };
+            sim.Idn = sim.Idn.Replace("SBV1", v("idn", "SBV1"));
             int celulas = Convert.ToInt32(v("celulas", "4"));
             var counts = v("counts", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < counts.Length; i++) sim.Counts[i + 1] = Convert.ToInt32(counts[i]);

@@ -247,8 +247,11 @@ namespace DigitalScaleNet.Tela.SealingBoxV2
                 }
 
                 // Adiciona o comando somente se algum dado tenha sido alterado
-                sbv2.Setting.NomeDaRede = adicionarStringSeAlterado(sbv2.Setting.NomeDaRede, $"\"{txtNomeDaRede.Text}\"", ComandosSb.SID);
-                sbv2.Setting.Senha = adicionarStringSeAlterado(sbv2.Setting.Senha, $"\"{txtSenha.Text}\"", ComandosSb.PWW);
+                // The quotes go only into the command; the settings keep the text as typed.
+                adicionarStringSeAlterado(sbv2.Setting.NomeDaRede, $"\"{txtNomeDaRede.Text}\"", ComandosSb.SID);
+                adicionarStringSeAlterado(sbv2.Setting.Senha, $"\"{txtSenha.Text}\"", ComandosSb.PWW);
+                sbv2.Setting.NomeDaRede = txtNomeDaRede.Text;
+                sbv2.Setting.Senha = txtSenha.Text;
                 // The combo index itself is stored and sent, so the item order in Load defines the
                 // values.
                 sbv2.Setting.TipoAutenticacao = adicionarIntSeAlterado(sbv2.Setting.TipoAutenticacao, cmbTipoSeguranca.SelectedIndex, ComandosSb.AUT);
@@ -357,8 +360,7 @@ namespace DigitalScaleNet.Tela.SealingBoxV2
         /// <param name="comandName">Nome do comando a ser adicionado na variavel 'comandos'</param>
         private string adicionarStringSeAlterado(string anterior, string atual, Modelo.CmdInfo comandName)
         {
-            // Quotes are stripped only for the comparison. The caller stores atual with its
-            // quotes.
+            // Quotes are stripped only for the comparison.
             var strAnterior = anterior.Replace("\"", "");
             var strAtual = atual.Replace("\"", "");
             // Se a variávekl anterior for diferente da variável atual
