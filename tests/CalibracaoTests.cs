@@ -83,12 +83,19 @@ namespace Tests
         void Operar(object sender, EventArgs e)
         {
             var abertas = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
-            var caixas = abertas.Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+            // Each new MessageBox is read once and answered from a timer of its own, so the operator
+            // goes on answering the other windows while it does what the box asks.
+            var caixas = abertas.Where(f => f.GetType().Name == "MessageBoxForm").Where(vistas.Add).ToArray();
             foreach (var f in caixas)
             {
-                mensagens.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
-                aoLer?.Invoke(mensagens.Last());
-                f.DialogResult = DialogResult.OK;
+                string texto = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text;
+                mensagens.Add(texto);
+                var a = aoLer;
+                Depois(() =>
+                {
+                    try { a?.Invoke(texto); } catch (Exception ex) { falha = ex; }
+                    f.DialogResult = DialogResult.OK;
+                });
             }
             if (caixas.Length > 0) return;
             foreach (var f in abertas)
