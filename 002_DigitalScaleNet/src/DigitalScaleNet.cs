@@ -326,14 +326,8 @@ namespace DigitalScaleNet
                 this.Configurar();
             }
 
-            this.AbrirPortaSincrono(new MotivoPorta(false, false));
-
-            if (this.lDados.tipoComunicacaoAd == DigitalScale.TipoComunicacao.ethernet)
-            {
-                this.AbrirSockets();
-            }
-
-            // HBM and PDCC start by checking the filter on every address from 1.
+            // HBM and PDCC start by checking the filter on every address from 1. Set before the
+            // port is reopened, which may start another sealing-box read with its own command.
             if (lDados.tipoAd == DigitalScale.TipoAD.HBM || lDados.tipoAd == DigitalScale.TipoAD.PDCC)
             {
                 lDados.pStrCmd = "ASF?;";
@@ -343,6 +337,13 @@ namespace DigitalScaleNet
             else
             {
                 lDados.pStrCmd = lDados.pStrCmdPeso;
+            }
+
+            this.AbrirPortaSincrono(new MotivoPorta(false, false));
+
+            if (this.lDados.tipoComunicacaoAd == DigitalScale.TipoComunicacao.ethernet)
+            {
+                this.AbrirSockets();
             }
 
             LeituraDaSealingBoxFinalizada?.Invoke();
@@ -4534,8 +4535,8 @@ namespace DigitalScaleNet
 
                 }
                 // The sealing box is read only on a change from no valid port to an open one, not
-                // on every reopen.
-                if (!lBlnPortaValida)
+                // on every reopen, and not over a write in progress (its prompt stayed open).
+                if (!lBlnPortaValida && !lDados.sb.Gravando)
                 {
                     lDados.IniciarLerSealingBox();
                 }

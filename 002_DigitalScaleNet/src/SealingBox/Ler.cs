@@ -1470,6 +1470,9 @@ namespace DigitalScaleNet.SealingBox
         private void tmrAbreFrmJumper_Tick(object sender, EventArgs e)
         {
             tmrAbreFrmJumper.Enabled = false;
+            // None once the reading already ended (FecharFrmJumper closed the prompt before it was shown).
+            if (!blnPediuJumper)
+                return;
             loFrmJumper.btnCancela.Visible = false;
             loFrmJumper.ShowDialog(lOwner);
         }
