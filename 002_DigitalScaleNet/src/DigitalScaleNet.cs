@@ -4011,6 +4011,12 @@ namespace DigitalScaleNet
                 lDados.pBlnParado = true;
                 return;
             }
+            // Nor while the port opener is at work: the reply to a request sent meanwhile took the
+            // place of the sealing box's IDN reply, and the port was taken for lost.
+            if (abrePortaThread != null && abrePortaThread.IsAlive && abrePortaThread != System.Threading.Thread.CurrentThread)
+            {
+                return;
+            }
 
             int lIntAdr;
 
