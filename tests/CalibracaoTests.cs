@@ -37,6 +37,8 @@ namespace Tests
         bool clicando;
         Action<frmScaleDigital> passos;
         bool abriuConfiguracao;
+        /// <summary>Set by a test: the operator cancels the next write's jumper prompt instead of setting the jumper.</summary>
+        bool cancelarJumper;
         Exception falha;
         /// <summary>What the operator does on reading a MessageBox, before pressing OK.</summary>
         Action<string> aoLer;
@@ -102,7 +104,12 @@ namespace Tests
             {
                 // The jumper prompt: in the operation position for a read of the sealing box (the
                 // control reads it again when it reopens its port), in the calibration one otherwise.
-                if (f is frmJumper) sim.Jumper = dados.sb.Lendo ? "0" : "1";
+                if (f is frmJumper jumper && cancelarJumper && !dados.sb.Lendo)
+                {
+                    cancelarJumper = false;
+                    Depois(() => jumper.btnCancela.PerformClick());
+                }
+                else if (f is frmJumper) sim.Jumper = dados.sb.Lendo ? "0" : "1";
                 if (f is frmPassWord pw && !clicando)
                 {
                     clicando = true;
@@ -356,6 +363,30 @@ namespace Tests
             Assert.Equal("Rede 2", sim.Sbv2["SID"]);
             Assert.Equal("segredo 12", sim.Sbv2["PWW"]);
             Assert.Equal("Rede 2", reaberta);
+        }
+
+        [Fact]
+        public void ReleituraDaSealingBoxPreencheATelaReaberta()
+        {
+            Conectar(2, 1000);
+            passos = tela => { };
+            bal.Configurar();
+            // Reopened: a capacity write whose jumper prompt is cancelled reads the sealing box
+            // again, which puts the stored capacity back on this screen, not on the closed one.
+            tentativas = 0;
+            string capacidade = null;
+            passos = tela =>
+            {
+                tela.txtCapacidade.Text = "50000";
+                cancelarJumper = true;
+                tela.btnCapDivisao.PerformClick();
+                Esperar(() => tela.txtCapacidade.Text == "60000" && !dados.sb.Lendo);
+                capacidade = tela.txtCapacidade.Text;
+            };
+            bal.Configurar();
+            if (falha != null) throw falha;
+            Assert.Equal("60000", capacidade);
+            Assert.Equal("60000", NaSealingBox(7));
         }
 
         [Fact]

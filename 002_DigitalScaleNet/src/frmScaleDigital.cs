@@ -77,14 +77,17 @@ namespace DigitalScaleNet
         private int frmScaleDigital_MouseMove_intXOld;
         private int frmScaleDigital_MouseMove_intYOld;
 
+        private readonly DigitalScaleNet lDigitalScaleNet;
+
         /// <summary>
-        /// Subscribes this window to three events of the DigitalScaleNet instance. The constructor
-        /// never unsubscribes, so the handlers stay attached for as long as that instance lives.
+        /// Subscribes this window to three events of the DigitalScaleNet instance; FormClosed
+        /// removes them, so a closed window does not take the events of the next one.
         /// </summary>
         public frmScaleDigital(DigitalScaleNet digitalScaleNet, DigitalScale aDados)
         {
             InitializeComponent();
             lDados = aDados;
+            lDigitalScaleNet = digitalScaleNet;
             // When the sealing box read completes, the form is refilled from lDados so the
             // controls show what the device now holds.
             digitalScaleNet.LeituraDaSealingBoxFinalizada += leituraDaSealingBoxFinalizada;
@@ -613,6 +616,9 @@ namespace DigitalScaleNet
         private void FrmScaleDigital_FormClosed(object sender, FormClosedEventArgs e)
         {
             lDados.isAjustandoCantoManual = false;
+            lDigitalScaleNet.LeituraDaSealingBoxFinalizada -= leituraDaSealingBoxFinalizada;
+            lDigitalScaleNet.ContinuarLeituraEvent -= continuarLeitura;
+            lDigitalScaleNet.HabilitarBotoesEvent -= habilitaBtnsEvent;
         }
 
         private void FrmScaleDigital_Load(System.Object eventSender, System.EventArgs eventArgs)
