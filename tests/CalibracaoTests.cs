@@ -215,6 +215,9 @@ namespace Tests
             operador.Dispose();
             if (bal != null)
             {
+                // The sealing-box read that a closed screen starts ends first, or its prompt
+                // would open over the next test.
+                Esperar(() => !dados.sb.Lendo);
                 bal.FecharConexao();
                 bal.Encerrar();
                 janela.Close();
