@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using FenneRix;
 using FenneRix.Auxiliar;
 using FenneRix.Constantes;
+using Microsoft.Win32;
 using SeldeRix;
 using SimuladorBalanca;
 using Xunit;
@@ -254,6 +255,48 @@ namespace Tests
             Assert.EndsWith("|WT27W07", lido[2]);
             Assert.Equal("False|True|False", lido[3]);
             Assert.Equal("True|1|" + lStrPastaTeste() + "saida.txt|P=|;kg", lido[4]);
+        }
+
+        /// <summary>
+        /// Com o programa em português, o usuário escolhe inglês e iniciar com o sistema; reaberto, o
+        /// diálogo mostra o que foi salvo. O registro do Mono não tem a chave Run (README, Run): o
+        /// teste a cria e a tira no fim.
+        /// </summary>
+        [Fact]
+        public void IdiomaEIniciarComOSistemaSalvosVoltamAoReabrir()
+        {
+            const string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            string[] antes;
+            using (var chave = Registry.CurrentUser.OpenSubKey(run)) antes = chave?.GetValueNames();
+            Registry.CurrentUser.CreateSubKey(run).Close();
+            var cultura = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("pt-BR");
+            try
+            {
+                frmFenneRix janela = Abrir();
+                Configurar(janela, f =>
+                {
+                    f.cmbIdioma.SelectedIndex = 1;
+                    f.chkIniciar.Checked = true;
+                });
+                string lido = null;
+                Quando<FrmConfiguracao>(f =>
+                {
+                    lido = f.cmbIdioma.SelectedIndex + "|" + f.chkIniciar.Checked;
+                    f.btnVoltar.PerformClick();
+                });
+                janela.btnConfiguracao.PerformClick();
+                Assert.Equal("1|True", lido);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentUICulture = cultura;
+                if (antes == null)
+                    Registry.CurrentUser.DeleteSubKeyTree(run);
+                else
+                    using (var chave = Registry.CurrentUser.OpenSubKey(run, true))
+                        foreach (string nome in chave.GetValueNames().Except(antes)) chave.DeleteValue(nome);
+            }
         }
 
         private static string lStrPastaTeste()

@@ -437,7 +437,7 @@ namespace FenneRix
             // because it writes into both.
             CarregarConfiguracao();
 
-            // The index comes from the current UI culture, not from the database. Any language
+            // The index comes from the INI's Language, else the current UI culture. Any language
             // other than pt, en or es selects English (1), so saving then writes "en" to the INI.
             cmbIdioma.SelectedIndex = IdiomaStringToIndex();
         }
@@ -455,7 +455,7 @@ namespace FenneRix
 
         private int IdiomaStringToIndex()
         {
-            switch (System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName)
+            switch (Constantes.V.oIni.ReadINI(ProductName, "Config", "Language", System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName))
             {
                 case "pt": return 0;
                 case "en": return 1;
@@ -485,9 +485,12 @@ namespace FenneRix
 
             try
             {
-                // The autostart box always starts unchecked, because the Run key is never read
-                // back. Saving without rechecking it removes the autostart entry.
-                chkIniciar.Checked = false;
+                // Checked when the Run key holds the value that Salvar writes. A missing Run key
+                // (Mono's registry) throws and leaves the box unchecked.
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run"))
+                {
+                    chkIniciar.Checked = key.GetValue(Application.ProductName) != null;
+                }
             }
             catch (Exception)
             {
