@@ -17,6 +17,8 @@ namespace SeldeRix.Auxiliar
     {
         private static readonly bool mono = Type.GetType("Mono.Runtime") != null;
         private int fd = -1;
+        // Changed by each Open and Close: a reader thread ends with the opening it serves, even when a reopen gets the same descriptor.
+        private volatile int abertura;
         private int limiar = 1;
         private SerialDataReceivedEventHandler recebido;
 
@@ -36,6 +38,8 @@ namespace SeldeRix.Auxiliar
         private static extern int poll_serial(int fd, out int error, int timeout);
         [DllImport("MonoPosixHelper", SetLastError = true)]
         private static extern int discard_buffer(int fd, bool input);
+        [DllImport("libc")]
+        private static extern IntPtr strerror(int errnum);
 
         public SerialPort() { }
         public SerialPort(System.ComponentModel.IContainer container) : base(container) { }
@@ -70,11 +74,12 @@ namespace SeldeRix.Auxiliar
                 Verificar(-1);
             }
             fd = novo;
+            int minha = ++abertura;
             object args = Activator.CreateInstance(typeof(SerialDataReceivedEventArgs), BindingFlags.Instance | BindingFlags.NonPublic,
                 null, new object[] { SerialData.Chars }, null);
             Thread t = new Thread(() =>
             {
-                while (fd == novo)
+                while (abertura == minha)
                 {
                     try
                     {
@@ -94,6 +99,7 @@ namespace SeldeRix.Auxiliar
             if (fd == -1) return;
             int velho = fd;
             fd = -1;
+            abertura++;
             close_serial(velho);
         }
 
@@ -149,9 +155,9 @@ namespace SeldeRix.Auxiliar
             return fd;
         }
 
-        private static int Verificar(int resultado)
+        private int Verificar(int resultado)
         {
-            if (resultado == -1) throw new IOException(Marshal.GetLastWin32Error().ToString());
+            if (resultado == -1) throw new IOException(PortName + ": " + Marshal.PtrToStringAnsi(strerror(Marshal.GetLastWin32Error())));
             return resultado;
         }
     }

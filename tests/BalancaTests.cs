@@ -292,6 +292,16 @@ namespace Tests
         }
 
         [Fact]
+        public void PesoNegativoAlemDaCapacidadeESobrecarga()
+        {
+            Conectar(TipoAD.HBM, 2, 1000);
+            Assert.True(Esperar(() => bal.Inicializado), bal.CellsError);
+            // (-120000 - 2000) x 0.5 = -61000 kg, below -(60000 + 9 x 10): OL, as above capacity.
+            sim.Counts[1] = sim.Counts[2] = -60000;
+            Assert.True(Esperar(() => bal.Status == "OL"), Estado());
+        }
+
+        [Fact]
         public void ChecksumErradoDaSealingBoxERecusado()
         {
             Conectar(TipoAD.HBM, 2, 1000, checksum: "XX");

@@ -81,6 +81,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TaraManualMantemSeuPesoAoReiniciarAsVariaveis()
+        {
+            // A manual tare is kept in counts, which InicializarVariaveis (after a capacity is
+            // saved) turns back into weight: 1234 kg, rounded to 1230, at 0.5 kg a count.
+            var dados = new global::DigitalScaleNet.DigitalScale { celQtde = 2, capacidade = 60000, incremento = 10, pDblSpank = 0.5, pBlnInicializado = true, pStrStatus = "ST" };
+            dados.PTarar(true, 1234);
+            dados.InicializarVariaveis();
+            Assert.Equal(1230, dados.pDblTaraRedonda);
+        }
+
+        [Fact]
         public void ChecksumDosParametrosDaSempreOMesmoTexto()
         {
             // The sealing box parameter set carries "CS" in both checksum fields, whatever the

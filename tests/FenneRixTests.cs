@@ -100,14 +100,7 @@ namespace Tests
         [Fact]
         public void WindowShowsTheStandInsWeightAndZerarZeroesIt()
         {
-            sim = new Simulador { TipoAd = TipoAD.HBM };
-            sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 4, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
-            Balancas.DadosDosIndicadores();
-            Escalar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
-            Balancas.AbrirIndicadores();
-            var janela = Balancas.lOFrmFenneRix[0];
-            Esperar(30000, () => janela.sdgBal.Inicializado);
-
+            var janela = AbrirNoSimulador(4);
             for (int i = 1; i <= 4; i++) sim.Counts[i] = 1000;
             Esperar(10000, () => janela.lblPeso.Text == "2000 kg" && janela.lblEstavel.Enabled);
             Assert.Equal("2000 kg", janela.lblPeso.Text);
@@ -115,6 +108,47 @@ namespace Tests
             janela.btnZerar.PerformClick();
             Esperar(10000, () => janela.lblPeso.Text == "0 kg");
             Assert.Equal("0 kg", janela.lblPeso.Text);
+        }
+
+        /// <summary>The first window on the scale stand-in (HBM, 0.5 kg a count, capacity 60000 kg), once its control has started.</summary>
+        private frmFenneRix AbrirNoSimulador(int celulas)
+        {
+            sim = new Simulador { TipoAd = TipoAD.HBM };
+            sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, celulas, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
+            Balancas.DadosDosIndicadores();
+            Escalar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
+            Balancas.AbrirIndicadores();
+            var janela = Balancas.lOFrmFenneRix[0];
+            Esperar(30000, () => janela.sdgBal.Inicializado);
+            return janela;
+        }
+
+        /// <summary>
+        /// The window shows the control's state also when no polling round ends: with the last of two
+        /// cells silent, no weight and the cell's failure; once it answers again, the weight and no
+        /// message; past capacity, no weight either.
+        /// </summary>
+        [Fact]
+        public void WindowShowsALastCellFailureAndAnOverloadWithoutAWeight()
+        {
+            var janela = AbrirNoSimulador(2);
+            sim.Counts[1] = sim.Counts[2] = 1000;
+            Esperar(10000, () => janela.lblPeso.Text == "1000 kg");
+
+            sim.Calada[2] = true;
+            Esperar(30000, () => janela.lblPeso.Text == "-----" && janela.lblMensagem.Text.EndsWith(" 2"));
+            Assert.Equal("-----", janela.lblPeso.Text);
+            Assert.EndsWith(" 2", janela.lblMensagem.Text);
+
+            sim.Calada[2] = false;
+            Esperar(30000, () => janela.lblPeso.Text == "1000 kg" && janela.lblMensagem.Text == "");
+            Assert.Equal("1000 kg", janela.lblPeso.Text);
+            Assert.Equal("", janela.lblMensagem.Text);
+
+            sim.Counts[1] = sim.Counts[2] = 70000;
+            Esperar(10000, () => janela.lblSobrecarga.Enabled);
+            Assert.True(janela.lblSobrecarga.Enabled);
+            Assert.Equal("-----", janela.lblPeso.Text);
         }
 
         private static void Esperar(int ms, Func<bool> ate)

@@ -833,8 +833,8 @@ namespace DigitalScaleNet
             // pré-tara ou tara, se o peso =0 zerar a tara
             if (isPretara)
             {
-                pIntTaraR = valorDaTara;
                 pDblTaraRedonda = Convert.ToInt32(FncRoundFx(valorDaTara, incremento));
+                pIntTaraR = Convert.ToInt32(pDblTaraRedonda / pDblSpank);
             }
             else
             {

@@ -427,6 +427,7 @@ namespace DigitalScaleNet
                     {
                         lDados.pLngZeroInicial = lDados.pLngPesoReal - lDados.pLngZeroCal;
                         lDados.pBlnZeroInicialErro = false;
+                        lDados.pStrCellsError = "";
                     }
                     else
                     {
@@ -691,7 +692,7 @@ namespace DigitalScaleNet
                     alertarSobreCarga();
                 }
             }
-            else if (peso < -((lDados.capacidade + 9) * lDados.incremento) && lDados.capacidade > 0)
+            else if (peso < -(lDados.capacidade + 9 * lDados.incremento) && lDados.capacidade > 0)
             {
                 status = "OL";
                 Soma_PesoOld = peso;
@@ -3714,6 +3715,7 @@ namespace DigitalScaleNet
             else
             {
                 blnDeuTimeOut = false;
+                lDados.pStrCellsError = "";
             }
         }
 

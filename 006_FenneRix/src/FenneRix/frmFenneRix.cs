@@ -26,6 +26,7 @@ namespace FenneRix
         private IContainer components;
         internal DigitalScaleNet.DigitalScaleNet sdgBal;
         internal Timer tmrInicializar;
+        internal Timer tmrMostrarPeso;
         internal Label lblPeso;
         internal Label lblEstavel;
         internal Label lblZero;
@@ -232,13 +233,22 @@ namespace FenneRix
             {
                 Balancas.Finalizar();
             }
-            lblPeso.Text = sdgBal.PesoOk ? sdgBal.PesoFormatado + " kg" : "-----";
+            MostrarEstado();
+            EnviarPeso();
+        }
+
+        /// <summary>
+        /// Peso, estado e mensagem do controle. Também a cada tmrMostrarPeso: quando a última célula
+        /// ou a sealing box não responde, nenhuma rodada termina e NovoPeso não vem.
+        /// </summary>
+        private void MostrarEstado()
+        {
+            lblPeso.Text = sdgBal.PesoOk && sdgBal.Status != "OL" ? sdgBal.PesoFormatado + " kg" : "-----";
             lblEstavel.Enabled = sdgBal.Status == "ST";
             lblSobrecarga.Enabled = sdgBal.Status == "OL";
             lblZero.Enabled = sdgBal.InZero;
             lblLiquido.Text = sdgBal.IsLiquido ? "Líquido" : "Bruto";
             lblMensagem.Text = sdgBal.CellsError;
-            EnviarPeso();
         }
 
         /// <summary>
@@ -300,6 +310,11 @@ namespace FenneRix
                 e.Cancel = true;
                 Hide();
             }
+        }
+
+        private void TmrMostrarPeso_Tick(object sender, EventArgs e)
+        {
+            MostrarEstado();
         }
 
         private void SdgBal_NovoPeso(object sender, EventArgs e)
@@ -372,6 +387,7 @@ namespace FenneRix
             components = new Container();
             sdgBal = new DigitalScaleNet.DigitalScaleNet();
             tmrInicializar = new Timer(components);
+            tmrMostrarPeso = new Timer(components);
             lblPeso = new Label();
             lblEstavel = new Label();
             lblZero = new Label();
@@ -490,6 +506,11 @@ namespace FenneRix
             // tmrInicializar
             tmrInicializar.Interval = 500;
             tmrInicializar.Tick += TmrInicializar_Tick;
+
+            // tmrMostrarPeso
+            tmrMostrarPeso.Enabled = true;
+            tmrMostrarPeso.Interval = 500;
+            tmrMostrarPeso.Tick += TmrMostrarPeso_Tick;
 
             // frmFenneRix
             AutoScaleMode = AutoScaleMode.None;
