@@ -125,7 +125,7 @@ namespace Tests
 
         /// <summary>
         /// The window shows the control's state also when no polling round ends: with the last of two
-        /// cells silent, no weight and the cell's failure; once it answers again, the weight and no
+        /// cells silent, no weight, not stable, and the cell's failure; once it answers again, the weight and no
         /// message; past capacity, no weight either.
         /// </summary>
         [Fact]
@@ -139,6 +139,7 @@ namespace Tests
             Esperar(30000, () => janela.lblPeso.Text == "-----" && janela.lblMensagem.Text.EndsWith(" 2"));
             Assert.Equal("-----", janela.lblPeso.Text);
             Assert.EndsWith(" 2", janela.lblMensagem.Text);
+            Assert.False(janela.lblEstavel.Enabled);
 
             sim.Calada[2] = false;
             Esperar(30000, () => janela.lblPeso.Text == "1000 kg" && janela.lblMensagem.Text == "");

@@ -244,7 +244,7 @@ namespace FenneRix
         private void MostrarEstado()
         {
             lblPeso.Text = sdgBal.PesoOk && sdgBal.Status != "OL" ? sdgBal.PesoFormatado + " kg" : "-----";
-            lblEstavel.Enabled = sdgBal.Status == "ST";
+            lblEstavel.Enabled = sdgBal.PesoOk && sdgBal.Status == "ST";
             lblSobrecarga.Enabled = sdgBal.Status == "OL";
             lblZero.Enabled = sdgBal.InZero;
             lblLiquido.Text = sdgBal.IsLiquido ? "Líquido" : "Bruto";
