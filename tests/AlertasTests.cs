@@ -272,12 +272,26 @@ namespace Tests
                     try
                     {
                         Assert.True(Esperar(() => bal.Inicializado && dados.tokenRepo?.SoftkeyToken != null), bal.CellsError);
-                        // Alerts switched on with this machine's SMTP sink, as the alert screen's Salvar leaves them.
-                        dados.pBlnEnviarEmail = true;
-                        dados.pStrEmailServidorSmtp = "127.0.0.1";
-                        dados.pStrEmailPortaSmtp = sink.Porta.ToString();
-                        dados.pStrEmailUsuario = "balanca@teste.local";
-                        dados.pStrEmailPara = "um@teste.local";
+                        // Alerts switched on with this machine's SMTP sink by the alert screen's Salvar, which writes
+                        // them to the sealing box (jumper in the calibration position); then a reconnection reads the box again.
+                        sim.Jumper = "1";
+                        using (var frm = new frmEnvioDeAlerta(dados, null))
+                        {
+                            frm.Shown += (s, e) =>
+                            {
+                                PreencherSmtp(frm, sink.Porta, "um@teste.local");
+                                frm.chkEnviarEmailDeAlerta.Checked = true;
+                                frm.btnSalvar.PerformClick();
+                            };
+                            frm.ShowDialog();
+                        }
+                        Assert.True(Esperar(() => !dados.sb.Gravando));
+                        sim.Jumper = "0";
+                        bool releu = false;
+                        bal.LeituraDaSealingBoxFinalizada += () => releu = true;
+                        bal.FecharConexao();
+                        bal.Conectar();
+                        Assert.True(Esperar(() => releu && bal.Inicializado), bal.CellsError);
 
                         // Cell 1 past the 1000000 counts of an HBM cell: the overload, kept for 10 s, goes out by e-mail.
                         sim.Counts[1] = 1500000;

@@ -876,8 +876,7 @@ namespace DigitalScaleNet.SealingBox
                 lDados.pBlnEmailSsl = Convert.ToBoolean(Convert.ToInt32(lDados.Decriptar(lDados.sb.Parametro[22], "0")));
 
                 System.IO.File.AppendAllText(logpath, "12:" + lDados.sb.Parametro[23] + Environment.NewLine);
-                // Sending email is always switched off when loading, whatever slot 23 holds.
-                lDados.pBlnEnviarEmail = false;
+                lDados.pBlnEnviarEmail = Convert.ToBoolean(Convert.ToInt32(lDados.Decriptar(lDados.sb.Parametro[23], "0")));
 
                 System.IO.File.AppendAllText(logpath, "13:" + lDados.sb.Parametro[23] + Environment.NewLine);
                 System.IO.File.AppendAllText(logpath, "13.1" + Environment.NewLine);
@@ -1057,7 +1056,7 @@ namespace DigitalScaleNet.SealingBox
                 lDados.pBlnEmailSsl = Convert.ToBoolean(Convert.ToInt32(lDados.Decriptar(lDados.sb.Parametro[22], "0")));
 
                 System.IO.File.AppendAllText(logpath, "12:" + lDados.sb.Parametro[23] + Environment.NewLine);
-                lDados.pBlnEnviarEmail = false;
+                lDados.pBlnEnviarEmail = Convert.ToBoolean(Convert.ToInt32(lDados.Decriptar(lDados.sb.Parametro[23], "0")));
 
                 System.IO.File.AppendAllText(logpath, "13:" + lDados.sb.Parametro[23] + Environment.NewLine);
                 System.IO.File.AppendAllText(logpath, "13.1" + Environment.NewLine);
