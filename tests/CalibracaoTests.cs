@@ -330,6 +330,9 @@ namespace Tests
                     Assert.Equal(0.25, Convert.ToDouble(r.GetValue(0)));
                     Assert.Equal(0.5, Convert.ToDouble(r.GetValue(1)));
                 }
+                // The save is recorded in the history, one row a cell.
+                cmd.CommandText = "SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)Fennerix.Constantes.TipoEvento.ConfiguracaoGeral;
+                Assert.True(Esperar(() => Convert.ToInt32(cmd.ExecuteScalar()) == 2));
             }
         }
 

@@ -357,7 +357,7 @@ namespace DigitalScaleNet
             DesabilitaBtns();
             lDados.pStrArquivoPrintScreen = Funcs.SalvaPrintDaTela(this, lDados.pStrPastaProgramData, lDados.pStrNome, lDados.numeroDeSerie, "ConfigGeral");
             lDados.SalvarConfiguracao();
-            lDados.RegistraCalibracao(TipoEvento.ConfiguracaoGeral);
+            lDigitalScaleNet.RegistraCalibracao(TipoEvento.ConfiguracaoGeral, lDados.pStrArquivoPrintScreen);
             HabilitaBtns();
             Cursor = Cursors.Default;
         }
