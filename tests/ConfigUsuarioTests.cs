@@ -49,12 +49,9 @@ namespace Tests
                 sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 4, 60000, 10, 0, 0.5, 0, false, "127.0.0.1", 5005, "CS"));
                 Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, ip_bal, porta_tcp_bal) VALUES (0, 1, '127.0.0.1', " + sim.AbrirUdp() + ")");
             }
-            else
-            {
-                // Sem balança: uma porta serial que a máquina não tem, não a COM1 (/dev/ttyS0) dela.
-                foreach (int codigo in new[] { 0, 5 })
-                    Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, porta) VALUES (" + codigo + ", 0, '" + lStrPasta + "sem_porta')");
-            }
+            // Sem balança: uma porta serial que a máquina não tem, não a COM1 (/dev/ttyS0) dela.
+            foreach (int codigo in comBalanca ? new[] { 5 } : new[] { 0, 5 })
+                Executar("INSERT INTO geral (codigo, tipo_comunicacao_bal, porta) VALUES (" + codigo + ", 0, '" + lStrPasta + "sem_porta')");
             Balancas.AbrirIndicadores();
             return Balancas.lOFrmFenneRix[0];
         }
@@ -377,12 +374,12 @@ namespace Tests
 
         /// <summary>
         /// Indicadores pela configuração de uma janela: código repetido recusado, um novo e Voltar
-        /// abrem duas janelas; removê-lo deixa uma.
+        /// abrem duas janelas, e a primeira registra a alteração uma vez ao ler a balança; removê-lo deixa uma.
         /// </summary>
         [Fact]
         public void IndicadoresAdicionarRecusaCodigoUsadoEVoltarReabreAsJanelas()
         {
-            Abrir();
+            Abrir(true);
             bool iconeDescartado = false;
             Balanca<NotifyIcon>("oNotifyIcon").Disposed += (s, e) => iconeDescartado = true;
             string[] caixa = null;
@@ -414,7 +411,18 @@ namespace Tests
             // Um só ícone na bandeja, com o menu dos indicadores atuais.
             Assert.True(iconeDescartado);
             Assert.Equal("Balança 5", Balanca<ContextMenuStrip>("oContextMenuStrip").Items[1].Text);
-            Assert.True(File.Exists(V.arquivoPrintScreen));
+            Assert.NotEmpty(Directory.GetFiles(lStrPasta + "Log/PrintScreen", "*Indicadores*.png"));
+            // Um conjunto de linhas (4 células) no histórico, e nenhum outro quando a reconexão lê a balança de novo.
+            string cadastros = "SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)Fennerix.Constantes.TipoEvento.CadastroIndicadores;
+            Esperar(30000, () => Convert.ToInt32(Executar(cadastros)) == 4);
+            bool releu = false;
+            Balancas.lOFrmFenneRix[0].TerminouDeLerASealingBox += i => releu = true;
+            Balancas.FecharConexoes();
+            Balancas.AbrirConexoes();
+            Esperar(30000, () => releu);
+            Esperar(5000);
+            Assert.True(releu);
+            Assert.Equal(4, Convert.ToInt32(Executar(cadastros)));
 
             Quando<FrmConfiguracao>(f =>
             {

@@ -262,7 +262,7 @@ namespace FenneRix.Auxiliar
         /// <summary>
         /// Raised by each window once it has read its sealing box, filling that window's slot. Only
         /// the first window records the print-screen calibration event, and only when a file name
-        /// is set.
+        /// is set; the name is then cleared, so a later read does not record it again.
         /// </summary>
         private static void TerminouDeLerASealingBox(int index)
         {
@@ -274,7 +274,10 @@ namespace FenneRix.Auxiliar
             };
 
             if (index == 0 && ! string.IsNullOrEmpty(V.arquivoPrintScreen))
+            {
                 lOFrmFenneRix[index].RegistraCalibracao(TipoEvento.CadastroIndicadores, V.arquivoPrintScreen);
+                V.arquivoPrintScreen = null;
+            }
         }
 
         /// <summary>
