@@ -67,6 +67,19 @@ namespace DigitalScaleNet.Auxiliar
             for (c1 = 0; c1 < N; c1++)
             {
                 c = c1;
+                int p = c;
+                for (i = c + 1; i < N; i++)
+                    if (Math.Abs(mtx[i, c1]) > Math.Abs(mtx[p, c1]))
+                        p = i;
+                if (p != c)
+                {
+                    for (j = 0; j < N * 2; j++)
+                    {
+                        double t = mtx[c, j];
+                        mtx[c, j] = mtx[p, j];
+                        mtx[p, j] = t;
+                    }
+                }
                 divisor = mtx[c, c1];
 
 
