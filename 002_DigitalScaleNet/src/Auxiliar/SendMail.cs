@@ -90,6 +90,15 @@ namespace DigitalScaleNet.Auxiliar
                     //Adiciona os destinatários
                     oMessage.To.Add(lLstStrAPara[i]);
                 }
+
+                //Adiciona as cópias e cópias ocultas
+                if (!String.IsNullOrEmpty(lStrCc))
+                    foreach (string lStrItemCc in lStrCc.Split(';'))
+                        oMessage.CC.Add(lStrItemCc);
+
+                if (!String.IsNullOrEmpty(lstrCCo))
+                    foreach (string lStrItemCCo in lstrCCo.Split(';'))
+                        oMessage.Bcc.Add(lStrItemCCo);
             }
             catch (Exception err)
             {
