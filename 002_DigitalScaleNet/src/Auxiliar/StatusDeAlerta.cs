@@ -296,6 +296,8 @@ namespace DigitalScaleNet.Auxiliar
                 return true;
             if (lBlnCadastroIndicadores)
                 return true;
+            if (clm8FalhaAd || clm8ErroRef || falhaClm8 || lBlnIQube2PowerSupply)
+                return true;
 
 
             for (int i = 0; i < lIntCelQtde; i++)
@@ -311,6 +313,8 @@ namespace DigitalScaleNet.Auxiliar
                 if (lBlnFalhaCell[i])
                     return true;
                 if (clm8FalhaCel[i])
+                    return true;
+                if (lBlnIQube2MsConnect[i] || lBlnIQube2CellConnect[i])
                     return true;
             }
 
