@@ -152,13 +152,14 @@ namespace DigitalScaleNet.Auxiliar
 			try
 			{
 				oSocket = new Socket(ep.Address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-				oSocket.BeginConnect(ep, new AsyncCallback(connectCallBack), oSocket);
-				// Set after BeginConnect, so a callback that completes very quickly can clear the
-				// flag before this line sets it back to true.
+				// Set before BeginConnect, so a callback that completes very quickly clears the
+				// flag after this line has set it.
 				lBlnIsConectando = true;
+				oSocket.BeginConnect(ep, new AsyncCallback(connectCallBack), oSocket);
 			}
 			catch (Exception ex)
 			{
+				lBlnIsConectando = false;
 				lStrErro = "socketConnect.\n" + ex.Message;
 				if (SocketError != null)
 					SocketError(lStrErro);
@@ -298,11 +299,12 @@ namespace DigitalScaleNet.Auxiliar
 
 		void ReadCallBack(IAsyncResult ar)
 		{
+			Socket lSocket = (Socket)ar.AsyncState;
 			int nBytesRecebidos = 0;
 
 			try
 			{
-				nBytesRecebidos = oSocket.EndReceive(ar);
+				nBytesRecebidos = lSocket.EndReceive(ar);
 			}
 			catch (Exception e)
 			{
@@ -310,9 +312,15 @@ namespace DigitalScaleNet.Auxiliar
 			}
 
 			// Zero bytes means the peer closed the connection; an exception also leaves the count
-			// at 0 and is handled the same way.
+			// at 0 and is handled the same way. A receive left from a socket that a reconnect
+			// replaced closes only that socket.
 			if (nBytesRecebidos < 1)
 			{
+				if (lSocket != oSocket)
+				{
+					try { lSocket.Close(); } catch (Exception) { }
+					return;
+				}
 				lBlnConectado = false;
 				try
 				{
@@ -344,7 +352,7 @@ namespace DigitalScaleNet.Auxiliar
 
 				try
 				{
-					oSocket.BeginReceive(myReadBuffer, 0, myReadBuffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), oSocket);
+					lSocket.BeginReceive(myReadBuffer, 0, myReadBuffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), lSocket);
 				}
 				catch (Exception ex)
 				{
