@@ -326,6 +326,10 @@ namespace CLM8
                     {
                         qtdLido = lidoAgora + 5;
                     }
+                    else if ((buffPrimeirosBytes[1] & 0x80) != 0)
+                    {
+                        qtdLido = DADOS_MINIMOS;
+                    }
                     else
                     {
                         // Any other function code is treated as an 8-byte reply, the size of a
