@@ -33,7 +33,7 @@ namespace DigitalScaleNet.Comunicacao
         /// connection.
         /// </summary>
         internal override bool IsOpen => isConectado || isConectando;
-        internal override int BytesToRead => inBuffer.Count;
+        internal override int BytesToRead { get { lock (inBuffer) return inBuffer.Count; } }
         internal override int PortaLocal { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
         internal override int PortaRemota { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
         internal override string Ip { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
@@ -74,7 +74,8 @@ namespace DigitalScaleNet.Comunicacao
 
         internal override void DiscardInBuffer()
         {
-            this.inBuffer.Clear();
+            lock (this.inBuffer)
+                this.inBuffer.Clear();
         }
 
         internal override void Open()
@@ -183,13 +184,16 @@ namespace DigitalScaleNet.Comunicacao
                             Array.Copy(buff, buffer, bytesRead);
 
                             //fias os bytes no buffer de recebimento
-                            for(int i =0; i < bytesRead; i++)
+                            lock (this.inBuffer)
                             {
-                                this.inBuffer.Enqueue(buffer[i]);
-                                // Keeps the queue at no more than 1024 bytes by dropping the
-                                // oldest byte.
-                                if (this.inBuffer.Count > 1024)
-                                    this.inBuffer.Dequeue();
+                                for(int i =0; i < bytesRead; i++)
+                                {
+                                    this.inBuffer.Enqueue(buffer[i]);
+                                    // Keeps the queue at no more than 1024 bytes by dropping the
+                                    // oldest byte.
+                                    if (this.inBuffer.Count > 1024)
+                                        this.inBuffer.Dequeue();
+                                }
                             }
 
                             //sinaliza os eventos
@@ -298,10 +302,13 @@ namespace DigitalScaleNet.Comunicacao
                 }
             }
 
-            if (BytesToRead <= 0)
-                throw new Exception("Não há bytes para ler.");
+            lock (this.inBuffer)
+            {
+                if (this.inBuffer.Count <= 0)
+                    throw new Exception("Não há bytes para ler.");
 
-            return this.inBuffer.Dequeue();
+                return this.inBuffer.Dequeue();
+            }
         }
 
 
@@ -349,7 +356,7 @@ namespace DigitalScaleNet.Comunicacao
         /// <param name="count">quantidade de bytes</param>
         public void Send(byte[] buffer, int offset, int count)
         {
-            this.socket.Send(buffer, 0, buffer.Length, SocketFlags.None);            
+            this.socket.Send(buffer, offset, count, SocketFlags.None);            
         }
 
         private void SendCallBack(IAsyncResult ar)
