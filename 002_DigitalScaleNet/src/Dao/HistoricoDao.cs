@@ -349,10 +349,11 @@ namespace DigitalScaleNet.Dao
 
                     // A group is flushed before the current row is added, so the row whose address
                     // wrapped around starts the next group. On the last row it is appended first,
-                    // so the final group is sent with it included.
-                    if (e.Adr <= adrAnterior || isFinalRegisters)
+                    // so the final group is sent with it included, unless its address wrapped, in
+                    // which case it is sent afterwards as a group of its own.
+                    while (e.Adr <= adrAnterior || isFinalRegisters)
                     {
-                        if (isFinalRegisters)
+                        if (isFinalRegisters && e.Adr > adrAnterior)
                         {
                             ciclosDoDia = e.CiclosDoDia;
                             conjuntoDeEventos.Add(e);
@@ -393,6 +394,11 @@ namespace DigitalScaleNet.Dao
                             return false;
                         }
                         conjuntoDeEventos.Clear();
+                        if (!isFinalRegisters || e.Adr > adrAnterior)
+                        {
+                            break;
+                        }
+                        adrAnterior = -1;
                     }
 
                     if (e.TipoEvento != TipoEvento.Nenhum && e.TipoEvento != TipoEvento.LogDiario)
