@@ -1323,7 +1323,10 @@ namespace DigitalScaleNet
                 };
                 if(!(eventoBal.TipoEvento == Fennerix.Constantes.TipoEvento.KeepAlive))
                 {
-                    filaDeEventosBal.Enqueue(eventoBal);
+                    lock (filaDeEventosBal)
+                    {
+                        filaDeEventosBal.Enqueue(eventoBal);
+                    }
 
                     if (!tmrEvento.Enabled)
                     {
@@ -1503,7 +1506,13 @@ namespace DigitalScaleNet
                     Boolean internetExiste = Constantes.V.weighnet != null && tokenRepo?.SoftkeyToken?.LaC == true;
                     while (filaDeEventosBal.Count > 0)
                     {
-                        Modelo.EventoBal eventoBal = filaDeEventosBal.Dequeue();
+                        Modelo.EventoBal eventoBal;
+                        lock (filaDeEventosBal)
+                        {
+                            eventoBal = filaDeEventosBal.Count > 0 ? filaDeEventosBal.Dequeue() : null;
+                        }
+                        if (eventoBal == null)
+                            break;
                         erro.Acao = "Sincronizando";
 
                         Boolean eventoSalvoNaWeighnet = false;
