@@ -93,8 +93,8 @@ namespace DigitalScaleNet.Auxiliar
                     {
                         iir_32_aux = iir_32_aux + Convert.ToDouble(iir_32_fir_out32[iir_32_fir_index - I]) * h[I + 3];
                     }
-                    // Math.Ceiling rounds each output up before it is stored and fed back.
-                    iir_32_fir_out32[iir_32_fir_index] = Convert.ToInt32(Math.Ceiling(iir_32_aux));
+                    // Math.Round rounds each output to the nearest integer before it is stored and fed back.
+                    iir_32_fir_out32[iir_32_fir_index] = Convert.ToInt32(Math.Round(iir_32_aux));
                     ret = iir_32_fir_out32[iir_32_fir_index];
                     iir_32_fir_index++;
                 }
@@ -102,6 +102,7 @@ namespace DigitalScaleNet.Auxiliar
                 {
                     iir_32_f_iteraction = 1;
                     iir_32_fir_index = 0;
+                    iir_32_peso_index = 0;
                     // At the end of the first pass, the last fir_kernel inputs and outputs are
                     // kept, so later samples at window index 0 and 1 can reach back past the start
                     // of the window.
@@ -136,12 +137,13 @@ namespace DigitalScaleNet.Auxiliar
                         iir_32_aux = iir_32_aux + Convert.ToDouble(iir_32_fir_out32[iir_32_fir_index - I]) * h[I + 3];
                     }
                 }
-                iir_32_fir_out32[iir_32_fir_index] = Convert.ToInt32(Math.Ceiling(iir_32_aux));
+                iir_32_fir_out32[iir_32_fir_index] = Convert.ToInt32(Math.Round(iir_32_aux));
                 ret = iir_32_fir_out32[iir_32_fir_index];
                 iir_32_fir_index++;
                 if (iir_32_peso_index >= fir_limit - fir_kernel)
                 {
                     iir_32_fir_index = 0;
+                    iir_32_peso_index = 0;
                     Buffer.BlockCopy(iir_32_ad_rd, 4 * (fir_limit - 2 * fir_kernel), iir_32_aux_fir_in32, 0, fir_kernel * 4);
                     Buffer.BlockCopy(iir_32_fir_out32, 4 * (fir_limit - 2 * fir_kernel), iir_32_aux_fir_out32, 0, fir_kernel * 4);
                 }
