@@ -43,6 +43,15 @@ namespace DigitalScaleNet
             for ( j = 0; j < n; j++)
             {
                 k = j;
+                for (i = j + 1; i < n; i++)
+                {
+                    if (Math.Abs(Trab[i, j]) > Math.Abs(Trab[k, j])) k = i;
+                }
+                for (Aux = 0; Aux < (n * 2); Aux++)
+                {
+                    auxB = Trab[j, Aux]; Trab[j, Aux] = Trab[k, Aux]; Trab[k, Aux] = auxB;
+                }
+                k = j;
                 auxC = Trab[k, j];
                 Aux = j;
 
