@@ -101,8 +101,8 @@ namespace DigitalScaleNet.Modbus
                     // A function code with the high bit set is an exception reply. Functions up to
                     // 4 (reads) carry byte count plus 5, e.g. count 4 gives 9 bytes. Other
                     // functions are sized at 8 bytes.
-                    if (cabecalho[1] >= 128) // se for código de erro, o número de bytes total é 8.
-                        numBytes = 8;
+                    if (cabecalho[1] >= 128) // se for código de erro, o número de bytes total é 5.
+                        numBytes = 5;
                     else if (cabecalho[1] <= 4) // numBytes do cabeçalho de leitura e escrita
                         numBytes = newByte + 5;
                     else
