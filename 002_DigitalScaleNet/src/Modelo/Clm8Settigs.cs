@@ -19,7 +19,7 @@ namespace DigitalScaleNet.Modelo
         /// Capacity is held as the integer Mass, scaled by the division's decimal places. With 2
         /// places, 150.5 stores Mass 15050; any extra digits are truncated.
         /// </summary>
-        public double Capacidade { get { return Mass * Math.Pow(10, -Divisao.CasasDecimais); } set { Mass = (int)(value * Math.Pow(10, Divisao.CasasDecimais)); } }
+        public double Capacidade { get { return Mass * Math.Pow(10, -Divisao.CasasDecimais); } set { Mass = (int)((decimal)value * (decimal)Math.Pow(10, Divisao.CasasDecimais)); } }
         public int Mass { get; set; }
         public int Divis { get; set; }
         public int Acr { get; set; }
