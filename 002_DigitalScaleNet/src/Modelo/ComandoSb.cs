@@ -79,7 +79,7 @@ namespace DigitalScaleNet.Modelo
                 case TipoResposta.TipoDouble:
                     try
                     {
-                        double x = double.Parse(resposta);
+                        double x = double.Parse(resposta, System.Globalization.CultureInfo.InvariantCulture);
                         if (x >= 0 && (Comando.maxValue == null ||
                              x <= Comando.maxValue))
                         {
