@@ -273,7 +273,7 @@ namespace DigitalScaleNet.Repositorio
         public async Task InstanciarBancoAsync()
         {
 
-            string projectid = DigitalScale.DecriptarW(Properties.Settings.Default.Wtski3);
+            string projectid = wtskib;
 
 
             try
@@ -282,9 +282,9 @@ namespace DigitalScaleNet.Repositorio
                 {
                     FirebaseAuthLink f = this.firebaseAuthLink;
 
-                    // Same interceptor as in InstanciarBanco. Here the project id is read straight
-                    // from settings rather than from wtskib. This method returns early on the
-                    // non-dev path, so the emulator builder below only runs in dev.
+                    // Same interceptor as in InstanciarBanco, with the same project id, wtskib. This
+                    // method returns early on the non-dev path, so the emulator builder below only
+                    // runs in dev.
                     CallCredentials callCredentials = CallCredentials.FromInterceptor(async (context, metadata) =>
                     {
                         if (f.IsExpired())
@@ -420,6 +420,16 @@ namespace DigitalScaleNet.Repositorio
         {
             if (!await LogarSeNecessario())
                 return;
+            if (!forcar && this.firebaseAuthLink.IsExpired())
+            {
+                try
+                {
+                    this.firebaseAuthLink = await this.firebaseAuthLink.GetFreshAuthAsync();
+                }
+                catch (Exception)
+                {
+                }
+            }
             if (!forcar &&
                     DateTime.Now <= this.firebaseAuthLink.Created.AddSeconds(this.firebaseAuthLink.ExpiresIn + 120))
             {
