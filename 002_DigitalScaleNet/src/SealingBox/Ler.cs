@@ -249,12 +249,13 @@ namespace DigitalScaleNet.SealingBox
         /// </summary>
         public void pesoMinimo()
         {
-            var teste = Convert.ToInt32(20 * lDados.incremento * (Math.Pow(10, -1 * lDados.casasDecimais)));
+            var valor = 20 * lDados.incremento * (Math.Pow(10, -1 * lDados.casasDecimais));
+            var teste = Convert.ToInt32(valor);
             lDados.pIntPesoMin = teste;
-            if (teste >= 1)
+            if (valor >= 1)
                 lDados.pStrPesoMin = teste.ToString() + " kg";
             else
-                lDados.pStrPesoMin = Convert.ToString(teste * 1000) + " g";
+                lDados.pStrPesoMin = Convert.ToString(Convert.ToInt32(valor * 1000)) + " g";
         }
         
         /// <summary>
