@@ -140,6 +140,20 @@ namespace DigitalScaleNet
                 {
                     mmsg.To.Add(lStrDestinatarios[i]);
                 }
+                if (!string.IsNullOrEmpty(lStrCc))
+                {
+                    foreach (string lStrEndereco in lStrCc.Split(';'))
+                    {
+                        mmsg.CC.Add(lStrEndereco);
+                    }
+                }
+                if (!string.IsNullOrEmpty(lstrCCo))
+                {
+                    foreach (string lStrEndereco in lstrCCo.Split(';'))
+                    {
+                        mmsg.Bcc.Add(lStrEndereco);
+                    }
+                }
             }
             catch (Exception ex)
             {
