@@ -164,12 +164,15 @@ namespace DigitalScaleNet
             try
             {
                 oSocket = new Socket(hostEndPoint.Address.AddressFamily,SocketType.Stream,ProtocolType.Tcp);
-                oSocket.BeginConnect(hostEndPoint, new AsyncCallback(connectCallBack), oSocket);
+                // Set before BeginConnect, so a callback that completes very quickly clears the
+                // flag after this line has set it.
                 lBlnIsConectando = true;
+                oSocket.BeginConnect(hostEndPoint, new AsyncCallback(connectCallBack), oSocket);
             }
 
             catch (Exception e)
             {
+                lBlnIsConectando = false;
                 lStrErro = "socketConnect.\n" + e.Message;
                 if (this.SocketError != null)
                 {
@@ -304,10 +307,11 @@ public void socketListen(int aIntPorta)
     }
     private void ReadCallBack(IAsyncResult ar)
     {
+        Socket lSocket = (Socket)ar.AsyncState;
         int j = 0;
         try
         {
-            j = oSocket.EndReceive(ar);
+            j = lSocket.EndReceive(ar);
         }
         catch (Exception e)
         {
@@ -317,6 +321,11 @@ public void socketListen(int aIntPorta)
         // Both paths close the socket and stop the receive loop.
         if (j < 1)
         {
+            if (lSocket != oSocket)
+            {
+                try { lSocket.Close(); } catch (Exception) { }
+                return;
+            }
             lBlnConectado = false;
             try
             {
@@ -349,7 +358,7 @@ public void socketListen(int aIntPorta)
         // reads.
         try
         {
-            oSocket.BeginReceive(myReadBuffer, 0, myReadBuffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), oSocket);
+            lSocket.BeginReceive(myReadBuffer, 0, myReadBuffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), lSocket);
         }
         catch (Exception e)
         {
