@@ -465,6 +465,7 @@ namespace DigitalScaleNet
 		{
 			System.Windows.Forms.FolderBrowserDialog lFolderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
 			bool lblnCopiou = false;
+			bool lblnErro = false;
 			lFolderBrowserDialog.Description = "Selecionar a pasta";
 			lFolderBrowserDialog.ShowNewFolderButton = false;
 			lFolderBrowserDialog.RootFolder = System.Environment.SpecialFolder.MyComputer;
@@ -481,13 +482,15 @@ namespace DigitalScaleNet
 				{
 					string lStrNome = new System.IO.FileInfo(tmp).Name;
 					System.IO.File.Copy(tmp, System.Windows.Forms.Application.StartupPath + "\\" + lStrNome, true);
+					lblnCopiou = true;
 				}
 				catch (System.Exception ex)
 				{
 					System.Windows.Forms.MessageBox.Show("Erro ao copiar o arquivo\n" + ex.Message, System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+					lblnErro = true;
 				}
 			}
-			if (!lblnCopiou)
+			if (lblnCopiou && !lblnErro)
 			{
 				System.Windows.Forms.MessageBox.Show("Os arquivos foram copiados com sucesso", System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
 			}
