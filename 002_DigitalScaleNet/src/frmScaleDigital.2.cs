@@ -133,8 +133,8 @@ namespace DigitalScaleNet
             // return null, and the cast or event hookup then fails.
             for (var x = 0; x <= 15; x++)
             {
-                // The CLM8 branch returns earlier, so on every call that reaches here, each pass
-                // adds another MouseDown/MouseUp handler to the same buttons.
+                // Each MouseDown/MouseUp handler is removed before it is added, so repeated calls
+                // leave one handler per button.
                 lblPeso[x] = (Label)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["lblPeso" + x.ToString()];
                 lblSpanCellK[x] = (Label)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["lblSpanCellK" + x.ToString()];
                 lblPesoSpan[x] = (Label)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["lblPesoSpan" + x.ToString()];
@@ -143,11 +143,15 @@ namespace DigitalScaleNet
                 lblDerivG[x] = (Label)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["_lblDerivG_" + x.ToString()];
                 btnSpamMaisCel[x] = (Button)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["btnSpamMaisCel" + x.ToString()];
                 btnSpamMaisCel[x].Tag = x;
+                btnSpamMaisCel[x].MouseDown -= new MouseEventHandler(BtnSpamMaisCel_MouseDown);
                 btnSpamMaisCel[x].MouseDown += new MouseEventHandler(BtnSpamMaisCel_MouseDown);
+                btnSpamMaisCel[x].MouseUp -= new MouseEventHandler(BtnSpamMaisCel_MouseUp);
                 btnSpamMaisCel[x].MouseUp += new MouseEventHandler(BtnSpamMaisCel_MouseUp);
                 btnSpamMenosCel[x] = (Button)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["btnSpamMenosCel" + x.ToString()];
                 btnSpamMenosCel[x].Tag = x;
+                btnSpamMenosCel[x].MouseDown -= new MouseEventHandler(BtnSpamMenosCel_MouseDown);
                 btnSpamMenosCel[x].MouseDown += new MouseEventHandler(BtnSpamMenosCel_MouseDown);
+                btnSpamMenosCel[x].MouseUp -= new MouseEventHandler(BtnSpamMenosCel_MouseUp);
                 btnSpamMenosCel[x].MouseUp += new MouseEventHandler(BtnSpamMenosCel_MouseUp);
                 lblFalha[x] = (Label)grpCelulas.Controls["fraPeso" + x.ToString()].Controls["lblFalha" + x.ToString()];
             }
@@ -159,11 +163,15 @@ namespace DigitalScaleNet
                 lLblSecaoK[y] = (Label)grpCelulas.Controls["lblSecaoK" + y.ToString()];
                 btnSpamMaisSecao[y] = (Button)grpCelulas.Controls["btnSpamMaisSecao" + y.ToString()];
                 btnSpamMaisSecao[y].Tag = y;
+                btnSpamMaisSecao[y].MouseDown -= new MouseEventHandler(BtnSpamMaisSecao_MouseDown);
                 btnSpamMaisSecao[y].MouseDown += new MouseEventHandler(BtnSpamMaisSecao_MouseDown);
+                btnSpamMaisSecao[y].MouseUp -= new MouseEventHandler(BtnSpamMaisSecao_MouseUp);
                 btnSpamMaisSecao[y].MouseUp += new MouseEventHandler(BtnSpamMaisSecao_MouseUp);
                 btnSpamMenosSecao[y] = (Button)grpCelulas.Controls["btnSpamMenosSecao" + y.ToString()];
                 btnSpamMenosSecao[y].Tag = y;
+                btnSpamMenosSecao[y].MouseDown -= new MouseEventHandler(BtnSpamMenosSecao_MouseDown);
                 btnSpamMenosSecao[y].MouseDown += new MouseEventHandler(BtnSpamMenosSecao_MouseDown);
+                btnSpamMenosSecao[y].MouseUp -= new MouseEventHandler(BtnSpamMenosSecao_MouseUp);
                 btnSpamMenosSecao[y].MouseUp += new MouseEventHandler(BtnSpamMenosSecao_MouseUp);
             }
             
@@ -209,8 +217,9 @@ namespace DigitalScaleNet
                 cmbFiltroDigi2.Items.Add(i.ToString());
             }
 
-            // The auto-zero lists are not cleared before items are added here. This is unlike the
-            // filter and zero lists, so it depends on the once-only flag above.
+            // The auto-zero lists are cleared before items are added here, like the filter and
+            // zero lists.
+            cmbAutoZeroF.Items.Clear();
             cmbAutoZeroF.Items.Add(0.ToString("0.00"));
             cmbAutoZeroF.Items.Add(0.25.ToString("0.00"));
             cmbAutoZeroF.Items.Add(0.5.ToString("0.00"));
@@ -218,16 +227,19 @@ namespace DigitalScaleNet
             for (var i = 0; i <= 8; i++)
                 cmbAutoZeroF.Items.Add((i + 1).ToString("0.00"));
 
+            cmbAutoZeroT.Items.Clear();
             cmbAutoZeroT.Items.Add(0.ToString("0.00"));
             cmbAutoZeroT.Items.Add(0.25.ToString("0.00"));
             cmbAutoZeroT.Items.Add(0.5.ToString("0.00"));
             for (var i = 0; i <= 4; i++)
                 cmbAutoZeroT.Items.Add((i + 1).ToString("0.00"));
 
+            cmbEstabF.Items.Clear();
             cmbEstabF.Items.Add(0.5.ToString("0.0"));
             for (var i = 0; i <= 4; i++)
                 cmbEstabF.Items.Add((i + 1).ToString("0.0"));
 
+            cmbEstabT.Items.Clear();
             cmbEstabT.Items.Add(0.5.ToString("0.0"));
             for (var i = 0; i <= 4; i++)
                 cmbEstabT.Items.Add((i + 1).ToString("0.0"));
