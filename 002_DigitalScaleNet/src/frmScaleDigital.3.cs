@@ -951,6 +951,7 @@ namespace DigitalScaleNet
             optCelulaManual.Visible = true;
             optCelulaManual.Checked = true;
             lDados.isAjustandoCantoManual = true;
+            MostraCelula();
             lBlnPodeEvento = true;
         }
 
