@@ -177,7 +177,7 @@ namespace DigitalScaleNet
                 }
                 //verifica se o evento diario for salvo
                 lSbSql = new StringBuilder();
-                lSbSql.Append("SELECT TOP 1 data FROM historico WHERE codigo=" + lLgCodigo + " ORDER BY data DESC");
+                lSbSql.Append("SELECT TOP 1 data FROM historico WHERE codigo=" + lLgCodigo + " ORDER BY CDATE(data) DESC");
 
                 lExErro.Acao = "Verifying date of the last saved event";
 
