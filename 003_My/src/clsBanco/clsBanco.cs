@@ -284,9 +284,9 @@ namespace clsBanco
             lBindingSource.EndEdit();
 
             lIdbAdapter.SelectCommand.Transaction = this.lIdbTransaction;
-            lIdbAdapter.InsertCommand.Transaction = this.lIdbTransaction;
-            lIdbAdapter.UpdateCommand.Transaction = this.lIdbTransaction;
-            lIdbAdapter.DeleteCommand.Transaction = this.lIdbTransaction;
+            if (lIdbAdapter.InsertCommand != null) lIdbAdapter.InsertCommand.Transaction = this.lIdbTransaction;
+            if (lIdbAdapter.UpdateCommand != null) lIdbAdapter.UpdateCommand.Transaction = this.lIdbTransaction;
+            if (lIdbAdapter.DeleteCommand != null) lIdbAdapter.DeleteCommand.Transaction = this.lIdbTransaction;
             switch (lTipoBanco) {
                 case ConnectionManager.TiposDeBanco.Mdb: {
                     ((OleDbDataAdapter)lIdbAdapter).Update(lDataTable);
@@ -316,10 +316,7 @@ namespace clsBanco
 
         private void updateMySql()
         {
-            try {
-                ((MySqlDataAdapter)lIdbAdapter).Update(lDataTable);
-            } catch (Exception) {
-            }
+            ((MySqlDataAdapter)lIdbAdapter).Update(lDataTable);
         }
 
         public void Close()
@@ -724,9 +721,10 @@ namespace clsBanco
 
         public string FieldsP(string aStrField, int aIntPosition, object aValorPadrao, string aStrFormat)
         {
-            return (FieldsP(aStrField, aIntPosition) == null) ? 
+            object valRet = FieldsP(aStrField, aIntPosition, aValorPadrao);
+            return (valRet == null) ? 
                 null :
-                string.Format("{0:" + aStrFormat + "}", FieldsP(aStrField, aIntPosition));
+                string.Format("{0:" + aStrFormat + "}", valRet);
         }
 
         public string GetStringP(string aStrField, int aIntPosition, string aValorPadrao, string aStrFormat)
@@ -984,7 +982,9 @@ namespace clsBanco
             DataTable oDataTable;
             oDataTable = (DataTable)lBindingSource.DataSource;
             for (aIntPosition = 0; aIntPosition < oDataTable.Rows.Count; aIntPosition++) {
-                aDblRetorno = aDblRetorno + Convert.ToDouble(oDataTable.Rows[aIntPosition][aStrCampos]);
+                if (oDataTable.Rows[aIntPosition].RowState != DataRowState.Deleted && !Convert.IsDBNull(oDataTable.Rows[aIntPosition][aStrCampos])) {
+                    aDblRetorno = aDblRetorno + Convert.ToDouble(oDataTable.Rows[aIntPosition][aStrCampos]);
+                }
             }
             return aDblRetorno;
         }
