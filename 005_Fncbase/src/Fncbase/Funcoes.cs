@@ -55,7 +55,7 @@ namespace Fncbase
             }
             // Setting Text to a value not in the list leaves SelectedIndex at -1, so the first
             // item is forced instead.
-            if (combo.SelectedIndex < 0)
+            if (combo.SelectedIndex < 0 && combo.Items.Count > 0)
                 combo.SelectedIndex = 0;
         }
 
@@ -69,10 +69,11 @@ namespace Fncbase
             }
             catch (Exception ex)
             {
-                combo.SelectedIndex = 0;
+                if (combo.Items.Count > 0)
+                    combo.SelectedIndex = 0;
             }
 
-            if (combo.SelectedIndex < 0)
+            if (combo.SelectedIndex < 0 && combo.Items.Count > 0)
                 combo.SelectedIndex = 0;
         }
 
