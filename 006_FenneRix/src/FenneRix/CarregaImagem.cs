@@ -63,7 +63,7 @@ namespace FenneRix
                 switch (aIntTipoImagem)
                 {
                     case TipoImagem.Imagem:
-                        this.oImg = Image.FromStream(oMStream);
+                        this.oImg = Image.FromStream(new MemoryStream(oMStream.ToArray()));
                         break;
                     case TipoImagem.Icone:
                         this.oIcon = new Icon(oMStream);
