@@ -475,7 +475,7 @@ namespace FenneRix
         #region Configuração de comunicação reticulada
         /// <summary>
         /// Loads the row for CodigoParaSql(). Each Get call supplies a default for a missing value.
-        /// Any exception after Open silently stops loading, and the controls keep whatever they
+        /// Any exception after Open stops loading and is shown, and the controls keep whatever they
         /// already held.
         /// </summary>
         private void CarregarConfiguracao()
@@ -588,8 +588,9 @@ namespace FenneRix
                 lFrmArquivoTexto.txtPrefixo.Text                        = rscmdConfiguracoes.GetString("prefixo_txt", "");
                 lFrmArquivoTexto.txtSufixo.Text                         = rscmdConfiguracoes.GetString("sufixo_txt", ",Kg");                                              
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                lExibeErro.Exibir(ex);
             }
         }
 
