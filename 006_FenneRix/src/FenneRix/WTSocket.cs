@@ -56,6 +56,7 @@ namespace FenneRix
         private String lStrErro;
 
         private List<MySocket> mySockets;
+        private readonly object lockDado = new object();
         private class MySocket
         {
 
@@ -149,6 +150,8 @@ namespace FenneRix
 
             if (lBlnConectado)
             {
+                lock (mySockets)
+                {
                 for (int i = 0; i < mySockets.Count; i++)
                 {
                     try
@@ -168,11 +171,14 @@ namespace FenneRix
 
                 lBlnConectado = false;
                 mySockets.Clear();
+                }
             }
         }
 
         public void Send(string aStrDado)
         {
+            lock (mySockets)
+            {
             for (int i = 0; i < mySockets.Count; i++)
             {
 
@@ -204,6 +210,7 @@ namespace FenneRix
                         SocketError(lStrErro);
                     }
                 }
+            }
             }
         }
 
@@ -274,7 +281,7 @@ namespace FenneRix
                 workingSocket.BeginReceive(currentMySocket.ReadBuffer
                    , 0, currentMySocket.ReadBuffer.Length
                    , SocketFlags.None, ReadCallBack, currentMySocket);
-                mySockets.Add(currentMySocket);
+                lock (mySockets) { mySockets.Add(currentMySocket); }
                 lBlnConectado = true;
                 lStrRemoteEP = ((IPEndPoint)workingSocket.RemoteEndPoint).Address.ToString();
                 lStrIpRemoto = lStrRemoteEP;
@@ -353,11 +360,14 @@ namespace FenneRix
                             }
                         }
                     
+                    lock (mySockets)
+                    {
                     mySockets.Remove(mySocket);
                     // Conectado becomes false only when the last client is gone.
                     if (mySockets.Count == 0)
                     {
                         lBlnConectado = false;
+                    }
                     }
 
                     if (!lBlnMandouFechar)
@@ -414,10 +424,13 @@ namespace FenneRix
                     }
                 }
 
+                lock (mySockets)
+                {
                 mySockets.Remove(mySocket);
                 if (mySockets.Count == 0)
                 {
                     lBlnConectado = false;
+                }
                 }
 
                 // When lBlnMandouFechar is set, the close is not reported through SocketClosed.
@@ -434,16 +447,19 @@ namespace FenneRix
             }
             else
             {
+                lock (lockDado)
+                {
                 lStrDado = Encoding.Default.GetString(mySocket.ReadBuffer, 0, dataRead);
 
 
 
                 if (DadoRecebido != null)
                 {
-                    // Dado stays stable while the handler runs, because the next receive is
-                    // started only after it returns.
+                    // Dado stays stable while the handler runs, because chunks from all
+                    // clients are handed over one at a time.
                     DadoRecebido();
 
+                }
                 }
 
 
@@ -483,6 +499,8 @@ namespace FenneRix
 
             int i = 0;
 
+            lock (mySockets)
+            {
             while (i < mySockets.Count)
             {
                 if (!mySockets[i].socket.Connected)
@@ -494,6 +512,7 @@ namespace FenneRix
                 {
                     i++;
                 }
+            }
             }
 
         }
