@@ -307,7 +307,7 @@ namespace FenneRix
 			{
 				// With rows present, the previous code comes from the selected grid row, not from
 				// the textbox.
-				lStrCodigoAnterior = lOrstBalancas.Rows[dtgCadastro.CurrentRow.Index]["Codigo"].ToString();
+				lStrCodigoAnterior = ((System.Data.DataRowView)dtgCadastro.CurrentRow.DataBoundItem)["Codigo"].ToString();
 			}
 
 			if (!Fncbase.Funcoes.IsNumeric(txtCodigo.Text))
@@ -335,7 +335,7 @@ namespace FenneRix
 				else if ((lStrCodigoAnterior != lIntCodigoConvertido.ToString()) && !aBlnNovo)
 				{
 					MessageBox.Show(Fennerix.Localization.Strings.String147, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-					txtCodigo.Text = lOrstBalancas.Rows[dtgCadastro.CurrentRow.Index]["Codigo"].ToString();
+					txtCodigo.Text = ((System.Data.DataRowView)dtgCadastro.CurrentRow.DataBoundItem)["Codigo"].ToString();
 				}
 				else if (lOrstBalancas.Select("Nome = '" + lStrNome.Replace("'", "''") + "'").Length != 0)
 				{
