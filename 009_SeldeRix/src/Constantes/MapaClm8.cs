@@ -14,7 +14,7 @@ namespace SeldeRix.Constantes
         /// The weight block starts at 6 and spans 8 registers; the addresses follow its 1+2+2+2+1
         /// layout.
         /// </summary>
-        public const int REG_DADOS_PESO = 6, REG_STATUS_SR1 = 6, REG_PESO_BRUTO = 7, REG_PESO_LIQUIDO = 9, REG_DIVISAO_UNIDADE = 11,
+        public const int REG_DADOS_PESO = 6, REG_STATUS_SR1 = 6, REG_PESO_BRUTO = 7, REG_PESO_LIQUIDO = 9, REG_DIVISAO_UNIDADE = 13,
                     REG_DADOS_PESO_NUMREGS = 8;
         public const int REG_COUNTS = 50, REG_COUNT_1 = 50, REG_COUNT_2 = 52, REG_COUNT_3 = 54, REG_COUNT_4 = 56, REG_COUNTS_NUMREGS = 8;
         public const int REG_R1W1 = 50, REG_R1W1_NUMREGS = 2;
