@@ -217,6 +217,7 @@ namespace SeldeRix
             try
             {
                 entrada.cmmBalE.Open();
+                entrada.HabilitarTmrCdma();
                 if(this.onConectado != null){
                     this.onConectado();   
                 }
@@ -361,8 +362,8 @@ namespace SeldeRix
                 }
                 else
                 {
-                    // Only the outputs are closed here; the input is reopened by the switch below.
-                    FecharSaidas();
+                    // The input and the outputs are closed here; the input is reopened by the switch below.
+                    FecharEntrada();
                 }
             }
             try
@@ -454,7 +455,7 @@ namespace SeldeRix
             {
                 lFormatoTransmissao.IndicadorSaida2 = saida[SAIDA2].serialConfig.Indicador;
             }
-            if (this.SaidaConectada && serialConfigS != null)
+            if (VerificarSaidaConectada(s) && serialConfigS != null)
             {
                 // Same transport and unchanged settings keep the existing connection open.
                 if (serialConfigS.TipoComunicacao == AntigoS && !MudouSerial(s))
