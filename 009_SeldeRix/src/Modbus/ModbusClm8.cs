@@ -719,8 +719,8 @@ namespace SeldeRix.Modbus
 
                     if (_buffer[1] >= 128) // Pegou o byte de exceção ou 0x80
                     {
-                        // Exception replies (function | 0x80) are fixed-length frames of 8 bytes.
-                        _numBytes = 8;
+                        // Exception replies (function | 0x80) are fixed-length frames of 5 bytes.
+                        _numBytes = 5;
                     }
                     else if (_buffer[1] <= 4) // Pegou qualquer leitura
                     {
