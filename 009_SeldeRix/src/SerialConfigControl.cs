@@ -243,8 +243,8 @@ namespace SeldeRix
             grupoTcp.Visible = true;
             // The separate captions follow the panels, so they show in panel mode and hide when
             // the GroupBox titles are used.
-            lblSerial.Visible = pnlSerial.Visible;
-            lblTcp.Visible = pnlTcp.Visible;
+            lblSerial.Visible = !usarGroupBox;
+            lblTcp.Visible = !usarGroupBox;
         }
 
         private void InicializarGrupo()
@@ -252,7 +252,7 @@ namespace SeldeRix
             // Only fills a missing container; ExibiGrupo is what switches an existing one.
             if (grupoSerial == null)
             {
-                if (usarGroupBox)
+                if (!usarGroupBox)
                 {
                     grupoSerial = grpSerial;
                 }
@@ -263,7 +263,7 @@ namespace SeldeRix
             }
             if (grupoTcp == null)
             {
-                if (usarGroupBox)
+                if (!usarGroupBox)
                 {
                     grupoTcp = grpTcp;
                 }
