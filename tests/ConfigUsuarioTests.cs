@@ -440,6 +440,15 @@ namespace Tests
                     i.txtNome.Text = "Balança 5";
                     i.btnAdicionar.PerformClick();
                     Assert.Equal(2, Balancas.rscmdIndicadores.RecordCount);
+
+                    // Com a grade ordenada, trocar o código da linha escolhida (5) pelo da outra é recusado.
+                    i.dtgCadastro.Sort(i.dtgCadastro.Columns[0], System.ComponentModel.ListSortDirection.Descending);
+                    i.dtgCadastro.CurrentCell = i.dtgCadastro.Rows[0].Cells[0];
+                    i.txtCodigo.Text = "0";
+                    var aviso = ResponderCaixa(DialogResult.OK);
+                    i.btnAlterar.PerformClick();
+                    Assert.Equal(Fennerix.Localization.Strings.String147, aviso[0]);
+                    ((BindingSource)i.dtgCadastro.DataSource).RemoveSort();
                     i.btnVoltar.PerformClick();
                 });
                 f.btnIndicadores.PerformClick();
