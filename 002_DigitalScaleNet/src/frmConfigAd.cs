@@ -302,9 +302,8 @@ namespace DigitalScaleNet
             {
                 combo.SelectedIndex = 0;
             }
-            // If the value is not in the list, the first item is selected. This throws when the
-            // combo is empty.
-            if (combo.SelectedIndex < 0)
+            // If the value is not in the list, the first item is selected, when there is one.
+            if (combo.SelectedIndex < 0 && combo.Items.Count > 0)
             {
                 combo.SelectedIndex = 0;
             }
