@@ -16,13 +16,13 @@ namespace DigitalScaleNet.Constantes
         public const int REG_REG6 = 5;
         /// <summary>
         /// The weight block reads 8 registers from 6, covering 6..13. That includes the status,
-        /// gross weight at 7..8, net weight at 9..10 and division/unit at 11.
+        /// gross weight at 7..8, net weight at 9..10 and division/unit at 13.
         /// </summary>
         public const int REG_DADOS_PESO = 6;
         public const int REG_STATUS_SR1 = 6;
         public const int REG_PESO_BRUTO = 7;
         public const int REG_PESO_LIQUIDO = 9;
-        public const int REG_DIVISAO_UNIDADE = 11;
+        public const int REG_DIVISAO_UNIDADE = 13;
         public const int REG_DADOS_PESO_NUMREGS = 8;
 
         /// <summary>
