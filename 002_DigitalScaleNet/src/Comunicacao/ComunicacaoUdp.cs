@@ -35,7 +35,7 @@ namespace DigitalScaleNet.Comunicacao
         /// remote end answered.
         /// </summary>
         internal override bool IsOpen => isConectado;
-        internal override int BytesToRead => inBuffer.Count;
+        internal override int BytesToRead { get { lock (inBuffer) return inBuffer.Count; } }
         internal override int PortaLocal { get; set; }
         internal override int PortaRemota { get; set; }
         internal override string Ip { get; set; }
@@ -49,7 +49,8 @@ namespace DigitalScaleNet.Comunicacao
 
         internal override void DiscardInBuffer()
         {
-            this.inBuffer.Clear();
+            lock (this.inBuffer)
+                this.inBuffer.Clear();
         }
 
         /// <summary>
@@ -122,13 +123,16 @@ namespace DigitalScaleNet.Comunicacao
                         if (count > 0)
                         {
                             //fias os bytes no buffer de recebimento
-                            for (int i = 0; i < count; i++)
+                            lock (this.inBuffer)
                             {
-                                this.inBuffer.Enqueue(result.Buffer[i]);
-                                // Keeps the queue at no more than 1024 bytes. Unread old bytes are
-                                // lost when data arrives faster than it is read.
-                                if (this.inBuffer.Count > 1024)
-                                    this.inBuffer.Dequeue();
+                                for (int i = 0; i < count; i++)
+                                {
+                                    this.inBuffer.Enqueue(result.Buffer[i]);
+                                    // Keeps the queue at no more than 1024 bytes. Unread old bytes are
+                                    // lost when data arrives faster than it is read.
+                                    if (this.inBuffer.Count > 1024)
+                                        this.inBuffer.Dequeue();
+                                }
                             }
 
                             //sinaliza os eventos
@@ -181,7 +185,8 @@ namespace DigitalScaleNet.Comunicacao
             }
             catch (Exception ex) { };
 
-            this.inBuffer.Clear();
+            lock (this.inBuffer)
+                this.inBuffer.Clear();
         }
               
         /// <summary>
@@ -203,10 +208,13 @@ namespace DigitalScaleNet.Comunicacao
                 }
             }
 
-            if (BytesToRead <= 0)
-                throw new Exception("Não há bytes para ler.");
+            lock (this.inBuffer)
+            {
+                if (this.inBuffer.Count <= 0)
+                    throw new Exception("Não há bytes para ler.");
 
-            return this.inBuffer.Dequeue();
+                return this.inBuffer.Dequeue();
+            }
         }
 
         /// <summary>
@@ -257,7 +265,7 @@ namespace DigitalScaleNet.Comunicacao
             IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(this.Ip), this.PortaRemota);
 
             // Envia os dados
-            this.udpClient.Send(buffer, buffer.Length, endPoint);          
+            this.udpClient.Client.SendTo(buffer, offset, count, SocketFlags.None, endPoint);          
         }
     }
 }
