@@ -65,6 +65,7 @@ namespace SeldeRix
 
         // Armazena temporariamente o dado recebido.
         private string lStrDado;
+        private readonly object lockDado = new object();
 
         // Flag se esta conectado
         private bool lBlnConectado = false;   
@@ -222,6 +223,8 @@ namespace SeldeRix
         {
 
             int i = 0;
+            lock (stateList)
+            {
             while (i < stateList.Count)
             {
                 MyStateObject state = stateList[i];
@@ -250,6 +253,7 @@ namespace SeldeRix
                         lBlnConectado = false;
                     }
                 }
+            }
             }
         }
 
@@ -418,7 +422,7 @@ namespace SeldeRix
 
                 // Atualiza o IP remoto.
                 this.lStrIpRemoto = localip;
-                stateList.Add(recobj);
+                lock (stateList) { stateList.Add(recobj); }
             }
             catch (Exception e)
             {
@@ -532,8 +536,13 @@ namespace SeldeRix
             }
 
             // Converte em string e enviar para o dataReceived
+            // The chunks of all clients are handed over one at a time, so Dado stays stable while
+            // the handler runs.
+            lock (lockDado)
+            {
             lStrDado = ByteArrayToString(recobj.ReadBuffer, 0, bytesRead);
             DadoRecebido?.Invoke();
+            }
 
             // Inicia a recepção de dados novamente.
             try
