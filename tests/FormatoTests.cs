@@ -155,6 +155,12 @@ namespace Tests
             MethodInfo processa = tipoClm8.GetMethod("ProcessaClm8", BindingFlags.NonPublic | BindingFlags.Instance);
             Func<byte[], object> processar = b => processa.Invoke(clm8, new object[] { new string(b.Select(x => (char)x).ToArray()) });
 
+            // A Modbus exception reply (illegal data address) is five bytes long: the weight block read after it is whole.
+            byte[] excecao = { 1, 0x83, 2, 0, 0 };
+            byte[] crcExcecao = (byte[])sr.GetType("SeldeRix.Modbus.ModbusGeral").GetMethod("CRC_16").Invoke(null, new object[] { excecao, 3 });
+            excecao[3] = crcExcecao[0];
+            excecao[4] = crcExcecao[1];
+            Assert.True((bool)processar(excecao));
             Assert.True((bool)processar(resposta(0x0800)));
             Assert.True(f.LerPeso(""));
             Assert.True(f.Bruto);
