@@ -186,18 +186,19 @@ namespace DigitalScaleNet
         /// </summary>
         public void pesoMinimo()
         {
-            // Convert.ToInt32 rounds before the unit is chosen, so a fractional result below 1
-            // becomes 0 and the gram branch shows "0 g" rather than a gram amount.
-            int lIntPesoMin = Convert.ToInt32(20 * lDados.pDblDivisao * Math.Pow(10, -lDados.pLngPonto));
+            // The unit is chosen from the value before Convert.ToInt32 rounds it, so a result below 1
+            // is shown as its gram amount.
+            double lDblPesoMin = 20 * lDados.pDblDivisao * Math.Pow(10, -lDados.pLngPonto);
+            int lIntPesoMin = Convert.ToInt32(lDblPesoMin);
             lDados.pIntPesoMin = lIntPesoMin;
-            if (lIntPesoMin >= 1)
+            if (lDblPesoMin >= 1)
             {
                 lDados.pStrPesoMin = lIntPesoMin.ToString() + " kg";
                 
             }
             else
             {
-                lDados.pStrPesoMin = Convert.ToString(lIntPesoMin * 1000) + " g";
+                lDados.pStrPesoMin = Convert.ToString(Convert.ToInt32(lDblPesoMin * 1000)) + " g";
             }
         }
 
