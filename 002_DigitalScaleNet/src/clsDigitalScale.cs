@@ -1199,7 +1199,10 @@ namespace DigitalScaleNet
                     aEvento[cel].Codigo = System.Convert.ToInt32(this.pStrCodigo);
                     aEvento[cel].Peso = System.Math.Round(aEvento[cel].Count * this.pDblSpanCellK[cel] * this.pDblSpanSecaoK[System.Convert.ToInt32(System.Math.Floor(cel / 2.0))] * this.pDblSpank, 0) * System.Math.Pow(DERIVA_MAX_PADRAO, -this.pLngPonto);
                     oErr.Acao = "Enqueuing event" + aEvento[cel].Adr;
-                    clsDigitalScale.filaDeEventos.Enqueue(aEvento[cel]);
+                    lock (clsDigitalScale.filaDeEventos)
+                    {
+                        clsDigitalScale.filaDeEventos.Enqueue(aEvento[cel]);
+                    }
                 }
                 // iQube2 start
                 if (!clsDigitalScale.IsRegistrandoEventos)
@@ -1255,7 +1258,11 @@ namespace DigitalScaleNet
             {
                 while (clsDigitalScale.filaDeEventos.Count > 0)
                 { 
-                    RegistroDeEvento oEvento = clsDigitalScale.filaDeEventos.Dequeue();
+                    RegistroDeEvento oEvento;
+                    lock (clsDigitalScale.filaDeEventos)
+                    {
+                        oEvento = clsDigitalScale.filaDeEventos.Dequeue();
+                    }
                     oErr.Acao = "Registering event" + oEvento.Adr;
                     this.rscmdHistorico.registraEvento(oEvento);
                 }
