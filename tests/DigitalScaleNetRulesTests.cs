@@ -45,6 +45,20 @@ namespace Tests
         }
 
         [Fact]
+        public void FiltroDigitalIirFicaNoPesoAlemDaJanela()
+        {
+            // IIR level 1: once settled on a step, the output stays on it past the end of the
+            // 256-reading window.
+            var filtro = new FiltroDigital();
+            for (int i = 0; i < 10; i++)
+                filtro.ValorFiltrado(0, 1, 0);
+            for (int i = 0; i < 40; i++)
+                filtro.ValorFiltrado(1000, 1, 0);
+            for (int i = 0; i < 600; i++)
+                Assert.Equal(1000, filtro.ValorFiltrado(1000, 1, 0));
+        }
+
+        [Fact]
         public void MatrizNxNResolveSistema3x3()
         {
             // 2x + y - z = 8; -3x - y + 2z = -11; -2x + y + 2z = -3  =>  x = 2, y = 3, z = -1
@@ -53,6 +67,16 @@ namespace Tests
             Assert.Equal(2, matriz.Coeficiente(0), 9);
             Assert.Equal(3, matriz.Coeficiente(1), 9);
             Assert.Equal(-1, matriz.Coeficiente(2), 9);
+        }
+
+        [Fact]
+        public void MatrizNxNResolveSistemaSemAPrimeiraIncognitaNaPrimeiraLinha()
+        {
+            // y = 3; x + y = 5  =>  x = 2, y = 3
+            var matriz = new MatrizNxN();
+            matriz.Calcular(new double[,] { { 0, 1, 3 }, { 1, 1, 5 } }, 2);
+            Assert.Equal(2, matriz.Coeficiente(0), 9);
+            Assert.Equal(3, matriz.Coeficiente(1), 9);
         }
 
         [Fact]
