@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Rules the scale jobs rest on, in the classes issue [dsn-build] joined into the build.
+    /// Rules the scale jobs rest on, in the classes of DigitalScaleNet.
     /// </summary>
     public class DigitalScaleNetRulesTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// [historico]: events recorded in Historico by the scale control, the alert status read back
+    /// Events recorded in Historico by the scale control, the alert status read back
     /// at start, and the history screen with its report, on a temporary SQLite settings database.
     /// </summary>
     public class HistoricoTests : IDisposable

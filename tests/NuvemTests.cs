@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// [nuvem]: the licence check after the sealing box is read (DigitalScale.LeituraFinalizada ->
+    /// The licence check after the sealing box is read (DigitalScale.LeituraFinalizada ->
     /// inicializarRepo -> TokenRepo.ConferirToken) on the cloud stand-ins, and the Nuvem screen.
     /// </summary>
     public class NuvemTests : IDisposable

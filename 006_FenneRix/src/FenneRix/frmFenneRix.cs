@@ -266,8 +266,7 @@ namespace FenneRix
         }
 
         /// <summary>
-        /// Ponto de entrada da configuração do usuário (FrmConfiguracao), que entra no build com
-        /// [config-usuario].
+        /// Ponto de entrada da configuração do usuário (FrmConfiguracao).
         /// </summary>
         partial void AbrirConfiguracaoDoUsuario();
         #endregion
