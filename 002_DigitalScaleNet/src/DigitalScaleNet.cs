@@ -761,7 +761,7 @@ namespace DigitalScaleNet
                 {
                     Soma_sDblDMax2 = Soma_sDblDMax;
                     Soma_sBlnMax1 = false;
-                    Soma_sDblDMedPronta = Soma_sDblDMed / System.Convert.ToDouble(Soma_sLngDCount);
+                    Soma_sDblDMedPronta = Soma_sDblDMed / Soma_sLngDCount;
                     Soma_sBlnDMedia = true;
                     // Peak-to-peak is the mean of the two maxima minus the minimum. Maxima 1010
                     // and 1006 with minimum 990 give 18, above 10, so the drift references are
@@ -1197,7 +1197,7 @@ namespace DigitalScaleNet
             else if ((aIntPeso == EstabilizaDivisao_intPesoCentral + 1))
             {
                 EstabilizaDivisao_intPesoAcimaCount++;
-                if (Convert.ToDouble(EstabilizaDivisao_intPesoAcimaCount / (double)EstabilizaDivisao_intPesoCentralCount) > 0.7)
+                if (EstabilizaDivisao_intPesoAcimaCount / (double)EstabilizaDivisao_intPesoCentralCount > 0.7)
                 {
                     blnMudaPeso = true;
                 }
@@ -1205,7 +1205,7 @@ namespace DigitalScaleNet
             else if ((aIntPeso == EstabilizaDivisao_intPesoCentral - 1))
             {
                 EstabilizaDivisao_intPesoAbaixoCount++;
-                if (Convert.ToDouble(EstabilizaDivisao_intPesoAbaixoCount / (double)EstabilizaDivisao_intPesoCentralCount) > 0.7)
+                if (EstabilizaDivisao_intPesoAbaixoCount / (double)EstabilizaDivisao_intPesoCentralCount > 0.7)
                 {
                     blnMudaPeso = true;
                 }
@@ -1243,7 +1243,7 @@ namespace DigitalScaleNet
             else
             {
                 EstabilizaIndicaZero_blnStatusDifCount++;
-                if (Convert.ToDouble(EstabilizaIndicaZero_blnStatusDifCount / (double)EstabilizaIndicaZero_intStatusCentralCount) > 0.7)
+                if (EstabilizaIndicaZero_blnStatusDifCount / (double)EstabilizaIndicaZero_intStatusCentralCount > 0.7)
                 {
                     blnMudaStatus = true;
                 }
@@ -4905,7 +4905,7 @@ namespace DigitalScaleNet
                     {
                         // Status is forced to OL, so the weight field is sent as nine blanks.
                         lStrTrans = lDados.pStrStatus + ',' + djt + ',' + lDados.pStrSinal
-                            + System.Convert.ToString(lDados.pStrStatus != "OL"
+                            + (lDados.pStrStatus != "OL"
                             ? System.Math.Abs(lDados.liquido).ToString("0000000kg")
                             : new string(' ', 9))
                             + "\r\n";
