@@ -179,7 +179,7 @@ namespace DigitalScaleNet
         private int EstabilizaDivisao_intPesoCentralCount;
         private int EstabilizaDivisao_intPesoAbaixoCount;
         private bool EstabilizaIndicaZero_blnStatusCentral;
-        private int EstabilizaIndicaZero_blnStatusDifCount;
+        private int EstabilizaIndicaZero_intStatusDifCount;
         private int EstabilizaIndicaZero_intStatusCentralCount;
         private const int MSCONNECT_TIMEOUT = 5000;
 
@@ -1237,13 +1237,13 @@ namespace DigitalScaleNet
                 if (EstabilizaIndicaZero_intStatusCentralCount >= 10)
                 {
                     EstabilizaIndicaZero_intStatusCentralCount = 3;
-                    EstabilizaIndicaZero_blnStatusDifCount = 0;
+                    EstabilizaIndicaZero_intStatusDifCount = 0;
                 }
             }
             else
             {
-                EstabilizaIndicaZero_blnStatusDifCount++;
-                if (EstabilizaIndicaZero_blnStatusDifCount / (double)EstabilizaIndicaZero_intStatusCentralCount > 0.7)
+                EstabilizaIndicaZero_intStatusDifCount++;
+                if (EstabilizaIndicaZero_intStatusDifCount / (double)EstabilizaIndicaZero_intStatusCentralCount > 0.7)
                 {
                     blnMudaStatus = true;
                 }
@@ -1251,7 +1251,7 @@ namespace DigitalScaleNet
             if (blnMudaStatus)
             {
                 EstabilizaIndicaZero_intStatusCentralCount = 3;
-                EstabilizaIndicaZero_blnStatusDifCount = 0;
+                EstabilizaIndicaZero_intStatusDifCount = 0;
                 EstabilizaIndicaZero_blnStatusCentral = aBlnStatus;
             }
             return EstabilizaIndicaZero_blnStatusCentral;
@@ -4899,12 +4899,12 @@ namespace DigitalScaleNet
                 for (int cont1 = 0; cont1 <= 5; cont1++)
                 {
                     lDados.pStrStatus = "OL";
-                    string djt = "GS";
+                    string lStrBrutoLiquido = "GS";
                     lDados.pStrSinal = "+";
                     if (cmmDisplay.IsOpen)
                     {
                         // Status is forced to OL, so the weight field is sent as nine blanks.
-                        lStrTrans = lDados.pStrStatus + ',' + djt + ',' + lDados.pStrSinal
+                        lStrTrans = lDados.pStrStatus + ',' + lStrBrutoLiquido + ',' + lDados.pStrSinal
                             + (lDados.pStrStatus != "OL"
                             ? System.Math.Abs(lDados.liquido).ToString("0000000kg")
                             : new string(' ', 9))
