@@ -96,7 +96,7 @@ namespace DigitalScaleNet
                 cmbFiltroDigi2.Text = Convert.ToString(lDados.pIntFiltroDigi2);
                 cmbAutoZeroF.Text = lDados.pDblAutoZeroF.ToString("0.00");
                 cmbAutoZeroT.Text = lDados.pDblAutoZeroT.ToString("0.00");
-                cmbEstabF.Text = Convert.ToString(lDados.pDblEstabF.ToString("0.0"));
+                cmbEstabF.Text = lDados.pDblEstabF.ToString("0.0");
                 cmbEstabT.Text = lDados.pDblEstabT.ToString("0.0");
                 cmbZeroInicial.Text = Convert.ToString(lDados.pBteZeroInicial);
                 txtZeroManualF.Text = lDados.zeroManualF.ToString("0.00");
@@ -572,7 +572,7 @@ namespace DigitalScaleNet
                 {
                     // Load as a percent of CountsMax above the cell's reference. The check guards
                     // against division by zero.
-                    iPercentual = Convert.ToInt32((double)(100 * (lDados.pIntCount[i] - lDados.pIntRefCell[i])) / (double)lDados.CountsMax);
+                    iPercentual = Convert.ToInt32((double)(100 * (lDados.pIntCount[i] - lDados.pIntRefCell[i])) / lDados.CountsMax);
                 }
 
                 var strTexto = (i + 1).ToString("00") + " (" + iPercentual + "%)";
