@@ -1,7 +1,7 @@
 // Stand-in for Oracle.ManagedDataAccess (Oracle's ODP.NET managed driver), which is not served for net48 here,
 // with only the OracleConnection and OracleDataAdapter members clsBanco uses. There is no Oracle server here:
 // like the real driver when no server answers, the connection refuses to open and gives no commands.
-// Compiled into clsBanco (003_My/clsBanco.csproj).
+// Compiled into clsBanco (clsBanco/clsBanco.csproj).
 using System;
 using System.Data;
 using System.Data.Common;

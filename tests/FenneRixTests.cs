@@ -81,7 +81,7 @@ namespace Tests
 
             Assert.Equal(1L, Escalar("SELECT COUNT(*) FROM indicadores"));
             Assert.Equal(0L, Escalar("SELECT codigo FROM indicadores"));
-            // 002's VersaoDB (version 2) shares this table and must find the database current.
+            // DigitalScaleNet's VersaoDB (version 2) shares this table and must find the database current.
             Assert.Equal(13L, Escalar("SELECT MAX(versao_do_db) FROM ControleDeVersao"));
             // The window made its configuracoes row, so the user configuration can save to it.
             Assert.Equal(1L, Escalar("SELECT COUNT(*) FROM configuracoes WHERE codigo = 0"));

@@ -30,7 +30,7 @@ namespace Tests
             Directory.CreateDirectory(pasta);
             cnn = new SqliteConnection("Data Source=" + pasta + "Settings.db");
             cnn.Open();
-            // The program's schema script (006 resource update_0_1).
+            // The program's schema script (FenneRix resource update_0_1).
             var rm = new ResourceManager("FenneRix.Properties.Resources", Assembly.Load("FenneRix"));
             foreach (var sql in (rm.GetString("update_0_1") + ";INSERT INTO ControleDeVersao (versao_do_db) VALUES (2)").Split(';'))
             {

@@ -1,4 +1,4 @@
-// Stand-in for the scale hardware that the DigitalScaleNet control (002) talks to: the sealing box at
+// Stand-in for the scale hardware that the DigitalScaleNet control talks to: the sealing box at
 // bus address 00 and the digitisers behind it (PDCC, HBM, DHS, DSC, iQube2, Keli SDS, and MPRP_D and
 // CLM8 over Modbus), over UDP, TCP (one listener per cell) or a pseudo-terminal made by socat. The
 // device is not rebuilt: it answers the requests the control's code sends (DigitalScaleNet.cs

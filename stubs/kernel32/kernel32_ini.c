@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Windows kernel32 profile functions GetPrivateProfileString and
- * WritePrivateProfileString, as ClsIni.Ini (001_ClsIni/src/Ini.cs) calls them through
- * DllImport("Kernel32", CharSet.Auto). Built by 001_ClsIni/ClsIni.csproj into libKernel32.so,
+ * WritePrivateProfileString, as ClsIni.Ini (ClsIni/src/Ini.cs) calls them through
+ * DllImport("Kernel32", CharSet.Auto). Built by ClsIni/ClsIni.csproj into libKernel32.so,
  * which Mono finds beside ClsIni.dll; under Mono on Linux CharSet.Auto passes UTF-8 strings.
  * Section and key names match without regard to (ASCII) case; '\' in the file name is a
  * path separator, as on Windows.
