@@ -310,6 +310,13 @@ namespace Tests
             Thread.Sleep(500);
             Application.DoEvents();
             Assert.False(bal.PesoOk);
+            // The box read again a while later (as after the configuration screen closes) now holds
+            // a good block: the read timer takes it up and the weight comes back.
+            Esperar(() => false, 1000);
+            sim.CarregarParametros(Simulador.ParametrosV8(TipoAD.HBM, 2, CAPACIDADE, 10, 0, SPAN, 0, false, "127.0.0.1", 5005, "CS"));
+            Dados().IniciarLerSealingBox();
+            Assert.True(Esperar(() => bal.PesoOk), bal.CellsError);
+            Assert.True(Pesar(2000, 2000), Estado());
         }
     }
 }

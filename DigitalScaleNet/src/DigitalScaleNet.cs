@@ -3816,7 +3816,7 @@ namespace DigitalScaleNet
             {
                 if (lDados.sb.DeuFalhaDeChecksum)
                 {
-                    isTmrLeSerialOcupado = true;
+                    isTmrLeSerialOcupado = false;
                     return;
                 }
 
