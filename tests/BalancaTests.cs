@@ -275,6 +275,22 @@ namespace Tests
             Assert.True(Esperar(() => !bal.CelOk[1] && bal.CellsError.EndsWith(" 2")), bal.CellsError);
             Assert.True(bal.CelOk[0]);
             Assert.Equal(TipoEvento.FalhaCell, dados.pEventoLeitura[1].TipoEvento);
+
+            // The whole sealing box silent: its failure is recorded once for each cell, not again
+            // every round of timeouts (about 18 s each here).
+            Assert.True(Esperar(() => dados.tokenRepo?.SoftkeyToken != null));
+            sim.Dispose();
+            Func<long> falhasDaSealingBox = () =>
+            {
+                using (var cmd = cnn.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT COUNT(*) FROM Historico WHERE tipoEvento = " + (int)TipoEvento.FalhaSealingBox;
+                    return (long)cmd.ExecuteScalar();
+                }
+            };
+            Assert.True(Esperar(() => falhasDaSealingBox() == 2, 60000), bal.CellsError);
+            Esperar(() => false, 30000);
+            Assert.Equal(2, falhasDaSealingBox());
         }
 
         [Fact]

@@ -3931,7 +3931,6 @@ namespace DigitalScaleNet
 
                             if (lBlnFalhaSealingBox)
                             {
-                                lDados.pStausDeAlerta.FalhaSealingBox = false;
                                 if (!lDados.pStausDeAlerta.FalhaSealingBox)
                                 {
                                     lDados.pStausDeAlerta.FalhaSealingBox = true;
