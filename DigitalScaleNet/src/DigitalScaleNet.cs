@@ -4788,6 +4788,7 @@ namespace DigitalScaleNet
                 try
                 {
                     cmmDisplay.Open();
+                    cmmDisplayStream = cmmDisplay.BaseStream;
                 }
                 catch (Exception)
                 {
