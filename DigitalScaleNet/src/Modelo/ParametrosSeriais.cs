@@ -28,10 +28,7 @@ namespace DigitalScaleNet.Modelo
             get { return $"{DataBits},{(int)StopBits}"; }
         }
 
-        /// <summary>
-        /// The default baud rate is 11500 as written.
-        /// </summary>
-        public ParametrosSeriais(int baudRate = 11500, int dataBits = 8, Parity parity = Parity.None, StopBits stopBits= StopBits.One) {
+        public ParametrosSeriais(int baudRate = 115200, int dataBits = 8, Parity parity = Parity.None, StopBits stopBits= StopBits.One) {
             this.BaudRate   = baudRate;
             this.DataBits   = dataBits;
             this.Parity     = parity;
