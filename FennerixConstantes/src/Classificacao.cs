@@ -9,11 +9,7 @@ namespace Fennerix.Constantes
         public const string keepAlive = "keep_alive";
         public const string logDeCiclo = "log_de_ciclo";
         public const string logDiario = "log_diario";
-        /// <summary>
-        /// Holds the same text as configUsuario, so the category text alone cannot tell these two
-        /// apart.
-        /// </summary>
-        public const string configGeral = "config_usuario";
+        public const string configGeral = "config_geral";
         public const string configBalanca = "config_balanca";
         public const string ajuste = "ajuste";
         public const string alerta = "alerta";
