@@ -917,12 +917,19 @@ namespace SeldeRix.Modbus
 
             if (FilaDeEscrita.Count > 0)
             {
-                // Only one queued command is sent per weight read, so N commands take N weight
-                // cycles.
-                var cmd = FilaDeEscrita.Dequeue();
-                // Only the command's Cmdr is written through EscreverCmdr; its Valor is not sent
-                // here.
-                this.Cmd = this.EscreverCmdr(cmd.Cmdr);
+                // One write per weight read: a command with a Valor first writes it to registers
+                // 50 and 51, and its Cmdr goes on the next weight read.
+                var cmd = FilaDeEscrita.Peek();
+                if (cmd.Valor.HasValue)
+                {
+                    this.Cmd = this.EscreverComando(cmd);
+                    cmd.Valor = null;
+                }
+                else
+                {
+                    FilaDeEscrita.Dequeue();
+                    this.Cmd = this.EscreverCmdr(cmd.Cmdr);
+                }
             }
             return true;
         }
