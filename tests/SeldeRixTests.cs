@@ -170,8 +170,12 @@ namespace Tests
                 {
                     Enviar(cliente, "ST,GS,+0001236kg" + fim);
                     Assert.True(Esperar(() => { lock (recebidos) return recebidos.Count >= 3; }));
+                    // Two readings in one chunk are two readings.
+                    Enviar(cliente, "ST,GS,+0001237kg" + fim + "ST,GS,+0001238kg" + fim);
+                    Assert.True(Esperar(() => { lock (recebidos) return recebidos.Count >= 5; }));
                 }
                 Assert.Equal("ST,GS,+0001236kg" + fim, recebidos[2]);
+                Assert.Equal(new[] { "ST,GS,+0001237kg" + fim, "ST,GS,+0001238kg" + fim }, recebidos.Skip(3));
             }
             finally
             {

@@ -156,11 +156,16 @@ internal class CommHelper
         }
         // This check also runs when IsClm8 is true, so a CLM8 chunk can also raise a second event
         // if it completes a packet.
-        if (analisePacote.DadoCompleto(oWTSocket.Dado))
+        // One character at a time, as the serial port gives them, so each reading of a chunk that
+        // holds several is raised.
+        foreach (char lChrDado in oWTSocket.Dado)
         {
-            lBlnMandaCmda = true;
-            lStrDadoE = analisePacote.Dado;
-            this.DadoRecebido?.Invoke(this, new ReadWeightEventArgs(analisePacote.Dado));
+            if (analisePacote.DadoCompleto(lChrDado.ToString()))
+            {
+                lBlnMandaCmda = true;
+                lStrDadoE = analisePacote.Dado;
+                this.DadoRecebido?.Invoke(this, new ReadWeightEventArgs(analisePacote.Dado));
+            }
         }
     }
 
