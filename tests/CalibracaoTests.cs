@@ -39,6 +39,8 @@ namespace Tests
         bool abriuConfiguracao;
         /// <summary>Set by a test: the operator cancels the next write's jumper prompt instead of setting the jumper.</summary>
         bool cancelarJumper;
+        /// <summary>Set by a test: the operator answers the next MessageBox with Cancel instead of OK.</summary>
+        bool cancelarCaixa;
         Exception falha;
         /// <summary>What the operator does on reading a MessageBox, before pressing OK.</summary>
         Action<string> aoLer;
@@ -93,10 +95,12 @@ namespace Tests
                 string texto = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text;
                 mensagens.Add(texto);
                 var a = aoLer;
+                var resposta = cancelarCaixa ? DialogResult.Cancel : DialogResult.OK;
+                cancelarCaixa = false;
                 Depois(() =>
                 {
                     try { a?.Invoke(texto); } catch (Exception ex) { falha = ex; }
-                    f.DialogResult = DialogResult.OK;
+                    f.DialogResult = resposta;
                 });
             }
             if (caixas.Length > 0) return;
@@ -355,6 +359,9 @@ namespace Tests
                 sbv2.cmbTipoComunicacao.SelectedIndex = 2;
                 sbv2.txtNomeDaRede.Text = "Rede 2";
                 sbv2.txtSenha.Text = "segredo 12";
+                // Cancel in the confirmation keeps the screen open and the box as it was; OK again sends.
+                cancelarCaixa = true;
+                sbv2.btnOk.PerformClick();
                 sbv2.btnOk.PerformClick();
             };
             passos = tela =>

@@ -15,5 +15,10 @@ namespace DigitalScaleNet.Modelo
         public string Senha { get; set; }
         public int TipoAutenticacao { get; set; }
         public int TipoCriptografia { get; set; }
+
+        internal SbV2Settings Copia()
+        {
+            return (SbV2Settings)MemberwiseClone();
+        }
     }
 }

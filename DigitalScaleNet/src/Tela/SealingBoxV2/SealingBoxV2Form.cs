@@ -194,6 +194,7 @@ namespace DigitalScaleNet.Tela.SealingBoxV2
             // Pego a variável 'sbv2' que traz todas as configurações da Sealing Box.
             // Todos os objetos é passado por referencia, então alterando um dado em 'sbv2' o mesmo será alterado nas páginas anteriores
             var sbv2 = lDados.sbv2;
+            var settingAnterior = sbv2.Setting.Copia();
 
             // Recebo o tipo de comunicacao que o usuário selecionou
             var opcao = (DigitalScale.TipoComunicacao)cmbTipoComunicacao.SelectedIndex;
@@ -315,8 +316,12 @@ namespace DigitalScaleNet.Tela.SealingBoxV2
                 if (opcao != DigitalScale.TipoComunicacao.serial)
                 {
                     var msg = $"Ao salvar as configurações, elas serão salvas na Sealing Box e o Fennerix vai passar conectar com a Sealing Box através do IP: {txtIp.Text} na porta {txtPortaTcp.Text}";
-                    // Cancel returns and leaves the dialog open.
-                    if (MessageBox.Show(this, msg, "Configurando a Sealing Box", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK) return;
+                    // Cancel puts the settings back and leaves the dialog open.
+                    if (MessageBox.Show(this, msg, "Configurando a Sealing Box", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK)
+                    {
+                        sbv2.Setting = settingAnterior;
+                        return;
+                    }
                 }
                 // Commands are queued in the order they were added. Only the first one is handed
                 // over here, marked by index 0.
